@@ -1,0 +1,14 @@
+using Android.App;
+using Android.Content.PM;
+using Swan.Android.Client.MvvmCross.Views;
+
+namespace Swan.Android.Client.MvvmCross.Views
+{
+	[Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = ScreenOrientation.Portrait)]
+	public class MarketListView : ViewBase
+	{
+		public MarketListView()
+			: base(Resource.Layout.View_MarketListView, false)
+		{ }
+	}
+}

@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+
+namespace Swan.Api.Client.Instrumentation
+{
+	/// <summary>
+	/// Namespace documentation.
+	/// </summary>
+	internal class NamespaceDoc
+	{
+	}
+}

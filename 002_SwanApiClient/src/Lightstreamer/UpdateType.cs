@@ -1,0 +1,18 @@
+namespace Swan.Api.Client.Lightstreamer
+{
+    /// <summary>
+    /// Enumeration of different types of updates
+    /// </summary>
+    internal enum UpdateType
+    {
+        /// <summary>
+        /// Regular update
+        /// </summary>
+        Update,
+        
+        /// <summary>
+        /// final message prior to closing
+        /// </summary>
+        FinalMessage
+    }
+}
