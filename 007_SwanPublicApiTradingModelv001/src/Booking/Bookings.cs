@@ -221,7 +221,7 @@ namespace Swan.Public.Api.Trading.Model.v001.Booking
         /// <summary>
         /// The status of this trade, e.g. open or closed.
         /// </summary>
-        public Swan.Public.Api.Trading.Model.v001.TradeStatus Status { get; private set; }
+        public Swan.Public.Api.Trading.Model.v001.Booking.TradeStatus Status { get; private set; }
         #endregion
 
         #region Constructors
@@ -245,7 +245,7 @@ namespace Swan.Public.Api.Trading.Model.v001.Booking
             BookingPrice = default(decimal);
             HasLinkedOrders = default(bool);
             Reference = default(string);
-            Status = Swan.Public.Api.Trading.Model.v001.TradeStatus.Open;
+            Status = Swan.Public.Api.Trading.Model.v001.Booking.TradeStatus.Open;
         }
         /// <summary>
         /// Copies every member from the interface. InstructionIdentifier is stored as the same
@@ -270,7 +270,7 @@ namespace Swan.Public.Api.Trading.Model.v001.Booking
         /// <param name="hasLinkedOrders"></param>
         /// <param name="reference"></param>
         /// <param name="status"></param>
-        public TradeDto(Swan.Public.Api.Trading.Model.v001.Booking.InstructionIdentifierDto instructionIdentifier, int accountId, int tradingAccountId, int marketId, string marketName, decimal quantity, DateTime bookingTime, decimal currentPrice, decimal openPnl, int currencyId, decimal marginRequirement, decimal bookingPrice, bool hasLinkedOrders, string reference, Swan.Public.Api.Trading.Model.v001.TradeStatus status)
+        public TradeDto(Swan.Public.Api.Trading.Model.v001.Booking.InstructionIdentifierDto instructionIdentifier, int accountId, int tradingAccountId, int marketId, string marketName, decimal quantity, DateTime bookingTime, decimal currentPrice, decimal openPnl, int currencyId, decimal marginRequirement, decimal bookingPrice, bool hasLinkedOrders, string reference, Swan.Public.Api.Trading.Model.v001.Booking.TradeStatus status)
         {
             // All fifteen values are stored exactly as given, with no range or null checks.
             InstructionIdentifier = instructionIdentifier;

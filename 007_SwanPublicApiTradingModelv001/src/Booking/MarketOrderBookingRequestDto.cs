@@ -3,8 +3,6 @@
 namespace Swan.Public.Api.Trading.Model.v001.Booking
 {
 	using System;
-	using Fx.CodeGeneration;
-	using Swan.Public.Api.Trading.Model.v000.Base;
 	using Model.v000;
 
 	/// <summary>

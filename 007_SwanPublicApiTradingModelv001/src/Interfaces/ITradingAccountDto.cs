@@ -14,6 +14,7 @@ namespace Swan.Public.Api.Trading.Model.v001.Interfaces
 
         /// <summary>
         /// Gets the client account ID.
+        /// A second int beside Id; keep the two apart when mapping.
         /// </summary>
         int AccountId { get; }
 
