@@ -282,7 +282,7 @@ namespace Swan.Api.Client
                 propertyErrors.AddRange(badReqResp.ModelState.Select(modelState => new PropertyErrorDto(modelState.Key, modelState.Value)));
             }
 
-            return new BadRequestException(errorMessage, response.StatusCode, propertyErrors: propertyErrors);
+            return new BadRequestException(errorMessage, response.StatusCode, apiErrors: null, propertyErrors: propertyErrors);
         }
     }
 }

@@ -16,8 +16,8 @@ namespace Swan.Api.Client.Extensions
 			// These settings are global to ServiceStack.Text for the whole process and take effect
 			// on first use of this class.
 			JsConfig.IncludeNullValues = true;
-			JsConfig.ThrowOnDeserializationError = true;
-			JsConfig.DateHandler = JsonDateHandler.ISO8601;
+			JsConfig.ThrowOnError = true;
+			JsConfig.DateHandler = DateHandler.ISO8601;
 			// Enums go over the wire as numbers, so reordering enum members changes the serialized
 			// values.
 			JsConfig.TreatEnumAsInteger = true;
@@ -31,7 +31,7 @@ namespace Swan.Api.Client.Extensions
 		/// <returns></returns>
 		public static string ToJson(this object value)
 		{
-			var json = ServiceStack.Text.StringExtensions.ToJson<object>(value);
+			var json = ServiceStack.StringExtensions.ToJson<object>(value);
 
 			return json;
 		}
@@ -50,7 +50,7 @@ namespace Swan.Api.Client.Extensions
 				json = null;
 			}
 
-			var result = ServiceStack.Text.StringExtensions.FromJson<T>(json);
+			var result = ServiceStack.StringExtensions.FromJson<T>(json);
 
 			return result;
 		}

@@ -6,6 +6,11 @@ namespace Swan.Api.Client.Instrumentation
     public enum LoggingLevel
     {
         /// <summary>
+        /// Verbose level - finer detail than debug
+        /// </summary>
+        Verbose = -1,
+
+        /// <summary>
         /// Debug level - indicates a debug message
         /// </summary>
         Debug = 0,

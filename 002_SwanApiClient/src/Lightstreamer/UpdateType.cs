@@ -13,6 +13,11 @@ namespace Swan.Api.Client.Lightstreamer
         /// <summary>
         /// final message prior to closing
         /// </summary>
-        FinalMessage
+        FinalMessage,
+
+        /// <summary>
+        /// the item was removed; the update carries the full item
+        /// </summary>
+        Delete
     }
 }

@@ -17,5 +17,10 @@ namespace Swan.Api.Client.Lightstreamer.Client
         /// Unrecoverable - The client has given up. The problem might be recoverable externally, but not by the client
         /// </summary>
         DisconnectedUnrecoverable = 1,
+
+        /// <summary>
+        /// The client stopped trying to reconnect after its allowed number of attempts
+        /// </summary>
+        MaximumReconnectionAttemptsReached = 2,
     }
 }

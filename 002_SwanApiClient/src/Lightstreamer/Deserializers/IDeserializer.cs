@@ -4,6 +4,13 @@ using Swan.Api.Client.Lightstreamer.Subscriptions;
 namespace Swan.Api.Client.Lightstreamer.Deserializers
 {
     /// <summary>
+    /// Untyped base of all deserializers
+    /// </summary>
+    internal interface IDeserializer
+    {
+    }
+
+    /// <summary>
     /// Interface for deserializer class which takes LS IUpdateInfo objects and transforms
     /// them into a <see>LightstreamerMessage</see> T
     /// </summary>

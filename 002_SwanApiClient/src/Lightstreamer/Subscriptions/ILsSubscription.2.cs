@@ -6,7 +6,7 @@ namespace Swan.Api.Client.Lightstreamer.Subscriptions
     /// Interface for typed ILsSubscription of a given T generic type
     /// </summary>
     /// <typeparam name="T">Generic to provide type information for item built from a lightstreamer stream</typeparam>
-    internal interface ILsSubscription<T>
+    internal interface ILsSubscription<T> : ILsSubscription
     {
         /// <summary>
         /// Event raised when an item is updated - client code should consume this for consumption

@@ -36,6 +36,13 @@ namespace Swan.Api.Client.Lightstreamer.Subscriptions
 
         protected override void DoSubscribe()
         {
+            // The base DoSubscribe is not called, so the listener is made here.
+            if (ItemsSubscriptionTableListener == null)
+            {
+                ItemsSubscriptionTableListener = lsHandyTableListenerFactory.Get();
+                ItemsSubscriptionTableListener.UpdateRecieved += ItemsSubscriptionTableListenerOnUpdateRecieved;
+            }
+
             // The cast holds because GetTableInfo always builds an ExtendedTableInfo for this
             // class.
             _itemsSubscribedTableKeys = clientConnection.Subscribe((ExtendedTableInfo)TableInfo, ItemsSubscriptionTableListener);
