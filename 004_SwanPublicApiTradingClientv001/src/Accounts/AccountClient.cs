@@ -49,8 +49,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Accounts
                     // listener is removed or the client is disposed.
                     this.EnsureSubscribed();
                     var accountResourcesList = this._accountResourcesCollectionCache.Items;
-                    // Only the first cached item is returned.
-                    var result = accountResourcesList[0];
+                    // Only the first cached item is returned; an empty cache returns null.
+                    var result = accountResourcesList.Count > 0 ? accountResourcesList[0] : null;
 
                     return result;
                 }

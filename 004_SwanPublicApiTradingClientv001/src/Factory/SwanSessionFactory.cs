@@ -22,6 +22,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Factory
     using Swan.Public.Api.Trading.Client.v001.Session;
     using Swan.Public.Api.Trading.Client.v001.Trades;
     using Lightstreamer.KeyParsing;
+    using ISwanClientContext = Swan.Public.Api.Trading.Client.v001.ISwanClientContext;
 
     /// <summary>
     /// Creates sessions. All of them share one client context, built once here from the identifier,
@@ -49,7 +50,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Factory
                 synchronizationContext = SynchronizationContext.Current;
             }
 
-            _swanClientContext = new SwanClientContext(clientIdentifier, logging, loggingLevel, synchronizationContext);
+            _swanClientContext = new TradingClientContext(clientIdentifier, logging, loggingLevel, synchronizationContext);
             // Sets up performance reporting with the same logging passed to this factory.
             PerformanceReporter.Init(logging);
         }

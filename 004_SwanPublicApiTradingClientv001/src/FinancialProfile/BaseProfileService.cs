@@ -37,7 +37,7 @@ namespace Swan.Public.Api.Trading.Client.v001.FinancialProfile
 
 				// The first profile listing the market wins, and the default profile is used
 				// otherwise. A null default with an unlisted market throws here.
-				FinancialProfileDto profile = profiles.FirstOrDefault(p => p.MarketIDs.Contains(marketDto.Id)) ?? defaultProfile;
+				FinancialProfileDto profile = profiles.FirstOrDefault(p => p.MarketIDs != null && p.MarketIDs.Contains(marketDto.Id)) ?? defaultProfile;
 
 				// Sorting ascending by LowerLimit lets the band lookup take the last band whose
 				// limit is reached.

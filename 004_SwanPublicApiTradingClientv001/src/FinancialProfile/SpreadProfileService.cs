@@ -31,7 +31,7 @@ namespace Swan.Public.Api.Trading.Client.v001.FinancialProfile
 					// mid 100, and 2% of that is 2, so the result is 1.
 					adjustment = ((prices.Bid + prices.Ask) / 2) * (adjustment / 100) / 2;
 					break;
-				case UnitType.Points:
+				case UnitType.Point:
 					adjustment = adjustment * marketDto.BetPer / 2;
 					break;
 				default:

@@ -173,7 +173,7 @@ namespace Swan.Public.Api.Trading.Client.v001.MarketLists
 						EnsureMarketsPopulated();
 
 						// The subscription covers only the markets loaded at this point.
-						var marketIds = Markets.Select(m => m.Id).ToArray();
+						var marketIds = Markets.Select(m => (long)m.Id).ToArray();
 
 						_marketListItemsSubscription =
 							SubscriptionCache.GetSubscription<IMarketListItemsSubscription>(marketIds);

@@ -66,7 +66,7 @@ namespace Swan.Public.Api.Trading.Client.v001.MarketLists
         public List<IMarketList> GetMarketGroups()
         {
             // These type filters walk only the top-level lists, not their children.
-            var enumerable = this.Where(ml => ml.Id.Type == MarketListType.Group);
+            var enumerable = this.Where(ml => ml.Id.Type == MarketListType.MarketGroup);
             return enumerable.ToList();
         }
         public List<IMarketList> GetSystemWatchlists()

@@ -2,6 +2,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Markets
 {
     using System;
 
+    using Swan.Public.Api.Trading.Client.v001.Subscriptions.Market;
+
     internal partial class MarketClient : IDisposable, IEquatable<MarketClient>
     {
         private bool _isDisposed;

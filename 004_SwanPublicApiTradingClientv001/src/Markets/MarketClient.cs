@@ -61,7 +61,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Markets
             {
                 CurrencyDto result = _swanClientContext.BaseCurrency;
 
-                if (this.MarketType == ProductType.Cfd)
+                if (this.MarketType == ProductType.CFD)
                     result = _swanClientContext.Configuration.Currencies[this.CurrencyId];
 
                 return result;

@@ -8,7 +8,6 @@ using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic;
 using Swan.Public.Api.Trading.Client.v001.Subscriptions;
 using Swan.Public.Api.Trading.Model.v001.Booking;
-using Swan.Public.Api.Trading.Model.v001.TradingAccount;
 
 namespace Swan.Public.Api.Trading.Client.v001.Orders
 {

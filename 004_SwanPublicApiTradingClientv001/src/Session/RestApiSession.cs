@@ -17,6 +17,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Session
     using System.Globalization;
     using System.Linq;
     using System.Security;
+    using ISwanClientContext = Swan.Public.Api.Trading.Client.v001.ISwanClientContext;
 
     internal class RestApiSession : RestClient, IRestApiSession
     {
@@ -60,13 +61,9 @@ namespace Swan.Public.Api.Trading.Client.v001.Session
 
         private void LightstreamerManagerOnDisconnected(object sender, LsClientDisconnectedEventArgs eventArgs)
         {
-            // Only exhausted reconnection attempts count as Offline. Any other disconnection is
-            // reported as Reconnecting, because the manager may still raise Reconnected.
-            ConnectionState connectionState = eventArgs.DisconnectionState == LsClientDisconnectionState.MaximumReconnectionAttemptsReached
-                ? ConnectionState.Offline
-                : ConnectionState.Reconnecting;
-
-            OnConnectionStateChanged(connectionState);
+            // Every disconnection, recoverable or not, is reported as Disconnected; the manager
+            // raises Reconnected (reported as Connected) if the connection comes back.
+            OnConnectionStateChanged(ConnectionState.Disconnected);
         }
 
         public ILightstreamerManager LightstreamerManager { get; private set; }
@@ -181,7 +178,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Session
 
             foreach (var sessionErrorBatch in sessionErrorBatches)
             {
-                var url = new Uri(string.Format("{0}/Errors", _configuration.BaseUri));
+                var url = new Uri(_configuration.BaseUri, "Errors");
                 // A null trading account means the batch is sent without the trading account
                 // headers.
                 Post<string>(url, sessionErrorBatch, null);
@@ -358,7 +355,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Session
             {
                 lock (_instanceLocker)
                 {
-                    RestAuthenticationClient authenticationClient = client.RestAuthenticationClient;
+                    IRestAuthenticationClient authenticationClient = client.RestAuthenticationClient;
 
                     TradingAccountDto tradingAccount = authenticationClient.TradingAccount;
                     if (_swanClients.ContainsKey(tradingAccount))
@@ -421,7 +418,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Session
             var headers = new Dictionary<string, string>
                           {
                               {"X-API-Client-Identifier", _swanClientContext.ClientIdentifier},
-                              {"X-API-Version", ApiVersion.V001.ToString()}
+                              {"X-API-Version", ApiVersion.v001.ToString()}
                           };
 
             // The Authorization header is only added once a login has set Authentication. The

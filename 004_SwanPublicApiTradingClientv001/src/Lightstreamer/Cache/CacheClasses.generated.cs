@@ -1,42 +1,21 @@
 #pragma warning disable 1591
 using System;
 using System.Linq;
-using Swan.Common;
 using Swan.Api.Model;
-using Swan.Api.Model.Constants;
 using Swan.Api.Client;
 using Swan.Api.Client.Extensions;
 using Swan.Api.Client.Lightstreamer;
 using Lightstreamer.DotNet.Client;
-using Swan.Api.Client.Errors;
 using Swan.Api.Client.Lightstreamer.Deserializers;
-using Swan.Api.Client.Lightstreamer.Policy;
 using Swan.Api.Client.Lightstreamer.Subscriptions;
 using Swan.Public.Api.Trading.Client.v001.Authentication;
 using Swan.Public.Api.Trading.Client.v001;
-using Swan.Public.Api.Trading.Client.v001.Settings;
-using Swan.Public.Api.Trading.Client.v001.Network;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Subscriptions;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers;
-using Swan.Public.Api.Trading.Client.v001.Errors;
 using Swan.Public.Api.Trading.Model.v001;
-using Swan.Public.Api.Trading.Model.v001.Common;
-using Swan.Public.Api.Trading.Model.v001.Pricing;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Common;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Fx;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Streaming;
 using Swan.Public.Api.Trading.Model.v001.Booking;
-using Swan.Public.Api.Trading.Model.v001.Booking.Common;
-using Swan.Public.Api.Trading.Model.v001.Booking.Streaming;
-using Swan.Public.Api.Trading.Model.v001.Booking.History;
-using Swan.Public.Api.Trading.Model.v001.Account;
-using Swan.Public.Api.Trading.Model.v001.Account.Common;
-using Swan.Public.Api.Trading.Model.v001.Account.Streaming;
-using Swan.Public.Api.Trading.Model.v001.General;
-using Swan.Public.Api.Trading.Model.v001.Funding;
-using Swan.Public.Api.Trading.Model.v001.Funding.History;
 
 namespace  Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache
 {

@@ -14,6 +14,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache
     using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers;
     using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Subscriptions;
     using Swan.Public.Api.Trading.Model.v001;
+    using ISwanClientContext = Swan.Public.Api.Trading.Client.v001.ISwanClientContext;
 
     /// <summary>
     /// Keeps summaries for a fixed list of market ids, keyed by Id. The group id passed to the base

@@ -10,6 +10,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache
     using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers;
     using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Subscriptions;
     using Swan.Public.Api.Trading.Model.v001;
+    using ISwanClientContext = Swan.Public.Api.Trading.Client.v001.ISwanClientContext;
 
     /// <summary>
     /// Keeps the markets of one group, keyed by market Id. REST snapshots come from snapshotUri and

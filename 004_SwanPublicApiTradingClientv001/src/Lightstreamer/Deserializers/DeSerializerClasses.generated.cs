@@ -5,21 +5,7 @@ using Lightstreamer.DotNet.Client;
 using Swan.Api.Client.Lightstreamer;
 using Swan.Api.Client.Lightstreamer.Deserializers;
 using Swan.Public.Api.Trading.Model.v001;
-using Swan.Public.Api.Trading.Model.v001.Common;
-using Swan.Public.Api.Trading.Model.v001.Pricing;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Common;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Fx;
-using Swan.Public.Api.Trading.Model.v001.Pricing.Streaming;
 using Swan.Public.Api.Trading.Model.v001.Booking;
-using Swan.Public.Api.Trading.Model.v001.Booking.Common;
-using Swan.Public.Api.Trading.Model.v001.Booking.Streaming;
-using Swan.Public.Api.Trading.Model.v001.Booking.History;
-using Swan.Public.Api.Trading.Model.v001.Account;
-using Swan.Public.Api.Trading.Model.v001.Account.Common;
-using Swan.Public.Api.Trading.Model.v001.Account.Streaming;
-using Swan.Public.Api.Trading.Model.v001.General;
-using Swan.Public.Api.Trading.Model.v001.Funding;
-using Swan.Public.Api.Trading.Model.v001.Funding.History;
 
 namespace  Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
 {

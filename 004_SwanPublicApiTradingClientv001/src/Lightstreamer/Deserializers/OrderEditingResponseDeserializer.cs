@@ -4,7 +4,6 @@ using Lightstreamer.DotNet.Client;
 
 using Swan.Api.Client.Lightstreamer;
 using Swan.Api.Client.Lightstreamer.Deserializers;
-using Swan.Api.Model.v001.Lightstreamer;
 using Swan.Public.Api.Trading.Model.v001.Booking;
 
 namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers

@@ -3,7 +3,6 @@ using Swan.Api.Client.Lightstreamer;
 using Swan.Public.Api.Trading.Client.v001.Authentication;
 using Swan.Public.Api.Trading.Client.v001.Subscriptions.Order;
 using Swan.Public.Api.Trading.Model.v000;
-using Swan.Public.Api.Trading.Model.v000.Subscriptions.LinkedOrder;
 
 namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.LinkedOrder
 {       

@@ -1,6 +1,5 @@
 using Swan.Api.Client.Lightstreamer;
 using Swan.Public.Api.Trading.Client.v001.Authentication;
-using Swan.Public.Api.Trading.Model.v000.Subscriptions.LinkedOrder;
 
 namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.LinkedOrder
 {

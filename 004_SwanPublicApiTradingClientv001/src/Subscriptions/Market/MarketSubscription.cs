@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using JetBrains.Annotations;
 using Swan.Api.Client.Lightstreamer;
 using Swan.Public.Api.Trading.Client.v001.Authentication;
 using Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache;

@@ -9,7 +9,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.MarketList
     /// <summary>
     /// Subscription for all markets in one market list, keyed by its list identifier.
     /// </summary>
-    internal class MarketListSubscription : MarketListSubscriptionBase
+    internal class MarketListSubscription : MarketListSubscriptionBase, IMarketListSubscription
     {
         private readonly MarketListIdDto _marketListId;
 

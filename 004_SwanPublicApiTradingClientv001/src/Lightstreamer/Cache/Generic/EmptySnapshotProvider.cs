@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Swan.Api.Client.Lightstreamer.Cache;
 using Swan.Api.Model;
 
 namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic
