@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Windows.Input;
-using Android.Media.Audiofx;
-using Android.Renderscripts;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;

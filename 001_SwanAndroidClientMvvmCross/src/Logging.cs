@@ -29,7 +29,7 @@ namespace Swan.Android.Client.MvvmCross
 				case LoggingLevel.Debug:
 					global::Android.Util.Log.Debug(tag, message);
 					break;
-				case LoggingLevel.Info:
+				case LoggingLevel.Information:
 					global::Android.Util.Log.Info(tag, message);
 					break;
 				case LoggingLevel.Warning:
@@ -38,8 +38,8 @@ namespace Swan.Android.Client.MvvmCross
 				case LoggingLevel.Error:
 					global::Android.Util.Log.Error(tag, message);
 					break;
-				case LoggingLevel.Critical:
-					// Critical maps to Wtf, Android's most severe level.
+				case LoggingLevel.Fatal:
+					// Fatal maps to Wtf, Android's most severe level.
 					global::Android.Util.Log.Wtf(tag, message);
 					break;
 			}

@@ -335,6 +335,45 @@ namespace Swan.Android.Client.MvvmCross {
 			// aapt resource value: 0x7f020026
 			public const int social_person = 2130837542;
 			
+			// aapt resource value: 0x7f020027
+			public const int status_ok_dark = 2130837543;
+			
+			// aapt resource value: 0x7f020028
+			public const int status_maintenancewarning_dark = 2130837544;
+			
+			// aapt resource value: 0x7f020029
+			public const int status_ExclusionOverlay_dark = 2130837545;
+			
+			// aapt resource value: 0x7f02002a
+			public const int status_alert_dark = 2130837546;
+			
+			// aapt resource value: 0x7f02002b
+			public const int buys_dark = 2130837547;
+			
+			// aapt resource value: 0x7f02002c
+			public const int account_data_dark = 2130837548;
+			
+			// aapt resource value: 0x7f02002d
+			public const int share_dark = 2130837549;
+			
+			// aapt resource value: 0x7f02002e
+			public const int edit_dark = 2130837550;
+			
+			// aapt resource value: 0x7f02002f
+			public const int delete_dark = 2130837551;
+			
+			// aapt resource value: 0x7f020030
+			public const int time_series_dark = 2130837552;
+			
+			// aapt resource value: 0x7f020031
+			public const int newspaper_dark = 2130837553;
+			
+			// aapt resource value: 0x7f020032
+			public const int new_info_dark = 2130837554;
+			
+			// aapt resource value: 0x7f020033
+			public const int alert_dark = 2130837555;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -606,6 +645,24 @@ namespace Swan.Android.Client.MvvmCross {
 			// aapt resource value: 0x7f060010
 			public const int trailingStepEditText = 2131099664;
 			
+			// aapt resource value: 0x7f060057
+			public const int newDeal = 2131099735;
+			
+			// aapt resource value: 0x7f060058
+			public const int newWorkingOrder = 2131099736;
+			
+			// aapt resource value: 0x7f060059
+			public const int history = 2131099737;
+			
+			// aapt resource value: 0x7f06005a
+			public const int share = 2131099738;
+			
+			// aapt resource value: 0x7f06005b
+			public const int favoriteMarket = 2131099739;
+			
+			// aapt resource value: 0x7f06005c
+			public const int newsHeadline = 2131099740;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -766,6 +823,9 @@ namespace Swan.Android.Client.MvvmCross {
 			
 			// aapt resource value: 0x7f03002d
 			public const int TradingView = 2130903085;
+			
+			// aapt resource value: 0x7f03002e
+			public const int DropDownItem_SimpleDropDownItem1Line = 2130903086;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

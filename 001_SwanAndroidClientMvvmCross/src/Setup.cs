@@ -58,7 +58,7 @@ namespace Swan.Android.Client.MvvmCross
             {
                 var assemblies = base.ValueConverterAssemblies;
                 assemblies.Add(typeof (MvxLanguageConverter).Assembly);
-                assemblies.Add(typeof(AndroidMenuItemOptionImageValueConverter).Assembly);
+                assemblies.Add(typeof(TradeButtonTextValueConverter).Assembly);
                 return assemblies;
             }
         }

@@ -22,7 +22,7 @@ namespace Swan.Android.Client.MvvmCross.BroadcastReceivers
 
 		/// <summary>
 		/// No active network, or one that is neither connected nor connecting, counts as
-		/// Disconnected; any non-Wifi type maps to Connected.
+		/// Disconnected; any non-Wifi type maps to ConnectedMobileData.
 		/// </summary>
 		public NetworkState GetCurrentNetworkState(ConnectivityManager connectivityManager)
 		{
@@ -31,8 +31,8 @@ namespace Swan.Android.Client.MvvmCross.BroadcastReceivers
 			if (activeNetworkInfo != null && activeNetworkInfo.IsConnectedOrConnecting)
 			{
 				networkState = activeNetworkInfo.Type == ConnectivityType.Wifi
-					? NetworkState.WifiConnection
-					: NetworkState.Connected;
+					? NetworkState.ConnectedWifi
+					: NetworkState.ConnectedMobileData;
 			}
 
 			return networkState;

@@ -78,7 +78,7 @@ namespace Swan.Android.Client.MvvmCross.Controls
 
         private void AnimateFlash()
         {
-            if (direction == PriceDirection.NotChanged)
+            if (direction == PriceDirection.None)
                 return;
 
             if (direction == PriceDirection.Up)

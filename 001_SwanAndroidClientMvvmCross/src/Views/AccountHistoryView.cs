@@ -9,7 +9,7 @@ namespace Swan.Android.Client.MvvmCross.Views
     [Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait)]
     public class AccountHistoryView : ViewBase
     {
-        public AccountHistoryView() : base(Resource.Layout.AccountHistory)
+        public AccountHistoryView() : base(Resource.Layout.AccountHistoryView)
         {
         }
     }

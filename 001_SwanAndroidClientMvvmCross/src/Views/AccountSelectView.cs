@@ -9,7 +9,7 @@ namespace Swan.Android.Client.MvvmCross.Views
     [Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait, NoHistory = true)]
     public class AccountSelectView : ViewBase
     {
-      public AccountSelectView() : base(Resource.Layout.AccountSelect, true)
+      public AccountSelectView() : base(Resource.Layout.AccountSelectView, true)
       {
       }
     }

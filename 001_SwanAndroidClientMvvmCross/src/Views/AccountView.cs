@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
     [Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait)]
     public class AccountView : ViewBase
     {
-        public AccountView() : base(Resource.Layout.Account)
+        public AccountView() : base(Resource.Layout.AccountView)
         {
         }
     }

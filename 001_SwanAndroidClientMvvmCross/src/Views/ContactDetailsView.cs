@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
     [Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait, NoHistory=true)]
     public class ContactDetailsView : ViewBase
     {
-        public ContactDetailsView() : base(Resource.Layout.ContactDetails)
+        public ContactDetailsView() : base(Resource.Layout.ContactDetailsView)
         {
         }
     }

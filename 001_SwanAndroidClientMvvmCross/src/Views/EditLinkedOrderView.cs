@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// Uses the trading menu without the expiry date picker of the order booking views.
 		/// </summary>
 		public EditLinkedOrderView()
-			: base(Resource.Layout.View_EditLinkedOrderView, true)
+			: base(Resource.Layout.EditLinkedOrderView, true)
 		{ }
 	}
 }

@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// Uses the expiry picker from OrderBookingRequestViewBase.
 		/// </summary>
 		public EditOrderView()
-			: base(Resource.Layout.View_EditOrderView)
+			: base(Resource.Layout.EditOrderView)
 		{ }
 	}
 }

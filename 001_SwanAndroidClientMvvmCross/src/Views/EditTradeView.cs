@@ -13,7 +13,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// <summary>
 		/// useTradingMenu is left at its default of true.
 		/// </summary>
-		public EditTradeView() : base(Resource.Layout.View_EditTradeView)
+		public EditTradeView() : base(Resource.Layout.EditTradeView)
 		{
 		}
 	}

@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// Uses the trading menu without the expiry picker.
 		/// </summary>
 		public LinkedOrderBookingRequestView()
-			: base(Resource.Layout.View_LinkedOrderBookingRequestView, true)
+			: base(Resource.Layout.LinkedOrderBookingRequestView, true)
 		{ }
 	}
 }

@@ -18,7 +18,7 @@ namespace Swan.Android.Client.MvvmCross.Views
     [Activity (Theme="@style/SwanDefaultTheme", ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait, NoHistory = true)]
     public class LoginView : ViewBase
     {
-        public LoginView() : base(Resource.Layout.Login, true)
+        public LoginView() : base(Resource.Layout.LoginView, true)
         {
         }
 
@@ -46,7 +46,7 @@ namespace Swan.Android.Client.MvvmCross.Views
             var imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
             // Hides the keyboard using the username field's window token, so the layout must
             // contain that id.
-            imm.HideSoftInputFromWindow(Window.FindViewById<TextView>(Resource.Id.username).WindowToken, 0);
+            imm.HideSoftInputFromWindow(Window.FindViewById<TextView>(Resource.Id.loginUsername).WindowToken, 0);
         }
 
         private void OnLoginError(LoginErrorMessage loginErrorMessage)

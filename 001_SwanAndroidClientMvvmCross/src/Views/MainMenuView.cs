@@ -12,7 +12,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class MainMenuView : ViewBase
 	{
 		public MainMenuView()
-			: base(Resource.Layout.View_MainMenuView, true)
+			: base(Resource.Layout.MainMenuView, true)
 		{ }
 
 		protected override void OnStart()
@@ -26,8 +26,8 @@ namespace Swan.Android.Client.MvvmCross.Views
 		}
 
 		/// <summary>
-		/// Logout confirmation; the user's answer goes back through the messenger as Confirm or
-		/// Decline.
+		/// Logout confirmation; the user's answer goes back through the messenger as Yes or
+		/// No.
 		/// </summary>
 		private void OnConfirmationRequestMessageRecieved(ConfirmationRequestMessage message)
 		{
@@ -36,12 +36,12 @@ namespace Swan.Android.Client.MvvmCross.Views
 
 			alertDialogBuilder.SetPositiveButton("Logout", (s, e) =>
 			{
-				SendConfirmationResponse(ConfirmationResponseMessage.ConfirmationResponse.Confirm);
+				SendConfirmationResponse(ConfirmationResponseMessage.ConfirmationResponse.Yes);
 			});
 
 			alertDialogBuilder.SetNegativeButton("Cancel", (s, e) =>
 			{
-				SendConfirmationResponse(ConfirmationResponseMessage.ConfirmationResponse.Decline);
+				SendConfirmationResponse(ConfirmationResponseMessage.ConfirmationResponse.No);
 			});
 
 			// Show builds its own dialog, so this Create result is not the one displayed.

@@ -12,7 +12,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// locked to portrait.
 		/// </summary>
 		public MarketChartView()
-			: base(Resource.Layout.View_MarketChartView, false)
+			: base(Resource.Layout.MarketChartView, false)
 		{ }
 	}
 }

@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class MarketInfoView : ViewBase
 	{
 		public MarketInfoView()
-			: base(Resource.Layout.View_MarketInfoView, false)
+			: base(Resource.Layout.MarketInfoView, false)
 		{ }
 	}
 }

@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class MarketListView : ViewBase
 	{
 		public MarketListView()
-			: base(Resource.Layout.View_MarketListView, false)
+			: base(Resource.Layout.MarketListView, false)
 		{ }
 	}
 }

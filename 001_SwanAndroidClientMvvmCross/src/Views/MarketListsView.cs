@@ -19,7 +19,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		private ArrayAdapter<MarketSearchResultDto> marketsAutoCompleteAdapter;
 
 		public MarketListsView()
-			: base(Resource.Layout.View_MarketsListView, false)
+			: base(Resource.Layout.MarketListsView, false)
 		{ }
 
 		protected override void OnStart()
@@ -52,7 +52,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// </summary>
 		private void OnMarketSearchResultsMessageReceived(MarketSearchResultsMessage marketSearchResultsMessage)
 		{
-			marketsAutoComplete = FindViewById<AutoCompleteTextView>(Resource.Id.MarketsAutoComplete);
+			marketsAutoComplete = FindViewById<AutoCompleteTextView>(Resource.Id.marketsAutoComplete);
 			marketsAutoComplete.Text = String.Empty;
 
 			marketsAutoCompleteAdapter = new ArrayAdapter<MarketSearchResultDto>(this,

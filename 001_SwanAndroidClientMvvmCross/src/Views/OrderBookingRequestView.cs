@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class OrderBookingRequestView : OrderBookingRequestViewBase
 	{
 		public OrderBookingRequestView()
-			: base(Resource.Layout.View_OrderBookingRequestView)
+			: base(Resource.Layout.OrderBookingRequestView)
 		{ }
 	}
 }

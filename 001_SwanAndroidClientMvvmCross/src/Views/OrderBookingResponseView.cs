@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class OrderBookingResponseView : ViewBase
 	{
 		public OrderBookingResponseView()
-			: base(Resource.Layout.View_OrderBookingResponseView, false)
+			: base(Resource.Layout.OrderBookingResponseView, false)
 		{ }
 	}
 }

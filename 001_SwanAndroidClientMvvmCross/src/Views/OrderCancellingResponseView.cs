@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class OrderCancellingResponseView : ViewBase
 	{
 		public OrderCancellingResponseView()
-			: base(Resource.Layout.View_OrderCancellingResponseView, false)
+			: base(Resource.Layout.OrderCancellingResponseView, false)
 		{ }
 	}
 }

@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class OrderEditingResponseView : ViewBase
 	{
 		public OrderEditingResponseView()
-			: base(Resource.Layout.View_OrderEditingResponseView, false)
+			: base(Resource.Layout.OrderEditingResponseView, false)
 		{ }
 	}
 }

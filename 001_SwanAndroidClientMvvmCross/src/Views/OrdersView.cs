@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class OrdersView : ViewBase
 	{
 		public OrdersView()
-			: base(Resource.Layout.view_orderbookings, false)
+			: base(Resource.Layout.OrdersView, false)
 		{ }
 	}
 }

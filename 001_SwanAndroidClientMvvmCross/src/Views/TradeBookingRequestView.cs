@@ -7,7 +7,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	[Activity(Theme = "@style/SwanDefaultTheme", ScreenOrientation = ScreenOrientation.Portrait)]
 	public class TradeBookingRequestView : TradingViewBase
 	{
-		public TradeBookingRequestView() : base(Resource.Layout.View_TradeBookingRequestView, true)
+		public TradeBookingRequestView() : base(Resource.Layout.TradeBookingRequestView, true)
 		{
 		}
 	}

@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class TradeBookingResponseView : ViewBase
 	{
 		public TradeBookingResponseView()
-			: base(Resource.Layout.View_TradeBookingResponseView, false)
+			: base(Resource.Layout.TradeBookingResponseView, false)
 		{ }
 	}
 }

@@ -8,7 +8,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 	public class TradesView : ViewBase
 	{
 		public TradesView()
-			: base(Resource.Layout.View_TradesView, false)
+			: base(Resource.Layout.TradesView, false)
 		{ }
 	}
 }

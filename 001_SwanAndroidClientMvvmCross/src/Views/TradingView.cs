@@ -11,7 +11,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 		/// The main trading screen turns off the trading menu and takes the base menu.
 		/// </summary>
 		public TradingView()
-			: base(Resource.Layout.View_MainTradingView, false)
+			: base(Resource.Layout.TradingView, false)
 		{ }
 	}
 }

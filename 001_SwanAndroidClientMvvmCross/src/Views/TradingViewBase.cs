@@ -25,7 +25,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 			// supplies.
 			if (_useTradingMenu)
 			{
-				MenuInflater.Inflate(Resource.Menu.TradingViewMenu, menu);
+				MenuInflater.Inflate(Resource.Menu.TradingMenu, menu);
 				// Menu titles from the resource are replaced by OverrideMenuText before the menu
 				// is returned.
 				OverrideMenuText(menu);

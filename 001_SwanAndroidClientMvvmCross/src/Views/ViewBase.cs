@@ -148,7 +148,7 @@ namespace Swan.Android.Client.MvvmCross.Views
             var lv = FindViewById<ListView>(Resource.Id.listView);
             if (lv != null)
             {
-                lv.EmptyView = FindViewById(Resource.Id.emptyView);
+                lv.EmptyView = FindViewById(Resource.Id.emptyElement);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 
         private void PublishUnhandledException(Exception ex)
         {
-            var msg = new UnhandledExceptionMessage(this, ViewModel, ex);
+            var msg = new UnhandledExceptionMessage(this, ViewModel, ex, string.Empty);
             MvxMessenger.Publish(msg);
         }
 
@@ -380,7 +380,7 @@ namespace Swan.Android.Client.MvvmCross.Views
             // Returning false means no options menu is shown.
             if (noMenu) return false;
 
-            MenuInflater.Inflate(Resource.Menu.dashboard_context, menu);
+            MenuInflater.Inflate(Resource.Menu.MainMenu, menu);
             OverrideMenuText(menu);
             return true;
         }
@@ -413,19 +413,16 @@ namespace Swan.Android.Client.MvvmCross.Views
             switch (item.ItemId)
             {
                 case Resource.Id.newDeal:
-                    menuItemOption = MenuItemOption.CreateDeal;
+                    menuItemOption = MenuItemOption.TradeBooking;
                     break;
                 case Resource.Id.newWorkingOrder:
-                    menuItemOption = MenuItemOption.CreateWorkingOrder;
+                    menuItemOption = MenuItemOption.OrderBooking;
                     break;
                 case Resource.Id.history:
-                    menuItemOption = MenuItemOption.History;
-                    break;
-                case Resource.Id.share:
-                    menuItemOption = MenuItemOption.Share;
+                    menuItemOption = MenuItemOption.AccountHistory;
                     break;
                 case Resource.Id.favoriteMarket:
-                    menuItemOption = MenuItemOption.Favourite;
+                    menuItemOption = MenuItemOption.AddToWatchlist;
                     break;
                 // News publishes its own message and leaves menuItemOption null, so this method
                 // returns false for it.

@@ -54,14 +54,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
 
         private void CheckGuaranteedOrders()
         {
-            // Always forces guaranteed on, but the next check can turn it off again, so NotAllowed
+            // Always forces guaranteed on, but the next check can turn it off again, so Never
             // or a market without guaranteed orders wins over Always.
             var riskType = _data.LimitedRiskSettingsViewModel.LimitedRiskType;
             if (riskType == LimitedRiskType.Always)
             {
                 ContingentIsGuaranteed = true;
             }
-            if (!_data.MarketViewModel.AllowGuaranteedOrders || riskType == LimitedRiskType.NotAllowed)
+            if (!_data.MarketViewModel.AllowGuaranteedOrders || riskType == LimitedRiskType.Never)
             {
                 ContingentIsGuaranteed = false;
             }
@@ -90,12 +90,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
         {
             get
             {
-                // The user may only toggle guaranteed under OnlyWithDefault; under Always or
-                // NotAllowed the value is fixed by CheckGuaranteedOrders.
+                // The user may only toggle guaranteed under Optional; under Always or
+                // Never the value is fixed by CheckGuaranteedOrders.
                 return _data.MarketViewModel != null &&
                        _data.MarketViewModel.CanBookTrade &&
                        _data.MarketViewModel.AllowGuaranteedOrders &&
-                       _data.LimitedRiskSettingsViewModel.LimitedRiskType == LimitedRiskType.OnlyWithDefault;
+                       _data.LimitedRiskSettingsViewModel.LimitedRiskType == LimitedRiskType.Optional;
             }
         }
 

@@ -75,9 +75,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
                 // is forced off.
                 IsGuaranteed = OrderTypeIsNullOrStop;
             }
-            // Runs after the Always branch so NotAllowed or a market without guaranteed orders
+            // Runs after the Always branch so Never or a market without guaranteed orders
             // overrides it.
-            if (!_data.MarketViewModel.AllowGuaranteedOrders || riskType == LimitedRiskType.NotAllowed)
+            if (!_data.MarketViewModel.AllowGuaranteedOrders || riskType == LimitedRiskType.Never)
             {
                 IsGuaranteed = false;
             }
@@ -159,7 +159,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
         {
             get
             {
-                // User-toggleable only under OnlyWithDefault, and never while trailing or after
+                // User-toggleable only under Optional, and never while trailing or after
                 // the order was already guaranteed.
                 return _data.MarketViewModel != null &&
                        _data.MarketViewModel.CanBookTrade &&
@@ -167,7 +167,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
                        OrderTypeIsNullOrStop &&
                        !WasGuaranteed &&
                        !IsTrailing &&
-                       _data.LimitedRiskSettingsViewModel.LimitedRiskType == LimitedRiskType.OnlyWithDefault;
+                       _data.LimitedRiskSettingsViewModel.LimitedRiskType == LimitedRiskType.Optional;
             }
         }
 

@@ -12,13 +12,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Extensions
         {
             JsConfig.IncludeNullValues          = true;
             JsConfig.ThrowOnDeserializationError = true;
-            JsConfig.DateHandler                = JsonDateHandler.ISO8601;
+            JsConfig.DateHandler                = DateHandler.ISO8601;
             JsConfig.TreatEnumAsInteger         = true;
         }
 
         public static string ToJson(this object value)
         {
-            return StringExtensions.ToJson<object>(value);
+            return ServiceStack.StringExtensions.ToJson<object>(value);
         }
 
         public static T FromJson<T>(this string json)
@@ -29,7 +29,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Extensions
             {
                 json = null;
             }
-            return StringExtensions.FromJson<T>(json);
+            return ServiceStack.StringExtensions.FromJson<T>(json);
         }
     }
 }

@@ -8,12 +8,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Extensions
     public static class ProductTypeExtensions
     {
         /// <summary>
-        /// Any value other than Cfd maps to the spread betting option, including values added to
+        /// Any value other than CFD maps to the spread betting option, including values added to
         /// ProductType later.
         /// </summary>
         public static MenuItem<ProductType> ToMenuItem(this ProductType value, IMvxLanguageBinder textSource)
         {
-            var option = value == ProductType.Cfd ? MenuItemOption.Cfds : MenuItemOption.SpreadBetting;
+            var option = value == ProductType.CFD ? MenuItemOption.ProductTypeCfd : MenuItemOption.ProductTypeSpreadBet;
             // The menu text is looked up by the option's enum name, so renaming an option also
             // changes its localization key.
             var text = textSource.GetText(option.ToString());

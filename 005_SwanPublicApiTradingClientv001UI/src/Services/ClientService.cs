@@ -377,7 +377,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         {
             var type = typeof(AccountSelectViewModel);
 
-            var productType = ProductType.Unknown;
+            var productType = default(ProductType);
 
             // With exactly one product type it is selected automatically and account selection is
             // skipped; otherwise the selection screen is shown.
@@ -387,7 +387,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
                 type = typeof(MainMenuViewModel);
             }
 
-            if (productType != ProductType.Unknown)
+            if (productType != default(ProductType))
             {
                 ProductType = productType;
             }
@@ -408,7 +408,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
                 return productType;
             }
 
-            return ProductType.Unknown;
+            return default(ProductType);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         {
             // Depends on the enum order: only Critical and any level defined above it are
             // published; lower levels are dropped here.
-            if (loggingLevel >= LoggingLevel.Critical)
+            if (loggingLevel >= LoggingLevel.Fatal)
             {
                 var accountId = ClientInformationProvider.ClientIdentifier;
 

@@ -22,7 +22,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// </summary>
         protected void Log(string message, params object[] args)
         {
-            Logging.Log(GetType(), LoggingLevel.Info, message, args);
+            Logging.Log(GetType(), LoggingLevel.Information, message, args);
         }
         protected void Log(LoggingLevel loggingLevel, string message, params object[] args)
         {
@@ -34,7 +34,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// </summary>
         protected void Log(string message, Exception ex)
         {
-            Logging.Log(GetType(), LoggingLevel.Info, message, ex);
+            Logging.Log(GetType(), LoggingLevel.Information, message, ex);
         }
 
         protected void Log(LoggingLevel loggingLevel, string message, Exception ex)

@@ -1,7 +1,6 @@
 using Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking;
-using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Validation;
 using Cirrious.MvvmCross.Localization;
 using FluentValidation;
 
@@ -30,10 +29,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             // The helper's result is worked out again for the check and for each message argument:
             // order type, the localized operator name and the active boundary.
             RuleFor(vm => vm.EditableOrder.Level)
-                .Must((vm, level) => validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).IsValid).WithMessage(errorMessageProvider.GetText("LevelIsOnWrongSideOfPriceForType"), 
-                vm => vm.EditableOrder.OrderType,
-                vm => errorMessageProvider.GetText(validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).Operator.ToString()), 
-                vm => validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).ActiveBoundary);
+                .Must((vm, level) => validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).IsValid).WithMessage(vm => string.Format(errorMessageProvider.GetText("LevelIsOnWrongSideOfPriceForType"), 
+                vm.EditableOrder.OrderType,
+                errorMessageProvider.GetText(validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).Operator.ToString()), 
+                validationHelper.GetValidationResultForLinkedOrder(minNonGtdOrderDistanceSpreadFactor, vm).ActiveBoundary));
 
             // if trailing step is empty , we dont validate it can only be smaller than or equal to the stop distance
             RuleFor(vm => vm.EditableOrder.TrailingStep).NotEmpty().WithMessage(errorMessageProvider.GetText("TrailingStepEmpty")).When(vm => vm.IsTrailing);

@@ -97,11 +97,11 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             // view model.
             RuleFor(vm => vm.EditableOrder.Level)
                 .Must((vm, level) => validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).IsValid)
-                .WithMessage(
+                .WithMessage(vm => string.Format(
                     errorMessageProvider.GetText("LevelIsOnWrongSideOfPriceForType"),
-                    vm => errorMessageProvider.GetText(vm.EditableOrder.OrderType.ToString()),
-                    vm => errorMessageProvider.GetText(validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).Operator.ToString()),
-                    vm => validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).ActiveBoundary);
+                    errorMessageProvider.GetText(vm.EditableOrder.OrderType.ToString()),
+                    errorMessageProvider.GetText(validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).Operator.ToString()),
+                    validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).ActiveBoundary));
         }
     }
 }

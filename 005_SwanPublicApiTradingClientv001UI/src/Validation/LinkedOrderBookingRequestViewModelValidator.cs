@@ -62,10 +62,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             RuleFor(vm => vm.Level)
                 .Must((vm, level) => _validationHelper.GetValidationResultForLinkedOrder(minSpreadFactor, vm).IsValid)
                 .When(vm => vm.Level.HasValue)
-                .WithMessage(
+                .WithMessage(vm => string.Format(
                     errorMessageProvider.GetText("LevelInvalid"),
-                    vm => _validationHelper.GetValidationResultForLinkedOrder(minSpreadFactor, vm).LowBoundary,
-                    vm => _validationHelper.GetValidationResultForLinkedOrder(minSpreadFactor, vm).HighBoundary);
+                    _validationHelper.GetValidationResultForLinkedOrder(minSpreadFactor, vm).LowBoundary,
+                    _validationHelper.GetValidationResultForLinkedOrder(minSpreadFactor, vm).HighBoundary));
 
             // Trailing step validation
             RuleFor(vm => vm.TrailingStep)

@@ -51,7 +51,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
                         vm.MarketViewModel,
                         vm.ContingentIsGuaranteedStop,
                         minSpreadFactor,
-                        OrderMinimumDistanceCalculator.Opposite(vm.MarketBuySellViewModel.Direction)))
+                        OrderMinimumDistanceCalculator.Opposite(vm.MarketBuySellViewModel.Direction),
+                        null))
                 .When(vm => vm.MarketBuySellViewModel.Direction != TradeDirection.None)
                 .When(vm => !vm.ContingentIsGuaranteedStop)
                 .WithMessage(errorMessageProvider.GetText("StopDistanceTooSmall"));
@@ -100,9 +101,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
                     .GetValidationResultForStandaloneOrder(minSpreadFactor, vm)
                     .IsValid)
                 .When(vm => vm.Level.HasValue)
-                .WithMessage(errorMessageProvider.GetText("LevelCannotBeBetweenSpread"), 
-                vm => validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).LowBoundary,
-                vm => validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).HighBoundary);
+                .WithMessage(vm => string.Format(errorMessageProvider.GetText("LevelCannotBeBetweenSpread"), 
+                validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).LowBoundary,
+                validationHelper.GetValidationResultForStandaloneOrder(minSpreadFactor, vm).HighBoundary));
         }
 
 

@@ -49,13 +49,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
                 referencePrice = marketViewModel.Market.Price.Ask;
                 // When no order type is given, it is inferred from the side of the reference price
                 // the level is on; a level equal to Ask counts as a stop.
-                orderType = orderType ?? (level >= referencePrice ? OrderType.Stop : OrderType.TakeProfit);
+                orderType = orderType ?? (level >= referencePrice ? OrderType.Stop : OrderType.Limit);
             }
             else
             {
                 referencePrice = marketViewModel.Market.Price.Bid;
                 // For a sell, a level equal to Bid counts as a stop.
-                orderType = orderType ?? (level <= referencePrice ? OrderType.Stop : OrderType.TakeProfit);
+                orderType = orderType ?? (level <= referencePrice ? OrderType.Stop : OrderType.Limit);
             }
             
 
@@ -116,14 +116,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             if (direction == TradeDirection.Buy)
             {
                 referencePrice = marketViewModel.Market.Price.Ask;
-                orderType = orderType ?? (level >= referencePrice ? OrderType.Stop : OrderType.TakeProfit);
+                orderType = orderType ?? (level >= referencePrice ? OrderType.Stop : OrderType.Limit);
             }
             else
             {
                 referencePrice = marketViewModel.Market.Price.Bid;
                 // For a sell, a level equal to Bid counts as take profit here, unlike the
                 // linked-order path.
-                orderType = orderType ?? (level >= referencePrice ? OrderType.TakeProfit : OrderType.Stop);
+                orderType = orderType ?? (level >= referencePrice ? OrderType.Limit : OrderType.Stop);
             }
 
             var bvsOperator = GetOrderDirectionOperator(orderType.Value, direction);
@@ -203,12 +203,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             switch (orderDirection)
             {
                 case TradeDirection.Sell:
-                    return orderType == OrderType.TakeProfit
+                    return orderType == OrderType.Limit
                         ? OrderDirectionOperator.GreaterThan
                         : OrderDirectionOperator.LessThan;
 
                 case TradeDirection.Buy:
-                    return orderType == OrderType.TakeProfit
+                    return orderType == OrderType.Limit
                         ? OrderDirectionOperator.LessThan
                         : OrderDirectionOperator.GreaterThan;
 

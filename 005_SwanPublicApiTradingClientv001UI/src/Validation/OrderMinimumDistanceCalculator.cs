@@ -45,7 +45,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             TradeDirection orderDirection)
         {
             // Points are scaled by BetPer here, while the in-points path returns them unscaled.
-            if (vm.GuaranteedMinDistanceType == Model.v001.DistanceType.points)
+            if (vm.GuaranteedMinDistanceType == Model.v001.DistanceType.Points)
                 return Math.Round(vm.GuaranteedMinDistance*vm.BetPer, vm.DecimalPlaces, MidpointRounding.AwayFromZero);
 
             return orderDirection == TradeDirection.Buy
@@ -58,7 +58,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
         private static decimal GetMinimumGuarantedOrderDistanceInPoints(MarketViewModel vm,
             TradeDirection orderDirection, decimal? level)
         {
-            if (vm.GuaranteedMinDistanceType == Model.v001.DistanceType.points)
+            if (vm.GuaranteedMinDistanceType == Model.v001.DistanceType.Points)
                 return vm.GuaranteedMinDistance;
 
             // An explicit standalone level takes the place of the live price; a buy order measures

@@ -49,7 +49,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             // Non-GTD
             this.RuleFor(vm => vm.StopDistance)
                 .GreaterThanOrEqualTo(vm => OrderMinimumDistanceCalculator.CalculateMinStopDistance(
-                    vm.MarketViewModel, vm.IsGuaranteedStop, minNonGtdOrderDistanceSpreadFactor, vm.MarketBuySellViewModel.Direction.Opposite()))
+                    vm.MarketViewModel, vm.IsGuaranteedStop, minNonGtdOrderDistanceSpreadFactor, OrderMinimumDistanceCalculator.Opposite(vm.MarketBuySellViewModel.Direction), null))
                 .When(vm => vm.MarketBuySellViewModel.Direction != TradeDirection.None)
                 .When(vm => !vm.IsGuaranteedStop)
                 .WithMessage(errorMessageProvider.GetText("StopDistanceTooSmall"));
@@ -57,7 +57,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             // GTD
             this.RuleFor(vm => vm.StopDistance)
                 .GreaterThanOrEqualTo(vm => OrderMinimumDistanceCalculator.CalculateMinStopDistance(
-                    vm.MarketViewModel, vm.IsGuaranteedStop, minNonGtdOrderDistanceSpreadFactor, vm.MarketBuySellViewModel.Direction.Opposite()))
+                    vm.MarketViewModel, vm.IsGuaranteedStop, minNonGtdOrderDistanceSpreadFactor, OrderMinimumDistanceCalculator.Opposite(vm.MarketBuySellViewModel.Direction), null))
                 .When(vm => vm.MarketBuySellViewModel.Direction != TradeDirection.None)
                 .When(vm => vm.IsGuaranteedStop)
                 .WithMessage(errorMessageProvider.GetText("GuaranteedStopDistanceTooSmall"));

@@ -12,7 +12,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
         /// </summary>
         protected override string Convert(DirectionalValueViewModel value, Type targetType, object parameter, CultureInfo culture)
         {
-            return TextService.SharedTextSource.GetText(parameter.ToString(), value.Value);
+            return string.Format(TextService.SharedTextSource.GetText(parameter.ToString()), value.Value);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
 
     /// <summary>
     /// Converts an <see cref="OrderStatus"/> to <see cref="MvxVisibility.Visible"/>, if the value is 
-    /// <see cref="OrderStatus.Failed"/>. Otherwise it returns <see cref="MvxVisibility.Collapsed"/>. 
+    /// <see cref="OrderStatus.Cancelled"/>. Otherwise it returns <see cref="MvxVisibility.Collapsed"/>. 
     /// </summary>
     public class OrderStatusIconVisibilityValueConverter : EnumVisibilityValueConverter<OrderStatus>
     {
@@ -22,9 +22,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
         /// </returns>
         protected override MvxVisibility Convert(OrderStatus value, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Only Failed shows the icon; add further statuses to this list to make them visible
+            // Only Cancelled shows the icon; add further statuses to this list to make them visible
             // too. The list is rebuilt on every conversion.
-            IList<OrderStatus> visibleValues = new List<OrderStatus> { OrderStatus.Failed };
+            IList<OrderStatus> visibleValues = new List<OrderStatus> { OrderStatus.Cancelled };
             // Delegates to the base class overload, which returns Visible when the value is in the
             // list and Collapsed otherwise.
             return Convert(value, visibleValues);

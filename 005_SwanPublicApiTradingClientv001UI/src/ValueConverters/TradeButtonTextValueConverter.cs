@@ -10,9 +10,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
     {
         protected override string Convert(MarketBuySellViewModel value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Undefined gets the neutral PlaceTrade text, and any direction other than Buy falls
+            // None gets the neutral PlaceTrade text, and any direction other than Buy falls
             // to SellTrade.
-            return value.Direction == TradeDirection.Undefined
+            return value.Direction == TradeDirection.None
                        ? TextService.SharedTextSource.GetText("PlaceTrade")
                        : TextService.SharedTextSource.GetText(value.Direction == TradeDirection.Buy
                                                                   ? "BuyTrade"

@@ -10,9 +10,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
     {
         protected override MvxVisibility Convert(TradeStatus value, object parameter, CultureInfo culture)
         {
-            // The icon shows only for Working and Working_Amended, and any other status goes to
-            // the base Convert with this list.
-            IList<TradeStatus> statuses = new List<TradeStatus> { TradeStatus.Working, TradeStatus.Working_Amended };
+            // TradeStatus has no working state (Working, Working_Amended), so no status shows the
+            // icon; every status goes to the base Convert with this list.
+            IList<TradeStatus> statuses = new List<TradeStatus>();
             return Convert(value, statuses);
         }
     }

@@ -46,14 +46,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         }
 
         /// <summary>
-        /// True only for trade match results and trade funds; every other ledger process type shows
+        /// True only for trades and trade adjustments; every other ledger process type shows
         /// the plain amount label.
         /// </summary>
         public bool PnLLabelVisible
         {
             get
             {
-                return (LedgerProcessType == LedgerProcessType.TradeMatchResult || LedgerProcessType == LedgerProcessType.TradeFund);
+                return (LedgerProcessType == LedgerProcessType.Trade || LedgerProcessType == LedgerProcessType.TradeAdjustment);
             }
         }
 

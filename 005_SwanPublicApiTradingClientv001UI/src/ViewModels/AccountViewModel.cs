@@ -7,7 +7,6 @@ using Swan.CodeGeneration.Bcl;
 using Swan.Public.Api.Trading.Client.v001.UI.Services;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Base;
 using Swan.Public.Api.Trading.Model.v001;
-using MenuItem = Swan.Public.Api.Trading.Client.v001.UI.Controls.MenuItem;
 
 namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
 {

@@ -128,14 +128,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             // this instance's.
             var vm = new MarketListsViewModel(Mvx.Resolve<IViewModelService>());
             // The null second argument means the list is not tied to any particular entry.
-            vm.Init(Model.v001.MarketListType.MarketNavigation, null);
+            vm.Init(Model.v001.MarketListType.MarketGroup, null);
             return vm;
         }
 
         private MarketListsViewModel CreateWatchlistsViewModel()
         {
             var vm = new MarketListsViewModel(Mvx.Resolve<IViewModelService>());
-            vm.Init(Model.v001.MarketListType.Watchlists, null);
+            vm.Init(Model.v001.MarketListType.UserWatchlist, null);
             return vm;
         }
 

@@ -20,7 +20,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         /// </summary>
         /// <param name="viewModelService">Model service, exposes model access and navigation in models.</param>
         public MarketChartViewModel(IViewModelService viewModelService) : base(
-            Markets.TradingEntityType.DefaultInstance, viewModelService)
+            Markets.TradingEntityType.NotSpecified, viewModelService)
         {
         }
 

@@ -8,7 +8,6 @@ using Swan.Public.Api.Trading.Client.v001.UI.Services;
 using Swan.Public.Api.Trading.Client.v001.UI.Services.Model;
 using Swan.Public.Api.Trading.Client.v001.UI.ValueConverters;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking;
-using Swan.Public.Api.Trading.Client.v001.Validation;
 using Swan.Public.Api.Trading.Model.v001;
 
 namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
@@ -33,7 +32,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         /// </summary>
         /// <param name="viewModelService">Model service, exposes model access and navigation in models.</param>
         public MarketInfoViewModel(IViewModelService viewModelService) :
-            base(Markets.TradingEntityType.DefaultInstance, viewModelService)
+            base(Markets.TradingEntityType.NotSpecified, viewModelService)
         {
         }
 
@@ -185,7 +184,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                                            ? " – " + bands[i + 1].LowerLimit
                                            : "+"), 
                                            Amount = x.Amount +
-                                           (x.UnitType == UnitType.Points ? "pts" : "%") }).ToList();
+                                           (x.UnitType == UnitType.Point ? "pts" : "%") }).ToList();
                 }
                 return null;
             }
@@ -243,7 +242,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         /// <returns>A string representation of the market range.</returns>
         private string GetRange(decimal amount, UnitType unitType)
         {
-            string detail = unitType == UnitType.Points ? "pts" : "%";
+            string detail = unitType == UnitType.Point ? "pts" : "%";
             // Runs from the market's minimum margin requirement to the band amount with the same
             // unit on both ends, for example min 5 and amount 20 in points gives "5pts – 20pts".
             return MarketViewModel.MinMarginRequirement + detail + " – " + amount + detail;

@@ -264,8 +264,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             ShowViewModel<TradingViewModel>(
                     new
                     {
-                        Id = marketModel.Market.Id,
-                        TradeDirection = TradeDirection.None
+                        marketId = marketModel.Market.Id,
+                        direction = TradeDirection.None
                     });
         }
 

@@ -17,7 +17,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         {
             // A distance built from a number alone is always treated as absolute.
             Distance = distance;
-            DistanceType = DistanceType.Absolute;
+            DistanceType = DistanceType.Points;
         }
         /// <summary>
         /// Parses a distance string to a view model.

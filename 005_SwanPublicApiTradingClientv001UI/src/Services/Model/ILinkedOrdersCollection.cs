@@ -9,5 +9,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services.Model
     public interface ILinkedOrdersCollection : IOrdersCollection
     {
         ITradeModel TradeModel { get; }
+
+        IMarketModel MarketModel { get; }
     }
 }

@@ -138,10 +138,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Base
                     this.ShowViewModelUnlessCurrent<MainMenuViewModel>();
                     break;
                 case MenuItemOption.Markets:
-                    ShowMarketListsViewModelUnlessCurrentAndTopLevel(MarketListType.AllMarkets);
+                    ShowMarketListsViewModelUnlessCurrentAndTopLevel(MarketListType.MarketGroup);
                     break;
                 case MenuItemOption.Watchlists:
-                    ShowMarketListsViewModelUnlessCurrentAndTopLevel(MarketListType.Watchlists);
+                    ShowMarketListsViewModelUnlessCurrentAndTopLevel(MarketListType.UserWatchlist);
                     break;
                 case MenuItemOption.Positions:
                     this.ShowViewModelUnlessCurrent<Booking.TradesViewModel>();

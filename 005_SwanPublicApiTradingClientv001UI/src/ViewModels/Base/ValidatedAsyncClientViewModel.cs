@@ -31,7 +31,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Base
             ValidationErrors.Clear();
             ValidationErrorMessages.Clear();
 
-            ValidationResult result = Validator.Validate(this);
+            ValidationResult result = Validator.Validate(new ValidationContext<object>(this));
 
             IsValid = result.IsValid;
 

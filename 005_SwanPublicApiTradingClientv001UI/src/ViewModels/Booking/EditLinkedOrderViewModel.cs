@@ -166,7 +166,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 		public EditLinkedOrderViewModel(IViewModelService viewModelService, IMvxLanguageBinder languageBinder, decimal? minNonGtdOrderDistanceSpreadFactor = null) : this(null, null, viewModelService, languageBinder, minNonGtdOrderDistanceSpreadFactor) { }
 
 		internal EditLinkedOrderViewModel(MarketViewModel marketViewModel, TradeViewModel tradeViewModel, IViewModelService viewModelService, IMvxLanguageBinder languageBinder, decimal? minNonGtdOrderDistanceSpreadFactor = null)
-			: base(marketViewModel, TradingEntityType.OrderToTrade, viewModelService)
+			: base(marketViewModel, TradingEntityType.LinkedOrder, viewModelService)
 		{
 			_stopOrderStateMachine = new StopOrderStateMachine(this, true);
 
@@ -287,9 +287,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
 		private void LinkedOrderModelOnOrderChanged(object sender, OrderChangedEventArgs e)
 		{
-			// Active, WorkingOrder and SentToMarket all count as still live. Any other status
+			// Active and AwaitingApproval (sent, not yet live) count as still live. Any other status
 			// closes the screen with the not-active message.
-			if (e.Order.Status != OrderStatus.Active && e.Order.Status != OrderStatus.WorkingOrder && e.Order.Status != OrderStatus.SentToMarket)
+			if (e.Order.Status != OrderStatus.Active && e.Order.Status != OrderStatus.AwaitingApproval)
 				Close(TextService.SharedTextSource.GetText("ErrorOrderNotActive"));
 		}
 
@@ -363,7 +363,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
 			// The broker's reply is always shown, whether it is an acceptance or a rejection.
 			// TryClose then receives the rejection reason to decide whether the screen closes.
-			ShowViewModel<OrderEditingResponseViewModel>(new { json = orderEditingResponse.ToJson() });
+			ShowViewModel<OrderEditingResponseViewModel>(new { orderEditingResponse = orderEditingResponse.ToJson() });
 
 			TryClose(orderEditingResponse.RejectionReason);
 		}
@@ -376,7 +376,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 			// A cancellation reply is shown only when it was rejected. This handler does not close
 			// the screen itself.
 			if (orderCancellingResponse.RejectionReason != OrderRejectionReason.None)
-				ShowViewModel<OrderCancellingResponseViewModel>(new { json = orderCancellingResponse.ToJson() });
+				ShowViewModel<OrderCancellingResponseViewModel>(new { orderCancellingResponse = orderCancellingResponse.ToJson() });
 		}
 
 		protected override void CheckIsMarketViewModelValid()

@@ -407,12 +407,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         private void EditableOrderOnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
-            // Property names are compared against InstructionOrderDto members. This relies on the
+            // Property names are compared against OrderDto members. This relies on the
             // editable order raising those same names.
-            if (propertyChangedEventArgs.PropertyName == MvvmExtensions.PropertyName<InstructionOrderDto>(o => o.Status))
+            if (propertyChangedEventArgs.PropertyName == nameof(OrderDto.Status))
                 RaisePropertyChanged(() => OrderEditable);
 
-            if (propertyChangedEventArgs.PropertyName == MvvmExtensions.PropertyName<InstructionOrderDto>(o => o.Quantity))
+            if (propertyChangedEventArgs.PropertyName == nameof(OrderDto.Quantity))
                 OnQuantityChanged();
         }
 

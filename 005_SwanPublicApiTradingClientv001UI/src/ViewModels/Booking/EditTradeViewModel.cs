@@ -3,18 +3,12 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using Cirrious.MvvmCross.ViewModels;
 using Swan.Public.Api.Trading.Client.v001.Markets;
-using Swan.Public.Api.Trading.Client.v001.Quotes;
 using Swan.Public.Api.Trading.Client.v001.Trades;
 using Swan.Public.Api.Trading.Client.v001.UI.Services;
-using Swan.Public.Api.Trading.Client.v001.UI.Services.Data;
-using Swan.Public.Api.Trading.Client.v001.UI.Services.Data.Model;
 using Swan.Public.Api.Trading.Client.v001.UI.Services.Model;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Base;
-using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.MarketStreams;
-using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.SlippageControlledMarketStreams;
 using Swan.Public.Api.Trading.Model.v001.Booking;
 using Swan.Public.Api.Trading.Model.v001.Interfaces.Booking;
-using Swan.Public.Api.Trading.Model.v001.Markets;
 
 namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 {
@@ -57,7 +51,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         /// a booking that can be submitted. Each setter that affects one of these raises this
         /// property again.
         /// </summary>
-        public bool TradeEditable { get { return MarketViewModel != null && MarketViewModel.CanBookTrade && TradeViewModel != null && TradeViewModel.Status == TradeStatus.Active && CanSubmitBooking; } }
+        public bool TradeEditable { get { return MarketViewModel != null && MarketViewModel.CanBookTrade && TradeViewModel != null && TradeViewModel.Status == TradeStatus.Open && CanSubmitBooking; } }
         
         public override bool CanSubmitBooking
         {
@@ -293,7 +287,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
             // A missing or inactive trade only offers viewing linked orders. Adding orders, market
             // info and chart need an active trade.
-            if (TradeViewModel == null || TradeViewModel.Status != TradeStatus.Active)
+            if (TradeViewModel == null || TradeViewModel.Status != TradeStatus.Open)
             {
                 TradingMenuItems = new List<MenuItem>() { MenuItem.GetMenuItem(MenuItemOption.ViewLinkedOrders, TextSource) };
                 PublishErrorMessage(SharedTextSource.GetText("ErrorTradeNotActive"));

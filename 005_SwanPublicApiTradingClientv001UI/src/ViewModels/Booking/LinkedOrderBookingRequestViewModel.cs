@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Cirrious.MvvmCross.Localization;
-using Swan.CodeGeneration.Bcl.UI.Validation.Interfaces;
 using Swan.Public.Api.Trading.Client.v001.Markets;
 using Swan.Public.Api.Trading.Client.v001.Orders;
 using Swan.Public.Api.Trading.Client.v001.Trades;
@@ -140,8 +139,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 TryGetLinkedOrders,
                 SetLinkedOrders,
                 "LoadingProgressMessage",
-                SharedTextSource,
-                showOverlay: true);
+                SharedTextSource);
         }
 
         private bool TryGetLinkedOrders(out ILinkedOrdersCollection linkedOrders)

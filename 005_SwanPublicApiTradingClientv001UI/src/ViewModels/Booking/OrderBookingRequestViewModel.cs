@@ -245,7 +245,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             RequestHideProgressDialogue();
             var orderBookingResponse = orderBookingResponseEventArgs.OrderBookingResponse;
             ShowViewModel<OrderBookingResponseViewModel>(
-                new {booking = orderBookingResponse.ToJson()});
+                new {orderBookingResponse = orderBookingResponse.ToJson()});
             TryClose(orderBookingResponse.RejectionReason);
         }
 

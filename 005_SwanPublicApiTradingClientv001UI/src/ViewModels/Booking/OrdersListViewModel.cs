@@ -93,8 +93,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             // If no model is available, nothing is opened.
             if (orderModel == null) return;
             // Orders that have a linked trade are checked and edited as linked orders; the rest
-            // are treated as bound orders.
-            var tradingEntityType = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier == null ? TradingEntityType.BoundOrder : TradingEntityType.LinkedOrder;
+            // are checked as standalone orders.
+            var tradingEntityType = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier == null ? TradingEntityType.Order : TradingEntityType.LinkedOrder;
             if (!IsMarketModelValid(orderModel.MarketModel, tradingEntityType)) return;
 
             var marketId = orderModel.MarketModel.Market.Id;
@@ -103,7 +103,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 // Direction None is passed because the edit screen takes the direction from the
                 // existing order.
-                ShowViewModel<EditOrderViewModel>(new { marketId, direction = TradeDirection.None, surrogateId });
+                ShowViewModel<EditOrderViewModel>(new { marketId, direction = TradeDirection.None, orderSurrogateId = surrogateId });
                 return;
             }
 
@@ -111,8 +111,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 marketId,
                 direction = TradeDirection.None,
-                linkedTradeSurrogateId = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier.SurrogateId,
-                surrogateId
+                tradeSurrogateId = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier.SurrogateId,
+                orderSurrogateId = surrogateId
             });
         }
 

@@ -103,7 +103,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         }
 
         internal TradeBookingRequestViewModel(MarketViewModel marketViewModel, IViewModelService viewModelService, IMvxLanguageBinder languageBinder, decimal? minNonGtdOrderDistanceSpreadFactor)
-            : this(marketViewModel, TradingEntityType.Market, viewModelService)
+            : this(marketViewModel, TradingEntityType.Trade, viewModelService)
         {
             _stopOrderStateMachine = new StopOrderStateMachine(this, false);
 
@@ -155,10 +155,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     // IsGuaranteed flag. It fills a stop distance only when none is set, so a
                     // distance the user typed or one that came in through Update is never
                     // overwritten.
-                    var invertedDirection = orderDirection == TradeDirection.Buy ? orderDirection : orderDirection.Opposite();
+                    var invertedDirection = orderDirection == TradeDirection.Buy ? orderDirection : OrderMinimumDistanceCalculator.Opposite(orderDirection);
                     // The ?? 0 covers instances built through the protected constructor, where the
                     // factor field stays null.
-                    StopDistance = OrderMinimumDistanceCalculator.CalculateMinStopDistance(MarketViewModel, IsGuaranteed, minNonGtdOrderDistanceSpreadFactor ?? 0, invertedDirection);
+                    StopDistance = OrderMinimumDistanceCalculator.CalculateMinStopDistance(MarketViewModel, IsGuaranteed, minNonGtdOrderDistanceSpreadFactor ?? 0, invertedDirection, null);
                 }
             }
         }
@@ -251,7 +251,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             var response = tradeBookingResponseEventArgs.TradeBookingResponse;
             // The response is passed as a JSON string because navigation parameters carry simple
             // values. The view then closes with the rejection reason.
-            ShowViewModel<TradeBookingResponseViewModel>(new { data = response.ToJson() });
+            ShowViewModel<TradeBookingResponseViewModel>(new { tradeBookingResponse = response.ToJson() });
             TryClose(response.RejectionReason);
         }
 

@@ -35,7 +35,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             // Any reason other than Accepted counts as a rejection, so new rejection values are
             // treated as rejections without change here.
-            get { return RejectionReason != TradeRejectionReason.Accepted; }
+            get { return RejectionReason != TradeRejectionReason.None; }
         }
 
         public OpenedOrderViewModel StopOrder { get; private set; }
@@ -46,7 +46,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             get
             {
-                return RejectionReason != TradeRejectionReason.Accepted
+                return RejectionReason != TradeRejectionReason.None
                            ? TextSource.GetText("Rejection")
                            : TextSource.GetText("Confirmation");
             }
@@ -76,7 +76,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             // The trade, orders and closed trades are filled only for an accepted response that
             // carries an opened trade; a rejection shows just the header fields.
-            if (update != null && update.RejectionReason == TradeRejectionReason.Accepted && update.OpenedTrade != null)
+            if (update != null && update.RejectionReason == TradeRejectionReason.None && update.OpenedTrade != null)
             {
                 // The currency is looked up by the trade's CurrencyId, so an id missing from the
                 // configured currencies throws here.

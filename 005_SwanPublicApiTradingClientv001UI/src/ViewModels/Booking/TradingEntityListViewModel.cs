@@ -125,7 +125,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     errorMessage = SharedTextSource.GetText("ErrorMarketFinishedTrading");
                 }
             }
-            else if (forType == TradingEntityType.Order || forType == TradingEntityType.ConfirmedOrder)
+            else if (forType == TradingEntityType.MarketOrder)
             {
                 // An order passes if the market allows either booking a trade or placing a linked
                 // order, as long as the account can trade.
@@ -138,7 +138,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     errorMessage = SharedTextSource.GetText("AccountCannotTrade");
                 }
             }
-            else if (forType == TradingEntityType.BoundOrder)
+            else if (forType == TradingEntityType.Order)
             {
                 if (!market.CanPlaceOrder)
                 {

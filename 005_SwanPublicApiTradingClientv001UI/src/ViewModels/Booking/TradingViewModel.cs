@@ -59,14 +59,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     break;
 
                 case MenuItemOption.OrderBooking:
-                    if (IsMarketViewModelValid(TradingEntityType.OrderBooking, out validationMessage))
+                    if (IsMarketViewModelValid(TradingEntityType.Order, out validationMessage))
                     {
                         ShowViewModel<OrderBookingRequestViewModel>(new { marketId = MarketViewModel.Id, direction = TradeDirection.None });
                     }
                     break;
 
                 case MenuItemOption.MarketInfo:
-                    if (IsMarketViewModelValid(TradingEntityType.MarketInfo, out validationMessage))
+                    if (IsMarketViewModelValid(TradingEntityType.NotSpecified, out validationMessage))
                     {
                         ShowViewModel<MarketInfoViewModel>(new { marketId = MarketViewModel.Id, direction = TradeDirection.None });
                     }
@@ -74,7 +74,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
                 case MenuItemOption.Chart:
                     // Charts are checked with the market info rules, not a separate chart type.
-                    if (IsMarketViewModelValid(TradingEntityType.MarketInfo, out validationMessage))
+                    if (IsMarketViewModelValid(TradingEntityType.NotSpecified, out validationMessage))
                     {
                         ViewModelService.NavigationService.ShowChart(MarketViewModel);
                     }
@@ -91,7 +91,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         /// <summary>
         /// The base is set up for market info, matching this screen's own role.
         /// </summary>
-        public TradingViewModel(IViewModelService viewModelService) : base(TradingEntityType.MarketInfo, viewModelService)
+        public TradingViewModel(IViewModelService viewModelService) : base(TradingEntityType.NotSpecified, viewModelService)
         {
             TradingMenuItems = new List<MenuItem>
                                    {
@@ -132,7 +132,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         private void NavigateToTradeBooking(TradeDirection direction)
         {
             var validationMessage = string.Empty;
-            if (IsMarketViewModelValid(TradingEntityType.TradeBooking, out validationMessage))
+            if (IsMarketViewModelValid(TradingEntityType.Trade, out validationMessage))
             {
                 ShowViewModel<TradeBookingRequestViewModel>(new { marketId = MarketViewModel.Id, direction = direction });
             }

@@ -139,7 +139,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         public virtual void Init(TradeDirection direction)
         {
-            MarketBuySellViewModel = new MarketBuySellViewModel(direction, showSessionProfitAndLoss: false);
+            MarketBuySellViewModel = new MarketBuySellViewModel(direction);
         }
 
         public override void DoStart()
@@ -154,7 +154,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         private void ShowMarketInfoMessageReceived(ShowMarketInfoMessage marketInfoMessage)
         {
             // Direction None opens the info screen without preselecting buy or sell.
-            ShowViewModel<MarketInfoViewModel>(new { marketId = MarketId, selectedDirection = TradeDirection.None });
+            ShowViewModel<MarketInfoViewModel>(new { marketId = MarketId, direction = TradeDirection.None });
         }
 
         protected virtual void AsyncLoad()
@@ -169,9 +169,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         protected IMarketModel LoadMarketModel()
         {
-            // forceUpdate makes the load go to the market service instead of reusing a cached
-            // model.
-            return LoadModel(() => ViewModelService.MarketService.GetMarketModel(MarketId), forceUpdate: true);
+            return LoadModel(() => ViewModelService.MarketService.GetMarketModel(MarketId));
         }
 
         private void SetMarketModel(IMarketModel marketModel)
@@ -239,14 +237,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 return false;
             }
 
-            // Bet and Cfd are validated as trades; Order and LinkedOrder use separate market flags
+            // Trades use the trade check; Order and LinkedOrder use separate market flags
             // but share one error message.
             switch (tradingEntityType)
             {
-                case TradingEntityType.UnspecifiedTradingEntityType:
+                case TradingEntityType.NotSpecified:
                     return ValidateUnspecifedTradingEntityTypeMarketViewModel(out errorMessage);
-                case TradingEntityType.Bet:
-                case TradingEntityType.Cfd:
+                case TradingEntityType.Trade:
                     return ValidateTradeTradingEntityTypeMarketViewModel(out errorMessage);
                 case TradingEntityType.Order:
                     return ValidateOrderTradingEntityTypeMarketViewModel(out errorMessage);
@@ -271,7 +268,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 return SharedTextSource.GetText("ErrorMarketCannotTradeViaApi");
             }
 
-            if (MarketViewModel.MarketStatus == MarketStatus.Finished)
+            if (MarketViewModel.MarketStatus == MarketStatus.FinishedTrading)
             {
                 return SharedTextSource.GetText("ErrorMarketFinishedTrading");
             }
@@ -438,16 +435,16 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // Entity events are dropped inside the background task, just before the request is
                 // sent, so updates during booking do not change the screen.
                 UnsubscribeTradingEntityEventsBeforeBooking();
-                return LoadModel(submitBooking, forceUpdate: true);
+                return LoadModel(submitBooking);
             };
 
             // The submit delegate is wrapped twice in LoadModel, once here and once inside the
             // lambda above.
             RunAsyncLoadTask(
-                () => LoadModel(unsubscribeAndSubmitBooking, forceUpdate: true),
+                () => LoadModel(unsubscribeAndSubmitBooking),
                 setBookingRequestAcknowledgement,
                 HandleBookingAsyncExceptions,
-                progressMessage: "ProgressMessage");
+                progressTextKey: "ProgressMessage");
         }
 
         /// <summary>
@@ -511,12 +508,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         }
 
         /// <summary>
-        /// NoReason means the booking was accepted: the screen closes with no message. Any other
+        /// None means the booking was accepted: the screen closes with no message. Any other
         /// reason re-enables submission and returns false so the caller can show the rejection.
         /// </summary>
         protected bool TryClose(TradeRejectionReason rejectionReason)
         {
-            if (rejectionReason == TradeRejectionReason.NoReason)
+            if (rejectionReason == TradeRejectionReason.None)
             {
                 Close(string.Empty);
                 return true;
@@ -529,7 +526,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         protected bool TryClose(OrderRejectionReason rejectionReason)
         {
-            if (rejectionReason == OrderRejectionReason.NoReason)
+            if (rejectionReason == OrderRejectionReason.None)
             {
                 Close(string.Empty);
                 return true;

@@ -2,15 +2,13 @@ using System;
 using System.Windows.Input;
 using Swan.Public.Api.Trading.Client.v001.Markets;
 using Swan.Public.Api.Trading.Client.v001.Trades;
-using Swan.Public.Api.Trading.Client.v001.UI.Core;
 using Swan.Public.Api.Trading.Client.v001.UI.Services;
 using Swan.Public.Api.Trading.Client.v001.UI.Services.Model;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Base;
-using Swan.Public.Api.Trading.Client.v001.UI.Views;
 using Swan.Public.Api.Trading.Model.v001.Booking;
 using Swan.Public.Api.Trading.Model.v001.Interfaces;
 
-namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Trades
+namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 {
     /// <summary>
     /// Lists open trades and keeps them current by forwarding change events from the trading
@@ -136,7 +134,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Trades
         {
             // Load errors are not shown as exceptions here; a failed load leaves the model null
             // and SetTradeModel does nothing.
-            return LoadModel(() => ViewModelService.TradingService.GetTradeModel(tradeViewModel.InstructionIdentifier), showException: false);
+            return LoadModel(() => ViewModelService.TradingService.GetTradeModel(tradeViewModel.InstructionIdentifier), closeOnError: false);
         }
 
         private void SetTradeModel(ITradeModel tradeModel)
@@ -147,13 +145,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Trades
 
             // The market must be valid for closing a trade; otherwise the edit screen is not
             // opened.
-            if (!IsMarketModelValid(tradeModel.MarketModel, TradingEntityType.CloseTradeLegacy))
+            if (!IsMarketModelValid(tradeModel.MarketModel, TradingEntityType.Trade))
                 return;
 
             var marketId = tradeModel.MarketModel.Market.Id;
             // Direction None is passed since editing an existing trade keeps its own direction;
             // the trade is identified by its surrogate id.
-            ShowViewModel<EditTradeViewModel>(new { marketId, direction = TradeDirection.None, surrogateId = tradeModel.Trade.InstructionIdentifier.SurrogateId });
+            ShowViewModel<EditTradeViewModel>(new { marketId, direction = TradeDirection.None, tradeSurrogateId = tradeModel.Trade.InstructionIdentifier.SurrogateId });
         }
         #endregion
         #region Commands

@@ -17,10 +17,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
 		{
 			switch (value)
 			{
-				case MarketTradingState.CloseOnly:
+				case MarketTradingState.OrdersOnly:
 					return Resource.Drawable.status_maintenancewarning_dark;
-				// Suspended shares its icon with the Favourite menu option.
-				case MarketTradingState.Suspended:
+				// NoTrading shares its icon with the Favourite menu option.
+				case MarketTradingState.NoTrading:
 					return Resource.Drawable.status_ExclusionOverlay_dark;
 				case MarketTradingState.Open:
 					return Resource.Drawable.status_ok_dark;

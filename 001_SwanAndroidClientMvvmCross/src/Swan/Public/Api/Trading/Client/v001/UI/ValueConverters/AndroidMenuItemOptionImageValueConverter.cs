@@ -17,32 +17,21 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
         {
             switch (value)
             {
-                // ImpliedCreateDeals uses the same alert icon as the default case, so the two look
+                // TradeBooking uses the same alert icon as the default case, so the two look
                 // alike on screen.
-                case MenuItemOption.ImpliedCreateDeals:
+                case MenuItemOption.TradeBooking:
                     return Resource.Drawable.status_alert_dark;
-                case MenuItemOption.CreateWorkingOrder:
+                case MenuItemOption.OrderBooking:
                     return Resource.Drawable.buys_dark;
-                case MenuItemOption.History:
+                case MenuItemOption.AccountHistory:
                     return Resource.Drawable.account_data_dark;
-                case MenuItemOption.Favourite:
+                case MenuItemOption.AddToWatchlist:
                     // Favourite reuses the suspended-market status icon.
                     return Resource.Drawable.status_ExclusionOverlay_dark;
-                case MenuItemOption.Share:
-                    return Resource.Drawable.share_dark;
-                case MenuItemOption.EditWorkingOrder:
-                    return Resource.Drawable.edit_dark;
-                case MenuItemOption.DeleteWorkingOrder:
-                    return Resource.Drawable.delete_dark;
-                case MenuItemOption.TimeSeries:
+                case MenuItemOption.Chart:
                     return Resource.Drawable.time_series_dark;
-                case MenuItemOption.News:
+                case MenuItemOption.MarketInfo:
                     return Resource.Drawable.newspaper_dark;
-                case MenuItemOption.News2:
-                    return Resource.Drawable.new_info_dark;
-                case MenuItemOption.PriceAlert:
-                    return Resource.Drawable.alert_dark;
-                // CreateDeal has no case here, so it gets the alert icon.
                 default:
                     return Resource.Drawable.status_alert_dark;
             }

@@ -15,16 +15,11 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ValueConverters
         {
             switch (value)
             {
-                case MenuItemOption.CreateWorkingOrder:
-                case MenuItemOption.History:
-                case MenuItemOption.Share:
-                case MenuItemOption.Favourite:
-                case MenuItemOption.EditWorkingOrder:
-                case MenuItemOption.DeleteWorkingOrder:
-                case MenuItemOption.TimeSeries:
-                case MenuItemOption.News:
-                case MenuItemOption.News2:
-                case MenuItemOption.PriceAlert:
+                case MenuItemOption.OrderBooking:
+                case MenuItemOption.AccountHistory:
+                case MenuItemOption.AddToWatchlist:
+                case MenuItemOption.Chart:
+                case MenuItemOption.MarketInfo:
                     return ViewStates.Visible;
                 default:
                     return ViewStates.Gone;
