@@ -181,10 +181,10 @@ namespace Swan.Api.Client
             // Should only be no response when offline
             if (response == null)
             {
-                // A refused connection is matched on the message text, so only messages that
-                // contain "(Connection refused)" become ServiceUnavailableException; other connect
-                // failures fall through to the rethrow in the caller.
-                if (ex.Status == WebExceptionStatus.ConnectFailure && ex.Message.Contains("(Connection refused)"))
+                // A refused connection is matched on the message text (its status is UnknownError on
+                // .NET), so only messages that contain "Connection refused" become
+                // ServiceUnavailableException; other connect failures fall through to the rethrow in the caller.
+                if (ex.Message.Contains("Connection refused"))
                 {
                     throw new ServiceUnavailableException(ex.Message, HttpStatusCode.ServiceUnavailable);
                 }
