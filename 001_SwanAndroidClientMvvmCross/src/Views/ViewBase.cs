@@ -477,6 +477,8 @@ namespace Swan.Android.Client.MvvmCross.Views
                 progressIndicatorHideMessageSubscription = null;
             }
 
+            CancelRequestShowProgressDialog();
+
             // The view model is disposed with the activity.
             var disposableViewModel = ViewModel as ILifeCycleViewModel;
             if (disposableViewModel != null)
