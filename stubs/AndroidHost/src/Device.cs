@@ -21,8 +21,10 @@ namespace AndroidHost
     /// <summary>
     /// The device with a user at it. Made on the thread that is to be the app's main thread and
     /// called on that thread only. Do runs one typed line:
-    ///   show [Property]               the screen again (and the dialogs showing), or one property in full
-    ///   set Property value            types the value into the property (converted to its type)
+    ///   show [Property]               the screen again (and the dialogs showing), or one property in full;
+    ///                                 Property.Inner (Collection.n.Inner) shows a nested value
+    ///   set Property value            types the value into the property (converted to its type);
+    ///                                 Property.Inner reaches a property of a nested object
     ///   tap Command [Collection n]    executes an ICommand property, with the n-th (from 1) item of a
     ///   tap Command [text]            collection property, or the text (converted when the command
     ///                                 takes a simple type) as its parameter
@@ -160,6 +162,29 @@ namespace AndroidHost
                     {
                         PrintProperty(viewModel, property, true);
                     }
+                    else if (viewModel != null && words[1].Contains('.'))
+                    {
+                        // A dotted name shows a nested value, as a layout bound to "MarketViewModel.Price.Bid"
+                        // reads it; a number takes that item (from 1) of a collection: Entities.1.Price.Bid.
+                        object nested = viewModel;
+                        var names = words[1].Split('.');
+                        for (var i = 0; i < names.Length - 1 && nested != null; i++)
+                        {
+                            int index;
+                            var step = int.TryParse(names[i], out index) ? null : Property(nested, names[i]);
+                            nested = step != null ? step.GetValue(nested) : nested is IEnumerable && index > 0 ? ((IEnumerable)nested).Cast<object>().ElementAtOrDefault(index - 1) : null;
+                        }
+
+                        var last = nested == null ? null : Property(nested, names[names.Length - 1]);
+                        if (last != null)
+                        {
+                            PrintProperty(nested, last, true);
+                        }
+                        else
+                        {
+                            Console.WriteLine("[?] no property " + words[1]);
+                        }
+                    }
                     else
                     {
                         Console.WriteLine("[?] no property " + words[1]);
@@ -167,14 +192,25 @@ namespace AndroidHost
 
                     break;
                 case "set":
-                    if (property == null || !property.CanWrite)
+                    // A dotted name reaches into a nested object, as a widget bound to
+                    // "MarketBuySellViewModel.Direction" or "EditableOrder.Level" does.
+                    object owner = viewModel;
+                    var path = words.Length > 1 ? words[1].Split('.') : new string[0];
+                    for (var i = 0; i < path.Length - 1 && owner != null; i++)
+                    {
+                        var step = Property(owner, path[i]);
+                        owner = step == null ? null : step.GetValue(owner);
+                    }
+
+                    property = owner != null && path.Length > 1 ? Property(owner, path[path.Length - 1]) : property;
+                    if (owner == null || property == null || !property.CanWrite)
                     {
                         Console.WriteLine("[?] no property to set named " + (words.Length > 1 ? words[1] : ""));
                         break;
                     }
 
                     var value = ConvertText(rest ?? "", property.PropertyType);
-                    OnMain(() => property.SetValue(viewModel, value));
+                    OnMain(() => property.SetValue(owner, value));
                     break;
                 case "tap":
                     var command = property == null ? null : property.GetValue(viewModel) as ICommand;
