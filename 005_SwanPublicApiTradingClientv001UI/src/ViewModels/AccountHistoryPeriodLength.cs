@@ -5,7 +5,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
     /// </summary>
     public enum AccountHistoryPeriodLength
     {
-        Last7Days,
+        Last7Days = 1,
         Last50Items
     }
 }

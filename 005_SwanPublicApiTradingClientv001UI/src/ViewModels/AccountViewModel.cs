@@ -24,6 +24,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         /// </param>
         public AccountViewModel(IViewModelService viewModelService) : base(viewModelService)
         {
+            Update((AccountDto)ViewModelService.ClientService.AccountModel.Account);
+            // The screen shows the account's valuation: made here, it is started with the screen
+            // and follows the account's resource updates.
+            var accountResources = AccountResourcesViewModel;
         }
 
         int _id;
