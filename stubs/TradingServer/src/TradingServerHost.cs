@@ -57,6 +57,9 @@ namespace TradingServer
             }
         }
 
+        /// <summary>The server's state (trades, orders, accounts ...); read it under State.Sync.</summary>
+        internal State State => _state;
+
         /// <summary>Ends the stream sessions of a user ("{AccountOperatorId}#{USERNAME}"; null: all) as POST /lightstreamer/drop does; returns how many.</summary>
         public int DropStreams(string user = null) => _state.Streams.Drop(user);
 
