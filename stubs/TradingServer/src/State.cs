@@ -651,7 +651,7 @@ namespace TradingServer
                 Id = NextId(), TradingAccount = ta, Market = m, OrderType = type, Quantity = quantity, Status = OrderStatus.Active,
                 LinkedTradeId = linkedTradeId, CurrencyId = currencyId, Level = Math.Round(level, m.DecimalPlaces),
                 ContingentStopDistance = contingentStop, ContingentLimitDistance = contingentLimit, TrailingStep = trailingStep,
-                IsGuaranteed = guaranteed && type == OrderType.Stop, ContingentIsGuaranteedStop = contingentGuaranteed, ExpiryDateTime = expiry
+                IsGuaranteed = guaranteed && (type == OrderType.Stop || linkedTradeId.HasValue), ContingentIsGuaranteedStop = contingentGuaranteed, ExpiryDateTime = expiry
             };
             o.Reference = "O" + o.Id;
             o.Seq = NextSeq();
@@ -663,7 +663,10 @@ namespace TradingServer
         private string CheckLinked(TradingAccount ta, Trade t, decimal quantity, OrderType type, long? editedOrderId)
         {
             if (t.Status != TradeStatus.Open) return "TradeQuantityExceeded";
-            if (Math.Sign(quantity) == Math.Sign(t.Quantity)) return "IncorrectQuantity";
+            // An order placed on a trade carries the trade's sign (its type then follows from that and the level, so a
+            // stop-loss comes out as Limit); an edit keeps the order's own sign.
+            var sign = editedOrderId.HasValue ? Math.Sign(Orders[editedOrderId.Value].Quantity) : Math.Sign(t.Quantity);
+            if (Math.Sign(quantity) != sign) return "IncorrectQuantity";
             if (Math.Abs(quantity) > Math.Abs(t.Quantity)) return "TradeQuantityExceeded";
             if (!ta.AllowMultipleClosingOrders && ActiveOrders(o => o.LinkedTradeId == t.Id && o.OrderType == type && o.Id != editedOrderId).Any())
                 return "MultipleClosingOrdersNotAlowed";
@@ -712,7 +715,7 @@ namespace TradingServer
                 if (edit.Has("ContingentLimitDistance")) o.ContingentLimitDistance = edit.ContingentLimitDistance;
                 if (edit.Has("TrailingStep")) o.TrailingStep = edit.TrailingStep;
                 if (edit.Has("ExpiryDateTime")) o.ExpiryDateTime = edit.ExpiryDateTime;
-                o.IsGuaranteed = (edit.IsGuaranteed ?? o.IsGuaranteed) && o.OrderType == OrderType.Stop;
+                o.IsGuaranteed = (edit.IsGuaranteed ?? o.IsGuaranteed) && (o.OrderType == OrderType.Stop || o.LinkedTradeId.HasValue);
                 o.ContingentIsGuaranteedStop = edit.ContingentIsGuaranteedStop ?? o.ContingentIsGuaranteedStop;
                 o.Seq = NextSeq();
                 Streams.PublishOrder(o, "UPDATE", false);

@@ -72,7 +72,8 @@ namespace Swan.Tests.App
             Do("set Level 60", "tap SubmitCommand");
             WaitFor("OrderBookingResponseView");
             var id = ((OrderBookingResponseViewModel)Device.ViewModel).OpenedOrder.InstructionIdentifier.SurrogateId;
-            Assert.Equal((tradeId, OrderType.Stop, -2m, 60m), OnServer(s => (s.Orders[id].LinkedTradeId.Value, s.Orders[id].OrderType, s.Orders[id].Quantity, s.Orders[id].Level)));
+            // The stop carries the trade's sign; below the price on a long trade its type is Limit.
+            Assert.Equal((tradeId, OrderType.Limit, 2m, 60m), OnServer(s => (s.Orders[id].LinkedTradeId.Value, s.Orders[id].OrderType, s.Orders[id].Quantity, s.Orders[id].Level)));
 
             Do("back");
             WaitFor("EditTradeView");

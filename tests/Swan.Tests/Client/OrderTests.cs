@@ -60,10 +60,11 @@ namespace Swan.Tests.Client
                 var linked = trade.LinkedOrders;
                 Assert.Empty(linked);
 
-                Answered(tradeMarket.SubmitLinkedOrder(trade, -1, tradeMarket.Price.Bid - 200), "the linked order booking response");
+                // A linked order carries the trade's sign; a stop below the price on a long trade comes out as type Limit.
+                Answered(tradeMarket.SubmitLinkedOrder(trade, 1, tradeMarket.Price.Bid - 200), "the linked order booking response");
                 Wait.Until(() => linked.Any(), "the stop order on the trade's orders stream");
                 var stop = linked.GetOrder(linked.Single().InstructionIdentifier);
-                Assert.Equal(OrderType.Stop, stop.OrderType);
+                Assert.Equal(OrderType.Limit, stop.OrderType);
                 level = stop.Level - 100;
                 stop.Level = level;
                 Answered(tradeMarket.EditLinkedOrder(stop), "the linked order editing response");

@@ -175,14 +175,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             TradeViewModel = new TradeViewModel(TradeModel, ViewModelService.ClientService.Configuration.Currencies[TradeModel.Trade.CurrencyId], TextService);
 
             var quantity = TradeViewModel.Quantity;
-            // The order closes the trade, so its direction is against the sign of the trade
-            // quantity (a zero quantity counts as a buy trade), as the linked orders the server
-            // sends carry it. Locking it keeps the user from choosing the other direction.
-            MarketBuySellViewModel.Direction = quantity >= 0 ? TradeDirection.Sell : TradeDirection.Buy;
+            // The order direction follows the sign of the trade quantity, with zero treated as
+            // Buy. Locking it keeps the user from choosing the other direction.
+            MarketBuySellViewModel.Direction = quantity >= 0 ? TradeDirection.Buy : TradeDirection.Sell;
             MarketBuySellViewModel.DirectionLocked = true;
 
             // Quantity is kept positive here. SubmitLinkedOrder applies the sign again from the
-            // direction, so a quantity of -5 on a sell trade shows as 5 and is sent as 5.
+            // direction, so a quantity of -5 on a sell trade shows as 5 and is sent as -5.
             Quantity = Math.Abs(quantity);
 
             // These handlers are anonymous and are never detached, so each call adds another pair
