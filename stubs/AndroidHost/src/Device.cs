@@ -158,52 +158,23 @@ namespace AndroidHost
                             Console.WriteLine(dialog);
                         }
                     }
-                    else if (property != null)
+                    else
                     {
-                        PrintProperty(viewModel, property, true);
-                    }
-                    else if (viewModel != null && words[1].Contains('.'))
-                    {
-                        // A dotted name shows a nested value, as a layout bound to "MarketViewModel.Price.Bid"
-                        // reads it; a number takes that item (from 1) of a collection: Entities.1.Price.Bid.
-                        object nested = viewModel;
-                        var names = words[1].Split('.');
-                        for (var i = 0; i < names.Length - 1 && nested != null; i++)
+                        var holder = Nested(viewModel, words[1], out property);
+                        if (property != null)
                         {
-                            int index;
-                            var step = int.TryParse(names[i], out index) ? null : Property(nested, names[i]);
-                            nested = step != null ? step.GetValue(nested) : nested is IEnumerable && index > 0 ? ((IEnumerable)nested).Cast<object>().ElementAtOrDefault(index - 1) : null;
-                        }
-
-                        var last = nested == null ? null : Property(nested, names[names.Length - 1]);
-                        if (last != null)
-                        {
-                            PrintProperty(nested, last, true);
+                            PrintProperty(holder, property, true);
                         }
                         else
                         {
                             Console.WriteLine("[?] no property " + words[1]);
                         }
                     }
-                    else
-                    {
-                        Console.WriteLine("[?] no property " + words[1]);
-                    }
 
                     break;
                 case "set":
-                    // A dotted name reaches into a nested object, as a widget bound to
-                    // "MarketBuySellViewModel.Direction" or "EditableOrder.Level" does.
-                    object owner = viewModel;
-                    var path = words.Length > 1 ? words[1].Split('.') : new string[0];
-                    for (var i = 0; i < path.Length - 1 && owner != null; i++)
-                    {
-                        var step = Property(owner, path[i]);
-                        owner = step == null ? null : step.GetValue(owner);
-                    }
-
-                    property = owner != null && path.Length > 1 ? Property(owner, path[path.Length - 1]) : property;
-                    if (owner == null || property == null || !property.CanWrite)
+                    var owner = words.Length > 1 ? Nested(viewModel, words[1], out property) : null;
+                    if (property == null || !property.CanWrite)
                     {
                         Console.WriteLine("[?] no property to set named " + (words.Length > 1 ? words[1] : ""));
                         break;
@@ -455,6 +426,26 @@ namespace AndroidHost
             return owner.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
                 .Where(p => p.GetIndexParameters().Length == 0 && p.GetMethod != null && p.GetMethod.IsPublic)
                 .GroupBy(p => p.Name).Select(g => g.First());
+        }
+
+        /// <summary>
+        /// Follows a dotted name from the view model, as a layout binding to "MarketViewModel.Price.Bid"
+        /// or "EditableOrder.Level" does; a number takes that item (from 1) of a collection
+        /// (Entities.1.Price.Bid). Returns the object that holds the last property, which is null
+        /// when the path leads nowhere.
+        /// </summary>
+        private static object Nested(object owner, string path, out PropertyInfo property)
+        {
+            var names = path.Split('.');
+            for (var i = 0; i < names.Length - 1 && owner != null; i++)
+            {
+                int index;
+                var step = int.TryParse(names[i], out index) ? null : Property(owner, names[i]);
+                owner = step != null ? step.GetValue(owner) : owner is IEnumerable && index > 0 ? ((IEnumerable)owner).Cast<object>().ElementAtOrDefault(index - 1) : null;
+            }
+
+            property = owner == null ? null : Property(owner, names[names.Length - 1]);
+            return owner;
         }
 
         private static PropertyInfo Property(object owner, string name)
