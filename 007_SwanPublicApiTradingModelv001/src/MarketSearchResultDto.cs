@@ -29,6 +29,14 @@ namespace Swan.Public.Api.Trading.Model.v001
             Name = update.Name;
         }
 
+        /// <summary>
+        /// The name, as the search drop-down lists it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public bool Equals(MarketSearchResultDto other)
         {
             if (ReferenceEquals(null, other)) return false;

@@ -12,6 +12,7 @@ using System.Text;
 using System.Windows.Input;
 using Android.App;
 using Android.OS;
+using Android.Widget;
 using Cirrious.MvvmCross.Droid.Views;
 using Cirrious.MvvmCross.ViewModels;
 using Swan.Android.Client.MvvmCross;
@@ -28,18 +29,23 @@ namespace AndroidHost
     ///   tap Command [Collection n]    executes an ICommand property, with the n-th (from 1) item of a
     ///   tap Command [text]            collection property, or the text (converted when the command
     ///                                 takes a simple type) as its parameter
-    ///   answer Button                 taps that button of the dialog showing
+    ///   type text                     types the text into the screen's box with a drop-down list
+    ///   pick n                        taps the n-th (from 1) entry of the drop-down list showing
+    ///   answer Button [yyyy-MM-dd]    taps that button of the dialog showing; a date is first set
+    ///                                 in the date picker showing
     ///   back                          the Back key
     ///   wait ms                       lets the app run for that long
     ///   quit                          sets Quit
     /// The main-thread queue runs before and after each line and during wait; each new screen is
     /// printed as it comes to the front (view, view model, its properties with collection items
-    /// numbered, its commands). Dialogs, toasts and progress print themselves.
+    /// numbered, its commands), and a drop-down list as it changes, its entries numbered. Dialogs,
+    /// toasts and progress print themselves.
     /// </summary>
     public class Device
     {
         private static CapturingWriter capture;
         private Activity shown;
+        private string listed;
 
         /// <param name="filesFolder">The app's storage folder (MvvmCross File plugin); null keeps
         /// "files" beside the app.</param>
@@ -153,6 +159,8 @@ namespace AndroidHost
                     if (words.Length == 1)
                     {
                         PrintScreen();
+                        Console.Write(DropDownList());
+
                         foreach (var dialog in Dialog.Showing)
                         {
                             Console.WriteLine(dialog);
@@ -204,8 +212,39 @@ namespace AndroidHost
                         }
                     });
                     break;
+                case "type":
+                    var box = DropDown();
+                    if (box == null)
+                    {
+                        Console.WriteLine("[?] no box with a drop-down list on this screen");
+                        break;
+                    }
+
+                    box.Text = line.Substring(words[0].Length).Trim();
+                    break;
+                case "pick":
+                    var dropDown = DropDown();
+                    var positions = dropDown == null ? new int[0] : dropDown.DropDownPositions;
+                    int entry;
+                    if (words.Length < 2 || !int.TryParse(words[1], out entry) || entry < 1 || entry > positions.Count)
+                    {
+                        Console.WriteLine("[?] no drop-down list shows an entry " + (words.Length > 1 ? words[1] : ""));
+                        break;
+                    }
+
+                    dropDown.ListSelection = positions[entry - 1];
+                    dropDown.PerformCompletion();
+                    break;
                 case "answer":
                     var button = line.Substring(words[0].Length).Trim();
+                    var picker = Dialog as DatePickerDialog;
+                    DateTime date;
+                    if (picker != null && DateTime.TryParseExact(button.Substring(button.LastIndexOf(' ') + 1), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                    {
+                        button = button.Substring(0, Math.Max(button.LastIndexOf(' '), 0)).Trim();
+                        picker.UpdateDate(date.Year, date.Month - 1, date.Day);
+                    }
+
                     if (!Dialog.Answer(button))
                     {
                         Console.WriteLine("[?] no dialog shows a button " + button);
@@ -222,7 +261,7 @@ namespace AndroidHost
                     Quit = true;
                     break;
                 default:
-                    Console.WriteLine("[?] commands: show [Property], set Property value, tap Command [Collection index | text], answer Button, back, wait ms, quit");
+                    Console.WriteLine("[?] commands: show [Property], set Property value, tap Command [Collection index | text], type text, pick n, answer Button [yyyy-MM-dd], back, wait ms, quit");
                     break;
             }
         }
@@ -304,6 +343,13 @@ namespace AndroidHost
                     shown = top;
                     PrintScreen();
                 }
+
+                var list = DropDownList();
+                if (list != listed)
+                {
+                    listed = list;
+                    Console.Write(list);
+                }
             }
             while (Environment.TickCount64 < deadline);
         }
@@ -341,6 +387,22 @@ namespace AndroidHost
             {
                 Console.WriteLine("  commands: " + string.Join(", ", commands));
             }
+        }
+
+        /// <summary>The auto-complete box of the screen in front that has a list, or null.</summary>
+        private AutoCompleteTextView DropDown()
+        {
+            var activity = Activity;
+            return activity == null ? null : activity.Widgets.OfType<AutoCompleteTextView>().FirstOrDefault(w => w.Adapter != null);
+        }
+
+        /// <summary>The entries the drop-down list shows, numbered from 1; empty while none shows.</summary>
+        private string DropDownList()
+        {
+            var dropDown = DropDown();
+            var positions = dropDown == null ? new int[0] : dropDown.DropDownPositions;
+            return positions.Count == 0 ? "" : "[drop-down]" + Environment.NewLine +
+                string.Concat(positions.Select((p, i) => string.Format("    {0}. {1}{2}", i + 1, dropDown.Adapter.GetItem(p), Environment.NewLine)));
         }
 
         /// <summary>

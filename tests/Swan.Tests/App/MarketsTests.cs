@@ -1,9 +1,6 @@
 using System.Linq;
-using Android.Widget;
-using Swan.Android.Client.MvvmCross;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels;
 using Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking;
-using Swan.Public.Api.Trading.Model.v001;
 using Xunit;
 
 namespace Swan.Tests.App
@@ -96,17 +93,15 @@ namespace Swan.Tests.App
             Assert.StartsWith(ServerFixture.Url + "Charts/107?", chart.Url);
         }
 
-        /// <summary>From the main menu: types the text into the market search and picks the first result in 001's auto-complete box.</summary>
+        /// <summary>From the main menu: searches the text, types it into 001's auto-complete box and picks the first entry, the search's one result.</summary>
         private TradingViewModel OpenMarket(string text)
         {
             Do("tap SelectMainMenuOptionCommand Options 1");
             WaitFor("MarketListsView");
             Do("tap SearchStringChangedCommand " + text);
             var result = ((MarketListsViewModel)Device.ViewModel).SearchResults.Single();
-            var box = Device.Activity.FindViewById<AutoCompleteTextView>(Resource.Id.marketsAutoComplete);
-            var adapter = (ArrayAdapter<MarketSearchResultDto>)box.Adapter;
-            box.ListSelection = Enumerable.Range(0, adapter.Count).Single(i => adapter.GetItem(i).Id == result.Id);
-            box.PerformCompletion();
+            Assert.Contains("1. " + result.Name, Do("type " + text));
+            Do("pick 1");
             WaitFor("TradingView");
             var market = (TradingViewModel)Device.ViewModel;
             Assert.True(Device.WaitUntil(() => market.MarketViewModel != null, 10000));

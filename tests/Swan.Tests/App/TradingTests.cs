@@ -103,8 +103,7 @@ namespace Swan.Tests.App
             WaitFor("OrderBookingRequestView");
             Do("set MarketBuySellViewModel.Direction Buy", "set Quantity 3", "set Level 60", "set ContingentStopDistance 5", "tap ShowExpiryPickerCommand");
             Assert.True(Device.WaitUntil(() => Device.Dialog is global::Android.App.DatePickerDialog, 2000), "No expiry picker");
-            ((global::Android.App.DatePickerDialog)Device.Dialog).UpdateDate(2030, 5, 15);
-            Do("answer Done", "tap SubmitCommand");
+            Do("answer Done 2030-06-15", "tap SubmitCommand");
             WaitFor("OrderBookingResponseView");
             var id = ((OrderBookingResponseViewModel)Device.ViewModel).OpenedOrder.InstructionIdentifier.SurrogateId;
             Assert.Equal((107, 3m, 60m, (decimal?)5m, (DateTime?)new DateTime(2030, 6, 15), (long?)null),

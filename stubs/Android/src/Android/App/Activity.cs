@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android: Android.App.Activity, ActivityAttribute and Application.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Android.Content;
 using Android.Content.PM;
@@ -203,6 +204,20 @@ namespace Android.App
             lock (views)
             {
                 views.Clear();
+            }
+        }
+
+        /// <summary>
+        /// The widgets of the content layout looked up so far.
+        /// </summary>
+        public IList<View> Widgets
+        {
+            get
+            {
+                lock (views)
+                {
+                    return views.Values.ToArray();
+                }
             }
         }
 

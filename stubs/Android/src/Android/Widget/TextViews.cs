@@ -1,5 +1,7 @@
 // Stand-in for Mono.Android: Android.Widget text views (TextView, EditText, AutoCompleteTextView).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -143,6 +145,20 @@ namespace Android.Widget
         public int ListSelection { get; set; } = -1;
 
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
+
+        /// <summary>
+        /// The adapter positions the drop-down lists: once a character is typed, those whose text,
+        /// or a word of it, starts with the typed text (case ignored), as ArrayAdapter's filter does.
+        /// </summary>
+        public IList<int> DropDownPositions
+        {
+            get
+            {
+                var typed = " " + Text.ToLowerInvariant();
+                return Adapter == null || Text.Length == 0 ? new int[0] :
+                    Enumerable.Range(0, Adapter.Count).Where(i => (" " + Adapter.GetItem(i).ToString().ToLowerInvariant()).Contains(typed)).ToArray();
+            }
+        }
 
         /// <summary>
         /// Takes the highlighted row: its text goes into the field and the item-click handlers are
