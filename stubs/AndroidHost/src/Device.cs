@@ -38,14 +38,13 @@ namespace AndroidHost
     ///   quit                          sets Quit
     /// The main-thread queue runs before and after each line and during wait; each new screen is
     /// printed as it comes to the front (view, view model, its properties with collection items
-    /// numbered, its commands), and a drop-down list as it changes, its entries numbered. Dialogs,
-    /// toasts and progress print themselves.
+    /// numbered, its commands); typed text prints the drop-down list it shows, its entries numbered.
+    /// Dialogs, toasts and progress print themselves.
     /// </summary>
     public class Device
     {
         private static CapturingWriter capture;
         private Activity shown;
-        private string listed;
 
         /// <param name="filesFolder">The app's storage folder (MvvmCross File plugin); null keeps
         /// "files" beside the app.</param>
@@ -221,6 +220,7 @@ namespace AndroidHost
                     }
 
                     box.Text = line.Substring(words[0].Length).Trim();
+                    Console.Write(DropDownList());
                     break;
                 case "pick":
                     var dropDown = DropDown();
@@ -342,13 +342,6 @@ namespace AndroidHost
                 {
                     shown = top;
                     PrintScreen();
-                }
-
-                var list = DropDownList();
-                if (list != listed)
-                {
-                    listed = list;
-                    Console.Write(list);
                 }
             }
             while (Environment.TickCount64 < deadline);
