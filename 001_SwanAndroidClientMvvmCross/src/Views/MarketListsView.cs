@@ -59,6 +59,7 @@ namespace Swan.Android.Client.MvvmCross.Views
 				Resource.Layout.DropDownItem_SimpleDropDownItem1Line, marketSearchResultsMessage.MarketSearchResults);
 			marketsAutoComplete.Adapter = marketsAutoCompleteAdapter;
 
+			marketsAutoComplete.ItemClick -= MarketsAutoCompleteOnItemClick;
 			marketsAutoComplete.ItemClick += MarketsAutoCompleteOnItemClick;
 		}
 
