@@ -204,9 +204,9 @@ namespace Swan.Android.Client.MvvmCross.Views
 
         private void SubscribeToProgressMessages()
         {
-            // Show messages arrive on a pool thread, since ShowProgressDialogue only starts a
-            // delay; the UI work happens later through RunOnUiThread.
-            MvxSubscriptionTokens.Add(MvxMessenger.SubscribeOnThreadPoolThread<ProgressIndicatorShowMessage>(ShowProgressDialogue));
+            // Show messages arrive on the main thread, as hide messages do, so a hide published
+            // after a show is always handled after it.
+            MvxSubscriptionTokens.Add(MvxMessenger.SubscribeOnMainThread<ProgressIndicatorShowMessage>(ShowProgressDialogue));
             // This token is kept outside the list, so hide messages still arrive after OnStop and
             // can dismiss a dialog left open.
             progressIndicatorHideMessageSubscription = MvxMessenger.SubscribeOnMainThread<ProgressIndicatorHideMessage>(HideProgressDialogue);
@@ -265,6 +265,7 @@ namespace Swan.Android.Client.MvvmCross.Views
                     // after the delay has finished but before this callback runs.
                     if (!task.IsCanceled && !cancellationToken.IsCancellationRequested)
                     {
+                        HideProgressDialogue();
                         progressDialogue = ProgressDialog.Show(this, string.Empty, message.Message); 
                     }
                 });
