@@ -59,12 +59,13 @@ namespace Swan.Api.Client.Extensions
 		/// <param name="args">The arguments.</param>
 		public static void Log(this ILogging logging, Type type, LoggingLevel loggingLevel, string message, params object[] args)
 		{
-			// The built message is itself used as a format string below, so braces in the type
-			// name or message must be escaped or they break string.Format.
+			// The message is used as a format string only when arguments are supplied, and before
+			// the prefix is added, so braces in the type name do not reach string.Format.
+			if (args != null && args.Length > 0)
+				message = string.Format(message, args);
 			message = string.Format("{0} {1} {2}: {3}", DateTime.UtcNow.ToString("o"), loggingLevel.ToString().ToUpper(), GetIdentifier(type), message);
 			// Example output: "2020-...Z INFORMATION Foo 12: text", with thread id after the type
 			// name.
-			message = string.Format(message, args);
 
 			logging.Log(message, loggingLevel);
 		}
