@@ -106,8 +106,8 @@ namespace Swan.Api.Client.Lightstreamer
             {
                 // Reconnect and resubscribe, then inform subscriber of the state.
                 _lsClientConnection.Connect();
-                // Runs outside _instanceLocker, so a get or return call on another thread can
-                // change the caches while they are being enumerated.
+                // Takes _instanceLocker, so get or return calls on other threads wait until the
+                // caches have been enumerated.
                 ResubscribeAll();
                 OnReconnected();
             }
@@ -286,19 +286,22 @@ namespace Swan.Api.Client.Lightstreamer
             // closes unsubscriptions will be fine.
             // We should deactivate the items but the teardown sends a message down the stream, therefore we bypass that step.
 
-            foreach (var subGroup in _groupSubscriptions.Values)
+            lock (_instanceLocker)
             {
-                foreach (var sub in subGroup.Values)
+                foreach (var subGroup in _groupSubscriptions.Values)
                 {
-                    sub.Subscribe();
+                    foreach (var sub in subGroup.Values)
+                    {
+                        sub.Subscribe();
+                    }
                 }
-            }
 
-            foreach (var subList in _itemSubscriptions.Values)
-            {
-                foreach (var sub in subList)
+                foreach (var subList in _itemSubscriptions.Values)
                 {
-                    sub.Subscribe();
+                    foreach (var sub in subList)
+                    {
+                        sub.Subscribe();
+                    }
                 }
             }
         }
