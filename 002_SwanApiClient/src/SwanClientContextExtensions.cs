@@ -23,7 +23,7 @@ namespace Swan.Api.Client
         {
             // ex is dereferenced, so a null exception throws here.
             var logMessage = string.Format("{0}\r\n{1}\r\n{2}", message, ex, ex.StackTrace);
-            swanClientContext.Log(loggingLevel, logMessage);
+            swanClientContext.Log(loggingLevel, "{0}", logMessage);
         }
         
         /// <summary>
