@@ -60,8 +60,8 @@ namespace Swan.Public.Api.Trading.Client.v001.AccountHistory
             var dateTimeFormatInfo = new System.Globalization.DateTimeFormatInfo();
             // The sortable pattern writes a literal Z suffix but does not convert the value, so
             // callers must pass UTC. A missing date becomes an empty string.
-            var fromDate = from.HasValue ? from.Value.ToString(dateTimeFormatInfo.UniversalSortableDateTimePattern) : "";
-            var toDate = to.HasValue ? to.Value.ToString(dateTimeFormatInfo.UniversalSortableDateTimePattern) : "";
+            var fromDate = from.HasValue ? from.Value.ToString(dateTimeFormatInfo.UniversalSortableDateTimePattern, dateTimeFormatInfo) : "";
+            var toDate = to.HasValue ? to.Value.ToString(dateTimeFormatInfo.UniversalSortableDateTimePattern, dateTimeFormatInfo) : "";
 
             // All three parameters are always present in the query; a null limit formats as an
             // empty string, so Get(50) yields "?from=&to=&limit=50".
