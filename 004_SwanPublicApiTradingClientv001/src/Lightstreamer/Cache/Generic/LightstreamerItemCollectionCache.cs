@@ -259,12 +259,15 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic
         {
             if (!IsInitialized)
             {
-                Subscription = GetSubscription();
                 var itemName = typeof (TItem).Name;
-                PerformanceReporter.Reporter.Log("Subscription created for {0}", itemName);
-                Subscription.ItemUpdated += SubscriptionOnItemUpdated;
-                Subscription.StructureUpdated += SubscriptionOnStructureUpdated;
-                PerformanceReporter.Reporter.Log("Subscribed to events for {0}", itemName);
+                if (Subscription == null)
+                {
+                    Subscription = GetSubscription();
+                    PerformanceReporter.Reporter.Log("Subscription created for {0}", itemName);
+                    Subscription.ItemUpdated += SubscriptionOnItemUpdated;
+                    Subscription.StructureUpdated += SubscriptionOnStructureUpdated;
+                    PerformanceReporter.Reporter.Log("Subscribed to events for {0}", itemName);
+                }
 
                 // The change list is dropped: the first load raises no CollectionChanged events.
                 PopulateCacheWithSnapshot();
