@@ -28,7 +28,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Markets
                 // Criteria pair doesn't care about market name
                 String.IsNullOrEmpty(searchCriteria.Name) || 
                 // Current market name starts with supplied value
-                Name.StartsWith(searchCriteria.Name, StringComparison.CurrentCultureIgnoreCase);
+                (Name != null && Name.StartsWith(searchCriteria.Name, StringComparison.CurrentCultureIgnoreCase));
         }
     }
 }
