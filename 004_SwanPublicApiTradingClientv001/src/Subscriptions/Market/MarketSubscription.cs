@@ -147,7 +147,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.Market
 
                     // If the market is absent from the cache, the new quantity is still kept and
                     // is applied on the next streamed update.
-                    if (_marketItemCollectionCache.TryGetItem(_marketId, out marketDto))
+                    if (_marketItemCollectionCache != null && _marketItemCollectionCache.TryGetItem(_marketId, out marketDto))
                     {
                         spreadAdjustment = GetSpreadAdjustment(marketDto, _quantity);
 
