@@ -249,6 +249,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.Order
             // stored.
             if (orderItemCollectionCache.Items.Count == 0)
             {
+                orderItemCollectionCache.Dispose();
                 throw GetOrderNotFoundException();
             }
 
