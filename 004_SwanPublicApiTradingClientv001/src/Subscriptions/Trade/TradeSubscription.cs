@@ -239,6 +239,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.Trade
             // stored.
             if (tradeItemCollectionCache.Items.Count == 0)
             {
+                tradeItemCollectionCache.Dispose();
                 throw GetTradeNotFoundException();
             }
 
