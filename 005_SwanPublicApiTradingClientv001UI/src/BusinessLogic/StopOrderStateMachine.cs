@@ -103,6 +103,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
         private void MarketViewModelOnTradingStateChanged(object sender, EventArgs eventArgs)
         {
             CheckTradingState();
+            if (_data.MarketViewModel.CanBookTrade)
+            {
+                CheckGuaranteedOrders();
+            }
         }
 
         private void MarketViewModelOnAllowTrailingOrdersChanged(object sender, EventArgs eventArgs)
