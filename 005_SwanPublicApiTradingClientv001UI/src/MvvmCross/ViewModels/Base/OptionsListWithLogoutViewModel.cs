@@ -33,6 +33,10 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.MvvmCross.ViewModels.Base
         {
             var confirmationRequestMessage = new ConfirmationRequestMessage(this);
             // Subscribe before publishing so that a reply sent at once is not missed.
+            if (logoutSubscriptionToken != null)
+            {
+                logoutSubscriptionToken.Dispose();
+            }
             logoutSubscriptionToken = MessengerService.Messenger.SubscribeOnMainThread<ConfirmationResponseMessage>(OnConfirmationResponseMessageReceieved);
             MessengerService.Messenger.Publish(confirmationRequestMessage);
         }
