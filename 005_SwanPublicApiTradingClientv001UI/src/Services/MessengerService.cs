@@ -44,6 +44,11 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// <param name="ex">The exception to be interpreted.</param>
         public void PublishClientExceptionMessage(Exception ex)
         {
+            if (ex == null)
+            {
+                return;
+            }
+
             // Only the type name is used as the text key, so subclasses need their own entries.
             PublishClientExceptionMessage(ex.GetType().Name);
         }
