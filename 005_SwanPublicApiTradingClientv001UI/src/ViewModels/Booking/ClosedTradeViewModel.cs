@@ -30,8 +30,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         private string _reference;
 
         /// <summary>
-        /// Replaced wholesale by CustomUpdate with no change notification, so bindings to these two
-        /// properties keep showing the values from construction.
+        /// Replaced wholesale by CustomUpdate, which raises a change notification for each of these two
+        /// properties.
         /// </summary>
         public CashAmountViewModel OriginalQuantityCash { get; set; }
 
@@ -63,12 +63,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             // currency would still show the first one.
             OriginalQuantityCash = new CashAmountViewModel(TextService, _currency, update.OriginalQuantity);
             PnlCash = new CashAmountViewModel(TextService, _currency, update.Pnl);
+            RaisePropertyChanged(() => OriginalQuantityCash);
+            RaisePropertyChanged(() => PnlCash);
         }
 
         public virtual void Update(ClosedTradeDto update)
         {
             // Each setter raises its property and its own event only when the value differs, so an
-            // unchanged update raises nothing.
+            // unchanged update raises only the two cash amounts.
             InstructionIdentifier = update.InstructionIdentifier;
             ClosedQuantity = update.ClosedQuantity;
             OriginalQuantity = update.OriginalQuantity;
