@@ -60,12 +60,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         private void CustomUpdate(OpenedOrderDto update)
         {
             QuantityCash = new CashAmountViewModel(TextService, currency, update.Quantity);
+            RaisePropertyChanged(() => QuantityCash);
         }
 
 
         /// <summary>
         /// Each setter raises its notices only on a real change, so an update with identical values
-        /// raises nothing. The events fire in the order of these assignments.
+        /// raises only QuantityCash. The events fire in the order of these assignments.
         /// </summary>
         public virtual void Update(OpenedOrderDto update)
         {
