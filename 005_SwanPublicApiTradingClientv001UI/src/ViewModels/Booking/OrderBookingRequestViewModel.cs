@@ -182,7 +182,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         /// </summary>
         public override void DoStop()
         {
-            if (MarketViewModel != null)
+            if (MarketViewModel != null && MarketViewModel.Market != null)
             {
                 MarketViewModel.Market.OrderBookingResponseReceived -= MarketOnOrderBookingResponseReceived;
             }
