@@ -232,9 +232,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         public OrderCancellingResponseDto ToDto()
         {
-            // Needs CancelledOrder to be set; a response loaded without a cancelled order throws
-            // here.
-            OrderCancellingResponseDto orderCancellingResponseDto = new OrderCancellingResponseDto(RequestId, MarketId, MarketName, RejectionReason, CancelledOrder.ToDto());
+            // A response loaded without a cancelled order gives a DTO with no cancelled order.
+            OrderCancellingResponseDto orderCancellingResponseDto = new OrderCancellingResponseDto(RequestId, MarketId, MarketName, RejectionReason, CancelledOrder != null ? CancelledOrder.ToDto() : null);
             return orderCancellingResponseDto;
         }
 
