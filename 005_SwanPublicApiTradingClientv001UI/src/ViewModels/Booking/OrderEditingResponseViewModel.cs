@@ -71,14 +71,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             get
             {
-                // Unlike ExpiryUtc, a null ExpiryDateTime is still passed to the converter, so the
-                // result depends on how the converter handles null.
+                // The account-local expiry is converted through UTC; a null one is still passed to
+                // the converter, so the result depends on how the converter handles null.
                 if (EditedOrder == null)
                 {
                     return null;
                 }
 
-                return(DateTime?) new DateTimeToDeviceTimeZoneValueConverter(null).Convert(EditedOrder.ExpiryDateTime, null, null, null);
+                return(DateTime?) new DateTimeToDeviceTimeZoneValueConverter(null).Convert(ExpiryUtc, null, null, null);
 
             }
         }
@@ -281,8 +281,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         public OrderEditingResponseDto ToDto()
         {
-            // Needs EditedOrder; a response without an edited order throws here.
-            OrderEditingResponseDto orderEditingResponseDto = new OrderEditingResponseDto(RequestId, MarketId, MarketName, RejectionReason, EditedOrder.ToDto());
+            // A response without an edited order carries no edited order DTO.
+            OrderEditingResponseDto orderEditingResponseDto = new OrderEditingResponseDto(RequestId, MarketId, MarketName, RejectionReason, EditedOrder != null ? EditedOrder.ToDto() : null);
             return orderEditingResponseDto;
         }
 
