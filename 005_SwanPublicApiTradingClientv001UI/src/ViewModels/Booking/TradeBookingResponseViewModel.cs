@@ -94,6 +94,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     StopOrder = new OpenedOrderViewModel(TextService, stopOrder,
                                                          ViewModelService.ClientService.Configuration.Currencies[
                                                              stopOrder.CurrencyId]);
+                    OpenedOrders.Add(StopOrder);
                 }
 
                 // Only the first limit order is kept, in the same way as the stop order.
@@ -103,6 +104,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     LimitOrder = new OpenedOrderViewModel(TextService, limitOrder,
                                                           ViewModelService.ClientService.Configuration.Currencies[
                                                               limitOrder.CurrencyId]);
+                    OpenedOrders.Add(LimitOrder);
                 }
 
                 // Closed trades are appended, not replaced, so calling Update twice with the same
