@@ -42,13 +42,28 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     return;
                 }
 
+                var oldMarketViewModel = marketViewModel;
+                if (oldMarketViewModel != null)
+                {
+                    oldMarketViewModel.AllowGuaranteedOrdersChanged -= CheckAreLimitedRiskSettingsValid;
+                    oldMarketViewModel.MarketStatusChanged -= CheckIsMarketViewModelValid;
+                    oldMarketViewModel.TradingStateChanged -= CheckIsMarketViewModelValid;
+                    oldMarketViewModel.MarketRemoved -= MarketViewModelOnMarketRemoved;
+                    oldMarketViewModel.PropertyChanged -= MarketViewModelOnPropertyChanged;
+
+                    if (value != null)
+                    {
+                        oldMarketViewModel.Dispose();
+                    }
+                }
+
                 marketViewModel = value;
 
                 if (MarketViewModel != null)
                 {
 
-                    // These handlers are detached only in DoDispose, so a market view model
-                    // replaced by a second load stays subscribed.
+                    // These handlers are detached when the market view model is replaced or in
+                    // DoDispose.
                     marketViewModel.MarketRemoved += MarketViewModelOnMarketRemoved;
                     marketViewModel.TradingStateChanged += CheckIsMarketViewModelValid;
                     marketViewModel.MarketStatusChanged += CheckIsMarketViewModelValid;
