@@ -74,11 +74,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 {
                     _amount = value;
                     // CashAmount and AbsoluteCashAmount are derived, so they are raised together
-                    // with Amount. AmountAsBuySell and BuyOrSell are not raised and need a fresh
-                    // read to update.
+                    // with Amount. AmountAsBuySell and BuyOrSell are raised as well.
                     RaisePropertyChanged(() => Amount);
                     RaisePropertyChanged(() => CashAmount);
                     RaisePropertyChanged(() => AbsoluteCashAmount);
+                    RaisePropertyChanged(() => AmountAsBuySell);
+                    RaisePropertyChanged(() => BuyOrSell);
                 }
             }
         }
