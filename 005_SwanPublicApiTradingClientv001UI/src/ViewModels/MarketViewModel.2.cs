@@ -1095,7 +1095,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
 				hashCode = (hashCode*397) ^ ExchangeId;
 				hashCode = (hashCode*397) ^ MinMarginRequirement.GetHashCode();
 				hashCode = (hashCode*397) ^ (int) SettlementType;
-				hashCode = (hashCode*397) ^ (UnderlyingBreaks != null ? UnderlyingBreaks.GetHashCode() : 0);
+				hashCode = (hashCode*397) ^ (UnderlyingBreaks != null ? UnderlyingBreaks.Count : 0);
 				hashCode = (hashCode*397) ^ (Price != null ? Price.GetHashCode() : 0);
 				hashCode = (hashCode*397) ^ ExpiryDate.GetHashCode();
 				return hashCode;
