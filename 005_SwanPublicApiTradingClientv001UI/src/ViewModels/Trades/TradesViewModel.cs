@@ -88,9 +88,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         private void SetOpenTrades(ITradesCollection openTrades)
         {
-            // The collection is fetched again from the service rather than taken from the
-            // parameter, so handlers attach to that instance.
-            _tradesCollection = ViewModelService.TradingService.GetOpenTrades();
+            // No content? Do nothing
+            if (openTrades == null)
+                return;
+
+            // The loaded collection is used, so handlers attach to that instance.
+            _tradesCollection = openTrades;
             SetCollection(_tradesCollection);
             // Subscriptions follow SetCollection so change events cannot arrive before the list
             // holds the initial trades.
