@@ -118,7 +118,7 @@ namespace Swan.Public.Api.Trading.Model.v001
 			{
 				int hashCode = Id;
 				hashCode = (hashCode * 397) ^ (Name != null ? Name.GetHashCode() : 0);
-				hashCode = (hashCode * 397) ^ (TradingAccounts != null ? TradingAccounts.GetHashCode() : 0);
+				hashCode = (hashCode * 397) ^ (TradingAccounts != null ? TradingAccounts.Count : 0);
 				hashCode = (hashCode * 397) ^ UtcOffsetMinutes.GetHashCode();
 				hashCode = (hashCode * 397) ^ (PreferredLanguageCode != null ? PreferredLanguageCode.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ CurrencyId;
