@@ -171,9 +171,9 @@ namespace Swan.Public.Api.Trading.Model.v001.Booking
                 hashCode = (hashCode * 397) ^ (MarketName != null ? MarketName.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (int)RejectionReason;
                 hashCode = (hashCode * 397) ^ (OpenedTrade != null ? OpenedTrade.GetHashCode() : 0);
-                // This uses the list object's own GetHashCode, not a hash of its items.
-                hashCode = (hashCode * 397) ^ (OpenedOrders != null ? OpenedOrders.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (ClosedTrades != null ? ClosedTrades.GetHashCode() : 0);
+                // Uses only the lists' item counts, which lists equal under ListEquals share.
+                hashCode = (hashCode * 397) ^ (OpenedOrders != null ? OpenedOrders.Count : 0);
+                hashCode = (hashCode * 397) ^ (ClosedTrades != null ? ClosedTrades.Count : 0);
                 return hashCode;
             }
         }
