@@ -177,11 +177,9 @@ namespace Swan.Public.Api.Trading.Model.v001.Booking
                 hashCode = (hashCode * 397) ^ (this.MarketName != null ? this.MarketName.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Int32)this.RejectionReason;
                 hashCode = (hashCode * 397) ^ (this.OpenedTrade != null ? this.OpenedTrade.GetHashCode() : 0);
-                // The lists hash by reference while Equals compares their contents, so two equal
-                // responses holding different list instances can give different hash codes; keep
-                // that in mind before using this type as a dictionary key.
-                hashCode = (hashCode * 397) ^ (this.OpenedOrders != null ? this.OpenedOrders.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (this.ClosedTrades != null ? this.ClosedTrades.GetHashCode() : 0);
+                // Uses only the lists' item counts, which lists equal under Equals share.
+                hashCode = (hashCode * 397) ^ (this.OpenedOrders != null ? this.OpenedOrders.Count : 0);
+                hashCode = (hashCode * 397) ^ (this.ClosedTrades != null ? this.ClosedTrades.Count : 0);
                 return hashCode;
             }
         }
