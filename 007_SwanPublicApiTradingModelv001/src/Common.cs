@@ -133,10 +133,11 @@ namespace Swan.Public.Api.Trading.Model.v001
                 // Worked example: with both flags true, an empty map hashing to h, and a list
                 // hashing to k, the value is ((((1 * 397) ^ h) * 397) ^ 1) * 397 ^ k.
                 var hashCode = ForceMarketBaseCurrencyForCfds.GetHashCode();
-                // The dictionary's own GetHashCode is used, not a hash over its entries.
-                hashCode = (hashCode * 397) ^ (Currencies != null ? Currencies.GetHashCode() : 0);
+                // The dictionary contributes only its count, which dictionaries equal under
+                // DictionaryEquals share.
+                hashCode = (hashCode * 397) ^ (Currencies != null ? Currencies.Count : 0);
                 hashCode = (hashCode * 397) ^ ChartsAvailable.GetHashCode();
-                hashCode = (hashCode * 397) ^ (AvailableLanguageCodes != null ? AvailableLanguageCodes.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (AvailableLanguageCodes != null ? AvailableLanguageCodes.Count : 0);
                 return hashCode;
             }
         }
@@ -505,9 +506,10 @@ namespace Swan.Public.Api.Trading.Model.v001
             // Overflow is intended here and wraps instead of throwing. Null lists contribute 0.
             unchecked
             {
-                // The hash comes from the list objects' own GetHashCode, not from their items.
-                var hashCode = (MarketIDs != null ? MarketIDs.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (Bands != null ? Bands.GetHashCode() : 0);
+                // The hash comes from the lists' item counts, which lists equal under ListEquals
+                // share.
+                var hashCode = (MarketIDs != null ? MarketIDs.Count : 0);
+                hashCode = (hashCode * 397) ^ (Bands != null ? Bands.Count : 0);
                 return hashCode;
             }
         }
@@ -617,7 +619,7 @@ namespace Swan.Public.Api.Trading.Model.v001
             unchecked
             {
                 var hashCode = (DefaultProfile != null ? DefaultProfile.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (MarketProfiles != null ? MarketProfiles.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (MarketProfiles != null ? MarketProfiles.Count : 0);
                 return hashCode;
             }
         }
