@@ -306,9 +306,8 @@ namespace Swan.Public.Api.Trading.Model.v001 {
 				hashCode = (hashCode*397) ^ ExchangeId;
 				hashCode = (hashCode*397) ^ MinMarginRequirement.GetHashCode();
 				hashCode = (hashCode*397) ^ (int) SettlementType;
-				// Uses the list object's own hash, while Equals compares list contents through
-				// ListEquals.
-				hashCode = (hashCode*397) ^ (UnderlyingBreaks != null ? UnderlyingBreaks.GetHashCode() : 0);
+				// Uses only the list's item count, which lists equal under ListEquals share.
+				hashCode = (hashCode*397) ^ (UnderlyingBreaks != null ? UnderlyingBreaks.Count : 0);
 				hashCode = (hashCode*397) ^ (Price != null ? Price.GetHashCode() : 0);
 				hashCode = (hashCode*397) ^ ExpiryDate.GetHashCode();
 				return hashCode;
