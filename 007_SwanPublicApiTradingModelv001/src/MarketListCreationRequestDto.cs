@@ -79,8 +79,8 @@ namespace Swan.Public.Api.Trading.Model.v001 {
 		public override int GetHashCode() {
 			unchecked {
 				int hashCode = (Name != null ? Name.GetHashCode() : 0);
-				// Hashes the list object, not its contents.
-				hashCode = (hashCode*397) ^ (MarketIds != null ? MarketIds.GetHashCode() : 0);
+				// Hashes only the number of ids, which lists equal under ListEquals share.
+				hashCode = (hashCode*397) ^ (MarketIds != null ? MarketIds.Count : 0);
 				return hashCode;
 			}
 		}
