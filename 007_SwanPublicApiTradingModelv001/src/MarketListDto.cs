@@ -102,8 +102,8 @@ namespace Swan.Public.Api.Trading.Model.v001 {
 				hashCode = (hashCode*397) ^ (Name != null ? Name.GetHashCode() : 0);
 				hashCode = (hashCode*397) ^ IsDefault.GetHashCode();
 				hashCode = (hashCode*397) ^ (ParentId != null ? ParentId.GetHashCode() : 0);
-				// Hashes the children list object, not the subtree.
-				hashCode = (hashCode*397) ^ (Children != null ? Children.GetHashCode() : 0);
+				// Hashes only the number of children, not the subtree.
+				hashCode = (hashCode*397) ^ (Children != null ? Children.Count : 0);
 				return hashCode;
 			}
 		}
