@@ -109,7 +109,7 @@ namespace Swan.Public.Api.Trading.Model.v001
                 var hashCode = Id;
                 hashCode = (hashCode * 397) ^ AccountId;
                 hashCode = (hashCode * 397) ^ (int)AccountType;
-                hashCode = (hashCode * 397) ^ (Currencies != null ? Currencies.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (Currencies != null ? Currencies.Count : 0);
                 hashCode = (hashCode * 397) ^ (OrderSettings != null ? OrderSettings.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (LimitedRiskSettings != null ? LimitedRiskSettings.GetHashCode() : 0);
                 return hashCode;
