@@ -366,6 +366,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.Market
 
             if (!newCache.Items.Any())
             {
+                newCache.Dispose();
                 throw GetMarketNotFoundException();
             }
 
