@@ -43,7 +43,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
             // below is exclusive.
             RuleFor(vm => vm.Quantity)
                 .GreaterThanOrEqualTo(vm => Math.Round(vm.MarketViewModel.MinStake, vm.MarketViewModel.DecimalPlaces))
-                .When(vm => vm.Quantity > 0)
+                .When(vm => vm.Quantity != 0)
                 .WithMessage(errorMessageProvider.GetText("QuantityLessThan"));
 
             RuleFor(vm => vm.Quantity)

@@ -34,11 +34,11 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
                 .NotEqual(0M)
                 .WithMessage(errorMessageProvider.GetText("QuantityNotZero"));
 
-            // The quantity > 0 guard leaves null, zero and negative values to the rules above
-            // instead of adding a stake-range error.
+            // The quantity != 0 guard leaves zero to the rules above instead of adding a
+            // stake-range error; a negative quantity is below the minimum stake.
             this.RuleFor(vm => vm.Quantity)
                 .GreaterThanOrEqualTo(vm => vm.MarketViewModel.MinStake)
-                .When(vm => vm.Quantity > 0)
+                .When(vm => vm.Quantity != 0)
                 .WithMessage(errorMessageProvider.GetText("QuantityLessThan"));
 
             this.RuleFor(vm => vm.Quantity)
