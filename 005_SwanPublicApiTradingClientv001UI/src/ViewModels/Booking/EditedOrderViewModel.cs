@@ -63,6 +63,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             // update pseudo properties
             QuantityCash = new CashAmountViewModel(TextService, currency, update.Quantity);
+            RaisePropertyChanged(() => QuantityCash);
         }
         
         /// <summary>
@@ -75,7 +76,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             InstructionIdentifier = update.InstructionIdentifier;
             // Setters run one at a time in this order, so a change handler for an earlier property
             // sees later properties still holding the previous values. Each setter raises nothing
-            // when its value is unchanged, so applying the same dto twice raises no change events.
+            // when its value is unchanged, so applying the same dto twice raises only QuantityCash.
             OrderType = update.OrderType;
             Quantity = update.Quantity;
             TriggerPrice = update.TriggerPrice;
