@@ -59,8 +59,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         }
 
         /// <summary>
-        /// Unlike ExpiryUtc, a missing ExpiryDateTime is passed on to the converter instead of
-        /// returning null here, and the cast assumes the converter returns a DateTime or null.
+        /// The account-local expiry is converted through UTC; a missing one is passed on to the
+        /// converter as null, and the cast assumes the converter returns a DateTime or null.
         /// </summary>
         public DateTime? ExpiryLocal
         {
@@ -69,7 +69,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 if (OpenedOrder == null) return null;
                 return
                     (DateTime?)
-                    new DateTimeToDeviceTimeZoneValueConverter(null).Convert(OpenedOrder.ExpiryDateTime, null, null, null);
+                    new DateTimeToDeviceTimeZoneValueConverter(null).Convert(ExpiryUtc, null, null, null);
             }
         }
 
