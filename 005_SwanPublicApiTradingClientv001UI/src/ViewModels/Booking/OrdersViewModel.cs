@@ -58,11 +58,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         private void SetOpenOrders(IOrdersCollection openOrders)
         {
-            // Fetches the collection again instead of using the argument, so the list is bound to
-            // what the service returns now. Subscriptions come after SetCollection so no change
-            // arrives before the list holds the collection. A second call without DoStop attaches
-            // the handlers twice.
-            _ordersCollection = ViewModelService.TradingService.GetOpenOrders();
+            // No content? Do nothing
+            if (openOrders == null)
+                return;
+
+            // The loaded collection is used, so handlers attach to that instance. Subscriptions
+            // come after SetCollection so no change arrives before the list holds the collection.
+            // A second call without DoStop attaches the handlers twice.
+            _ordersCollection = openOrders;
             SetCollection(_ordersCollection);           
             _ordersCollection.CollectionChanged += OrdersCollectionOnCollectionChanged;
             _ordersCollection.ValueChanged += OrdersCollectionOnValueChanged;
