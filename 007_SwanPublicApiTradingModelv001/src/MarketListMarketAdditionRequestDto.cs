@@ -48,8 +48,8 @@ namespace Swan.Public.Api.Trading.Model.v001
 
         public override int GetHashCode()
         {
-            // Hashes the list object, not its contents.
-            return MarketIds != null ? MarketIds.GetHashCode() : 0;
+            // Hashes only the number of ids, which lists equal under ListEquals share.
+            return MarketIds != null ? MarketIds.Count : 0;
         }
     }
 }

@@ -123,7 +123,7 @@ namespace Swan.Public.Api.Trading.Client.v001.EditableModel
 				hashCode = (hashCode * 397) ^ (Name != null ? Name.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ IsDefault.GetHashCode();
 				hashCode = (hashCode * 397) ^ (ParentId != null ? ParentId.GetHashCode() : 0);
-				hashCode = (hashCode * 397) ^ (Children != null ? Children.GetHashCode() : 0);
+				hashCode = (hashCode * 397) ^ (Children != null ? Children.Count : 0);
 				return hashCode;
 			}
 		}

@@ -336,9 +336,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // 1*397 ^ 0 = 397.
                 var hashCode = Id;
                 hashCode = hashCode * 397 ^ (Name != null ? Name.GetHashCode() : 0);
-                // This uses the collection's own hash code, which is based on its reference rather
-                // than its items.
-                hashCode = hashCode * 397 ^ (TradingAccounts != null ? TradingAccounts.GetHashCode() : 0);
+                // This uses only the collection's item count, which collections equal under
+                // ListEquals share.
+                hashCode = hashCode * 397 ^ (TradingAccounts != null ? TradingAccounts.Count : 0);
                 hashCode = hashCode * 397 ^ UtcOffsetMinutes.GetHashCode();
                 hashCode = hashCode * 397 ^ (PreferredLanguageCode != null ? PreferredLanguageCode.GetHashCode() : 0);
                 hashCode = hashCode * 397 ^ CurrencyId;

@@ -60,9 +60,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         {
             unchecked
             {
-                // Hashes the collection instance while Equals compares the contents, so equal view
-                // models can have different hash codes.
-                var result = (MarketIds != null ? MarketIds.GetHashCode() : 0);
+                // Hashes only the number of ids, which collections equal under ListEquals share.
+                var result = (MarketIds != null ? MarketIds.Count : 0);
                 return result;
             }
         }

@@ -74,7 +74,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
 
         public override int GetHashCode()
         {
-            var result = MarketIds != null ? MarketIds.GetHashCode() : 0;
+            var result = MarketIds != null ? MarketIds.Count : 0;
             return result;
         }
     }

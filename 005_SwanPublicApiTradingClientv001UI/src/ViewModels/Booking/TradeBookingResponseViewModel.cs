@@ -372,8 +372,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             if (ReferenceEquals(null, other)) return false;
             if (ReferenceEquals(this, other)) return true;
-            // Collections are compared element by element, while GetHashCode hashes the collection
-            // instances, so equal objects may hash differently.
+            // Collections are compared element by element, and GetHashCode hashes their counts.
             return
                 RequestId == other.RequestId &&
                 MarketId == other.MarketId &&
@@ -402,8 +401,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 hashCode = (hashCode * 397) ^ (MarketName != null ? MarketName.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (int) RejectionReason;
                 hashCode = (hashCode*397) ^ (OpenedTrade != null ? OpenedTrade.GetHashCode() : 0);
-                hashCode = (hashCode*397) ^ (OpenedOrders !=null?OpenedOrders.GetHashCode():0);
-                hashCode = (hashCode*397) ^ (ClosedTrades !=null?ClosedTrades.GetHashCode():0);
+                hashCode = (hashCode*397) ^ (OpenedOrders !=null?OpenedOrders.Count:0);
+                hashCode = (hashCode*397) ^ (ClosedTrades !=null?ClosedTrades.Count:0);
                 return hashCode;
             }
         }
