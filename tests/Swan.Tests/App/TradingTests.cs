@@ -101,13 +101,19 @@ namespace Swan.Tests.App
             OpenMarket(107);
             Do("tap SelectTradingMenuItemCommand TradingMenuItems 2");
             WaitFor("OrderBookingRequestView");
-            Do("set MarketBuySellViewModel.Direction Buy", "set Quantity 3", "set Level 60", "set ContingentStopDistance 5", "tap ShowExpiryPickerCommand");
+            Do("set MarketBuySellViewModel.Direction Buy", "set Quantity -3", "set Level 60", "set ContingentStopDistance 5");
+            // The sign comes from the direction, so a negative quantity would book a sell.
+            Assert.Contains("The quantity is below the minimum.", Do("tap SubmitCommand"));
+            Do("set Quantity 3", "tap ShowExpiryPickerCommand");
             Assert.True(Device.WaitUntil(() => Device.Dialog is global::Android.App.DatePickerDialog, 2000), "No expiry picker");
             Do("answer Done 2030-06-15", "tap SubmitCommand");
             WaitFor("OrderBookingResponseView");
             var id = ((OrderBookingResponseViewModel)Device.ViewModel).OpenedOrder.InstructionIdentifier.SurrogateId;
             Assert.Equal((107, 3m, 60m, (decimal?)5m, (DateTime?)new DateTime(2030, 6, 15), (long?)null),
                 OnServer(s => (s.Orders[id].Market.Id, s.Orders[id].Quantity, s.Orders[id].Level, s.Orders[id].ContingentStopDistance, s.Orders[id].ExpiryDateTime, s.Orders[id].LinkedTradeId)));
+            // The expiry is in the account's time (UTC+1 for "spreads"); the device shows its own.
+            var expiryLocal = new DateTime(2030, 6, 14, 23, 0, 0, DateTimeKind.Utc).ToLocalTime();
+            Assert.Equal(expiryLocal, ((OrderBookingResponseViewModel)Device.ViewModel).ExpiryLocal);
 
             Do("back", "back", "back");
             WaitFor("MainMenuView");
@@ -118,6 +124,7 @@ namespace Swan.Tests.App
             Do("set EditableOrder.Level 58", "tap SubmitEditCommand");
             WaitFor("OrderEditingResponseView");
             Assert.Equal(58m, OnServer(s => s.Orders[id].Level));
+            Assert.Equal(expiryLocal, ((OrderEditingResponseViewModel)Device.ViewModel).ExpiryLocal);
 
             Do("back");
             WaitFor("OrdersView");
