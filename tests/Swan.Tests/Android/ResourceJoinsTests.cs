@@ -12,7 +12,7 @@ namespace Swan.Tests.Android
         {
             var root = new DirectoryInfo(System.AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "Swan.sln"))) root = root.Parent;
-            var app = Path.Combine(root.FullName, "001_SwanAndroidClientMvvmCross");
+            var app = Path.Combine(root.FullName, "Swan.Android.Client.MvvmCross");
             var resources = Path.Combine(app, "Resources");
 
             var code = string.Join("\n", Directory.GetFiles(Path.Combine(app, "src"), "*.cs", SearchOption.AllDirectories)
