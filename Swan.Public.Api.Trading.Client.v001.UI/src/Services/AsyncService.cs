@@ -108,7 +108,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
             {
                 PerformanceReporter.Reporter.Log("Task {0}: Exception thrown. Handling", asyncTask.Identifier);
 
-                // MSG-2051: Strange issue with unhandled exceptions inside Android press events causing a crash
+                // Strange issue with unhandled exceptions inside Android press events causing a crash
                 _errorReportingService.StoreError(this, exception);
 
                 // Wrapping gives onError and the common handlers one shape, with the original
@@ -118,7 +118,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
                 // error handling instead.
                 if (asyncTask.OnError == null)
                 {
-                    // MSG-3873: Custom crash handling strategy
                     HandleAsyncExceptions(aggregateException);
                 }
                 else
@@ -141,7 +140,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         {
         }
 
-        // MSG-3833: Exception Handling Strategy
         public void HandleAsyncExceptions(AggregateException exception)
         {
             // Flatten unwraps nested aggregates so each handler sees the real exception; every
@@ -149,7 +147,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
             exception.Flatten().Handle(HandleCommonAuthExceptions);
         }
 
-        // MSG-3833: Exception Handling Strategy
         public bool HandleCommonAuthExceptions(Exception ex)
         {
             Log("HandleCommonAuthExceptions", ex);
@@ -168,7 +165,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
             return HandleCommonExceptions(ex);
         }
 
-        // MSG-3833: Exception Handling Strategy
         public bool HandleCommonExceptions(Exception ex)
         { 
             Log("HandleCommonAuthExceptions", ex);
@@ -221,7 +217,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
 
         /// <summary>
         /// Occurs after AsyncTaskFaulted's handling process has been completed
-        /// <remarks>MSG-4558: Notify view that escalation has been attempted, so the view can revert to the previous view</remarks>
+        /// <remarks>Notify view that escalation has been attempted, so the view can revert to the previous view</remarks>
         /// </summary>
         public event EventHandler<AsyncTaskExceptionEventArgs> AsyncTaskExceptionHandled;
 

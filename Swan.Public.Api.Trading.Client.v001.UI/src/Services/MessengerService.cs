@@ -28,7 +28,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// <param name="message">The error message.</param>
         public void PublishErrorMessage(string message)
         {
-            // MSG-2052: Sometimes the client exception is null!
+            // Sometimes the client exception is null!
             if (string.IsNullOrEmpty(message))
             {
                 return;
