@@ -117,8 +117,8 @@ namespace Swan.Api.Client
 
             // Headers are put on one line so a log entry holds the whole request.
             string copyPasteFriendlyHeaders = req.Headers.ToString().Replace("\r\n", ", ");
-            // Logs through swanClientContext, so the overloads that pass a null context throw at
-            // this point.
+            // Logs through swanClientContext; the overloads that pass a null context log to the
+            // console.
             swanClientContext.Log(LoggingLevel.Information, "{0} {1} Request Headers: {2}", verb, uri, copyPasteFriendlyHeaders);
 
             return req;
