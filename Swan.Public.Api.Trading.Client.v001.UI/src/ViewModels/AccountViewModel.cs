@@ -110,8 +110,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // before the typed event.
                 if (value != _id)
                 {
-                    var newValue = value;
-                    _id = newValue;
+                    _id = value;
                     RaisePropertyChanged(() => Id);
                     InvokeIdChanged();
                 }
@@ -141,8 +140,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             {
                 if (value != _name)
                 {
-                    var newValue = value;
-                    _name = newValue;
+                    _name = value;
                     RaisePropertyChanged(() => Name);
                     InvokeNameChanged();
                 }
@@ -172,8 +170,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // contents.
                 if (!Equals(value, _tradingAccounts))
                 {
-                    var newValue = value;
-                    _tradingAccounts = newValue;
+                    _tradingAccounts = value;
                     RaisePropertyChanged(() => TradingAccounts);
                     InvokeTradingAccountsChanged();
                 }
@@ -202,8 +199,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // A NaN value never equals itself, so setting NaN raises notices every time.
                 if (value != _utcOffsetMinutes)
                 {
-                    var newValue = value;
-                    _utcOffsetMinutes = newValue;
+                    _utcOffsetMinutes = value;
                     RaisePropertyChanged(() => UtcOffsetMinutes);
                     InvokeUtcOffsetMinutesChanged();
                 }
@@ -231,8 +227,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             {
                 if (value != _preferredLanguageCode)
                 {
-                    var newValue = value;
-                    _preferredLanguageCode = newValue;
+                    _preferredLanguageCode = value;
                     RaisePropertyChanged(() => PreferredLanguageCode);
                     InvokePreferredLanguageCodeChanged();
                 }
@@ -260,8 +255,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             {
                 if (value != _currencyId)
                 {
-                    var newValue = value;
-                    _currencyId = newValue;
+                    _currencyId = value;
                     RaisePropertyChanged(() => CurrencyId);
                     InvokeCurrencyIdChanged();
                 }

@@ -43,8 +43,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 }
                 
                 // Hack to get around Mvvmcross bug.
-                var localLimitedRiskType = value;
-                _limitedRiskType = localLimitedRiskType;
+                _limitedRiskType = value;
                 RaisePropertyChanged(() => LimitedRiskType);
                 // The specific event fires after the property change notification.
                 InvokeLimitedRiskTypeChanged();
@@ -72,8 +71,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 }
                 
                 // Hack to get around Mvvmcross bug.
-                var localGuaranteedOrderChargeMethod = value;
-                _guaranteedOrderChargeMethod = localGuaranteedOrderChargeMethod;
+                _guaranteedOrderChargeMethod = value;
                 RaisePropertyChanged(() => GuaranteedOrderChargeMethod);
                 InvokeGuaranteedOrderChargeMethodChanged();
             }
@@ -97,8 +95,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 }
                 
                 // Hack to get around Mvvmcross bug.
-                var localAutoOrdersEnabled = value;
-                _autoOrdersEnabled = localAutoOrdersEnabled;
+                _autoOrdersEnabled = value;
                 RaisePropertyChanged(() => AutoOrdersEnabled);
                 InvokeAutoOrdersEnabledChanged();
             }
@@ -122,8 +119,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 }
                 
                 // Hack to get around Mvvmcross bug.
-                var localFullOrderMargining = value;
-                _fullOrderMargining = localFullOrderMargining;
+                _fullOrderMargining = value;
                 RaisePropertyChanged(() => FullOrderMargining);
                 InvokeFullOrderMarginingChanged();
             }

@@ -23,8 +23,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // collection raises nothing.
                 if (!Equals(value, _marketIds))
                 {
-                    var newValue = value;
-                    _marketIds = newValue; RaisePropertyChanged(() => MarketIds); InvokeMarketIdsChanged();
+                    _marketIds = value; RaisePropertyChanged(() => MarketIds); InvokeMarketIdsChanged();
                 }
             }
         }

@@ -34,8 +34,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 if (value == _allowMultipleClosingOrders)
                     return;
 
-                var newValue = value;
-                _allowMultipleClosingOrders = newValue;
+                _allowMultipleClosingOrders = value;
 
                 RaisePropertyChanged(() => AllowMultipleClosingOrders);
 

@@ -68,9 +68,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
                 // fire for no-op sets.
                 if (value == _distance) return;
 
-                var convertedValue = value;
 
-                _distance = convertedValue;
+                _distance = value;
 
                 RaisePropertyChanged(() => Distance);
 
@@ -94,9 +93,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             {
                 if (value == _distanceType) return;
 
-                var convertedValue = value;
 
-                _distanceType = convertedValue;
+                _distanceType = value;
 
                 RaisePropertyChanged(() => DistanceType);
 

@@ -76,8 +76,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // change.
                 if (!object.Equals(value, this._instructionIdentifier))
                 {
-                    var newValue = value;
-                    this._instructionIdentifier = newValue;
+                    this._instructionIdentifier = value;
                     // The binding notification is raised before the typed event. Bound views are
                     // already refreshed by the time InstructionIdentifierChanged subscribers run.
                     this.RaisePropertyChanged(() => this.InstructionIdentifier);
@@ -107,8 +106,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._orderType)
                 {
-                    var newValue = value;
-                    this._orderType = newValue;
+                    this._orderType = value;
                     this.RaisePropertyChanged(() => this.OrderType);
                     this.InvokeOrderTypeChanged();
                 }
@@ -136,8 +134,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // the other raises nothing, and the old scale stays stored and displayed.
                 if (value != this._quantity)
                 {
-                    var newValue = value;
-                    this._quantity = newValue;
+                    this._quantity = value;
                     this.RaisePropertyChanged(() => this.Quantity);
                     this.InvokeQuantityChanged();
                 }
@@ -163,8 +160,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._triggerPrice)
                 {
-                    var newValue = value;
-                    this._triggerPrice = newValue;
+                    this._triggerPrice = value;
                     this.RaisePropertyChanged(() => this.TriggerPrice);
                     this.InvokeTriggerPriceChanged();
                 }
@@ -190,8 +186,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._status)
                 {
-                    var newValue = value;
-                    this._status = newValue;
+                    this._status = value;
                     this.RaisePropertyChanged(() => this.Status);
                     this.InvokeStatusChanged();
                 }
@@ -217,8 +212,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (!object.Equals(value, this._linkedTradeInstructionIdentifier))
                 {
-                    var newValue = value;
-                    this._linkedTradeInstructionIdentifier = newValue;
+                    this._linkedTradeInstructionIdentifier = value;
                     this.RaisePropertyChanged(() => this.LinkedTradeInstructionIdentifier);
                     this.InvokeLinkedTradeInstructionIdentifierChanged();
                 }
@@ -244,8 +238,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._currencyId)
                 {
-                    var newValue = value;
-                    this._currencyId = newValue;
+                    this._currencyId = value;
                     this.RaisePropertyChanged(() => this.CurrencyId);
                     this.InvokeCurrencyIdChanged();
                 }
@@ -271,8 +264,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._level)
                 {
-                    var newValue = value;
-                    this._level = newValue;
+                    this._level = value;
                     this.RaisePropertyChanged(() => this.Level);
                     this.InvokeLevelChanged();
                 }
@@ -300,8 +292,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // change. Clearing a distance therefore does raise the event.
                 if (value != this._contingentStopDistance)
                 {
-                    var newValue = value;
-                    this._contingentStopDistance = newValue;
+                    this._contingentStopDistance = value;
                     this.RaisePropertyChanged(() => this.ContingentStopDistance);
                     this.InvokeContingentStopDistanceChanged();
                 }
@@ -327,8 +318,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._contingentLimitDistance)
                 {
-                    var newValue = value;
-                    this._contingentLimitDistance = newValue;
+                    this._contingentLimitDistance = value;
                     this.RaisePropertyChanged(() => this.ContingentLimitDistance);
                     this.InvokeContingentLimitDistanceChanged();
                 }
@@ -354,8 +344,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._trailingStep)
                 {
-                    var newValue = value;
-                    this._trailingStep = newValue;
+                    this._trailingStep = value;
                     this.RaisePropertyChanged(() => this.TrailingStep);
                     this.InvokeTrailingStepChanged();
                 }
@@ -383,8 +372,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // with the same ticks count as unchanged and raise no event.
                 if (value != this._triggeringTime)
                 {
-                    var newValue = value;
-                    this._triggeringTime = newValue;
+                    this._triggeringTime = value;
                     this.RaisePropertyChanged(() => this.TriggeringTime);
                     this.InvokeTriggeringTimeChanged();
                 }
@@ -410,8 +398,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._isGuaranteed)
                 {
-                    var newValue = value;
-                    this._isGuaranteed = newValue;
+                    this._isGuaranteed = value;
                     this.RaisePropertyChanged(() => this.IsGuaranteed);
                     this.InvokeIsGuaranteedChanged();
                 }
@@ -437,8 +424,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._contingentIsGuaranteedStop)
                 {
-                    var newValue = value;
-                    this._contingentIsGuaranteedStop = newValue;
+                    this._contingentIsGuaranteedStop = value;
                     this.RaisePropertyChanged(() => this.ContingentIsGuaranteedStop);
                     this.InvokeContingentIsGuaranteedStopChanged();
                 }
@@ -466,8 +452,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // string from a new dto raises nothing, while a change of letter case does.
                 if (value != this._reference)
                 {
-                    var newValue = value;
-                    this._reference = newValue;
+                    this._reference = value;
                     this.RaisePropertyChanged(() => this.Reference);
                     this.InvokeReferenceChanged();
                 }
@@ -493,8 +478,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._expiryDateTime)
                 {
-                    var newValue = value;
-                    this._expiryDateTime = newValue;
+                    this._expiryDateTime = value;
                     this.RaisePropertyChanged(() => this.ExpiryDateTime);
                     this.InvokeExpiryDateTimeChanged();
                 }
@@ -520,8 +504,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != this._distance)
                 {
-                    var newValue = value;
-                    this._distance = newValue;
+                    this._distance = value;
                     this.RaisePropertyChanged(() => this.Distance);
                     this.InvokeDistanceChanged();
                 }

@@ -93,8 +93,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // equality, so a new but equal identifier raises nothing.
                 if (!Equals(value, _instructionIdentifier))
                 {
-                    var newInstructionIdentifier = value;
-                    _instructionIdentifier = newInstructionIdentifier;
+                    _instructionIdentifier = value;
                     // The property notification goes out before the typed event, so event handlers
                     // see bindings already told of the new value.
                     RaisePropertyChanged(() => InstructionIdentifier);
@@ -123,8 +122,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _closedQuantity)
                 {
-                    var newClosedQuantity = value;
-                    _closedQuantity = newClosedQuantity;
+                    _closedQuantity = value;
                     RaisePropertyChanged(() => ClosedQuantity);
                     InvokeClosedQuantityChanged();
                 }
@@ -149,8 +147,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _originalQuantity)
                 {
-                    var newOriginalQuantity = value;
-                    _originalQuantity = newOriginalQuantity;
+                    _originalQuantity = value;
                     RaisePropertyChanged(() => OriginalQuantity);
                     InvokeOriginalQuantityChanged();
                 }
@@ -175,8 +172,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _remainingQuantity)
                 {
-                    var newRemainingQuantity = value;
-                    _remainingQuantity = newRemainingQuantity;
+                    _remainingQuantity = value;
                     RaisePropertyChanged(() => RemainingQuantity);
                     InvokeRemainingQuantityChanged();
                 }
@@ -201,8 +197,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _pnl)
                 {
-                    var newPnl = value;
-                    _pnl = newPnl;
+                    _pnl = value;
                     RaisePropertyChanged(() => Pnl);
                     InvokePnlChanged();
                 }
@@ -227,8 +222,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _tradePrice)
                 {
-                    var newTradePrice = value;
-                    _tradePrice = newTradePrice;
+                    _tradePrice = value;
                     RaisePropertyChanged(() => TradePrice);
                     InvokeTradePriceChanged();
                 }
@@ -253,8 +247,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _reference)
                 {
-                    var newReference = value;
-                    _reference = newReference;
+                    _reference = value;
                     RaisePropertyChanged(() => Reference);
                     InvokeReferenceChanged();
                 }

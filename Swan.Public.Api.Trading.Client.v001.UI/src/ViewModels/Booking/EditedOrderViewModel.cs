@@ -107,7 +107,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             // object.Equals handles null on either side and otherwise uses the identifier type's
             // own Equals. PropertyChanged is raised before the named event, so bindings see the
             // new value before EventHandler subscribers run.
-            set { if (!Equals(value, _instructionIdentifier)) { var val = value; _instructionIdentifier = val; RaisePropertyChanged(() => InstructionIdentifier); InvokeInstructionIdentifierChanged(); } }
+            set { if (!Equals(value, _instructionIdentifier)) { _instructionIdentifier = value; RaisePropertyChanged(() => InstructionIdentifier); InvokeInstructionIdentifierChanged(); } }
         }
         public event EventHandler InstructionIdentifierChanged; 
         
@@ -125,7 +125,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public OrderType OrderType
         {
             get { return _orderType; }
-            set { if (value != _orderType) { var val = value; _orderType = val; RaisePropertyChanged(() => OrderType); InvokeOrderTypeChanged(); } }
+            set { if (value != _orderType) { _orderType = value; RaisePropertyChanged(() => OrderType); InvokeOrderTypeChanged(); } }
         }
         public event EventHandler OrderTypeChanged; 
         
@@ -143,7 +143,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             get { return _quantity; }
             // Decimal equality ignores trailing zeros, so setting 1.00 after 1.0 counts as no
             // change: the stored value keeps its old scale and no event is raised.
-            set { if (value != _quantity) { var val = value; _quantity = val; RaisePropertyChanged(() => Quantity); InvokeQuantityChanged(); } }
+            set { if (value != _quantity) { _quantity = value; RaisePropertyChanged(() => Quantity); InvokeQuantityChanged(); } }
         }
         public event EventHandler QuantityChanged; 
         
@@ -159,7 +159,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public decimal TriggerPrice
         {
             get { return _triggerPrice; }
-            set { if (value != _triggerPrice) { var val = value; _triggerPrice = val; RaisePropertyChanged(() => TriggerPrice); InvokeTriggerPriceChanged(); } }
+            set { if (value != _triggerPrice) { _triggerPrice = value; RaisePropertyChanged(() => TriggerPrice); InvokeTriggerPriceChanged(); } }
         }
         public event EventHandler TriggerPriceChanged; 
         
@@ -175,7 +175,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public OrderStatus Status
         {
             get { return _status; }
-            set { if (value != _status) { var val = value; _status = val; RaisePropertyChanged(() => Status); InvokeStatusChanged(); } }
+            set { if (value != _status) { _status = value; RaisePropertyChanged(() => Status); InvokeStatusChanged(); } }
         }
         public event EventHandler StatusChanged; 
         
@@ -191,7 +191,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public InstructionIdentifierDto LinkedTradeInstructionIdentifier
         {
             get { return _linkedTradeInstructionIdentifier; }
-            set { if (!Equals(value, _linkedTradeInstructionIdentifier)) { var val = value; _linkedTradeInstructionIdentifier = val; RaisePropertyChanged(() => LinkedTradeInstructionIdentifier); InvokeLinkedTradeInstructionIdentifierChanged(); } }
+            set { if (!Equals(value, _linkedTradeInstructionIdentifier)) { _linkedTradeInstructionIdentifier = value; RaisePropertyChanged(() => LinkedTradeInstructionIdentifier); InvokeLinkedTradeInstructionIdentifierChanged(); } }
         }
         public event EventHandler LinkedTradeInstructionIdentifierChanged; 
         
@@ -207,7 +207,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public int CurrencyId
         {
             get { return _currencyId; }
-            set { if (value != _currencyId) { var val = value; _currencyId = val; RaisePropertyChanged(() => CurrencyId); InvokeCurrencyIdChanged(); } }
+            set { if (value != _currencyId) { _currencyId = value; RaisePropertyChanged(() => CurrencyId); InvokeCurrencyIdChanged(); } }
         }
         public event EventHandler CurrencyIdChanged; 
         
@@ -223,7 +223,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public decimal Level
         {
             get { return _level; }
-            set { if (value != _level) { var val = value; _level = val; RaisePropertyChanged(() => Level); InvokeLevelChanged(); } }
+            set { if (value != _level) { _level = value; RaisePropertyChanged(() => Level); InvokeLevelChanged(); } }
         }
         public event EventHandler LevelChanged; 
         
@@ -241,7 +241,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             get { return _contingentStopDistance; }
             // Lifted comparison treats two nulls as equal but null and 0 as different, so clearing
             // a distance to null raises the change events.
-            set { if (value != _contingentStopDistance) { var val = value; _contingentStopDistance = val; RaisePropertyChanged(() => ContingentStopDistance); InvokeContingentStopDistanceChanged(); } }
+            set { if (value != _contingentStopDistance) { _contingentStopDistance = value; RaisePropertyChanged(() => ContingentStopDistance); InvokeContingentStopDistanceChanged(); } }
         }
         public event EventHandler ContingentStopDistanceChanged; 
         
@@ -257,7 +257,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public decimal? ContingentLimitDistance
         {
             get { return _contingentLimitDistance; }
-            set { if (value != _contingentLimitDistance) { var val = value; _contingentLimitDistance = val; RaisePropertyChanged(() => ContingentLimitDistance); InvokeContingentLimitDistanceChanged(); } }
+            set { if (value != _contingentLimitDistance) { _contingentLimitDistance = value; RaisePropertyChanged(() => ContingentLimitDistance); InvokeContingentLimitDistanceChanged(); } }
         }
         public event EventHandler ContingentLimitDistanceChanged; 
         
@@ -273,7 +273,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public decimal? TrailingStep
         {
             get { return _trailingStep; }
-            set { if (value != _trailingStep) { var val = value; _trailingStep = val; RaisePropertyChanged(() => TrailingStep); InvokeTrailingStepChanged(); } }
+            set { if (value != _trailingStep) { _trailingStep = value; RaisePropertyChanged(() => TrailingStep); InvokeTrailingStepChanged(); } }
         }
         public event EventHandler TrailingStepChanged; 
         
@@ -291,7 +291,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             get { return _triggeringTime; }
             // DateTime equality compares ticks only and ignores Kind, so a Utc value and a Local
             // value with the same ticks count as unchanged.
-            set { if (!Equals(value, _triggeringTime)) { var val = value; _triggeringTime = val; RaisePropertyChanged(() => TriggeringTime); InvokeTriggeringTimeChanged(); } }
+            set { if (!Equals(value, _triggeringTime)) { _triggeringTime = value; RaisePropertyChanged(() => TriggeringTime); InvokeTriggeringTimeChanged(); } }
         }
         public event EventHandler TriggeringTimeChanged; 
         
@@ -307,7 +307,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public bool IsGuaranteed
         {
             get { return _isGuaranteed; }
-            set { if (value != _isGuaranteed) { var val = value; _isGuaranteed = val; RaisePropertyChanged(() => IsGuaranteed); InvokeIsGuaranteedChanged(); } }
+            set { if (value != _isGuaranteed) { _isGuaranteed = value; RaisePropertyChanged(() => IsGuaranteed); InvokeIsGuaranteedChanged(); } }
         }
         public event EventHandler IsGuaranteedChanged; 
         
@@ -323,7 +323,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public bool ContingentIsGuaranteedStop
         {
             get { return _contingentIsGuaranteedStop; }
-            set { if (value != _contingentIsGuaranteedStop) { var val = value; _contingentIsGuaranteedStop = val; RaisePropertyChanged(() => ContingentIsGuaranteedStop); InvokeContingentIsGuaranteedStopChanged(); } }
+            set { if (value != _contingentIsGuaranteedStop) { _contingentIsGuaranteedStop = value; RaisePropertyChanged(() => ContingentIsGuaranteedStop); InvokeContingentIsGuaranteedStopChanged(); } }
         }
         public event EventHandler ContingentIsGuaranteedStopChanged; 
         
@@ -342,7 +342,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             get { return _reference; }
             // String != compares contents ordinally, not references. Null and the empty string
             // count as different values.
-            set { if (value != _reference) { var val = value; _reference = val; RaisePropertyChanged(() => Reference); InvokeReferenceChanged(); } }
+            set { if (value != _reference) { _reference = value; RaisePropertyChanged(() => Reference); InvokeReferenceChanged(); } }
         }
         public event EventHandler ReferenceChanged; 
         
@@ -358,7 +358,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public DateTime? ExpiryDateTime
         {
             get { return _expiryDateTime; }
-            set { if (!Equals(value, _expiryDateTime)) { var val = value; _expiryDateTime = val; RaisePropertyChanged(() => ExpiryDateTime); InvokeExpiryDateTimeChanged(); } }
+            set { if (!Equals(value, _expiryDateTime)) { _expiryDateTime = value; RaisePropertyChanged(() => ExpiryDateTime); InvokeExpiryDateTimeChanged(); } }
         }
         public event EventHandler ExpiryDateTimeChanged; 
         
@@ -374,7 +374,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         public decimal Distance
         {
             get { return _distance; }
-            set { if (value != _distance) { var val = value; _distance = val; RaisePropertyChanged(() => Distance); InvokeDistanceChanged(); } }
+            set { if (value != _distance) { _distance = value; RaisePropertyChanged(() => Distance); InvokeDistanceChanged(); } }
         }
         public event EventHandler DistanceChanged; 
         

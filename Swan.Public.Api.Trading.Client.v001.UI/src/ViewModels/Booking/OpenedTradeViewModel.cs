@@ -60,8 +60,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // is not stored and raises nothing.
                 if (Equals(value, _instructionIdentifier)) return;
 
-                InstructionIdentifierDto instructionIdentifier = value;
-                _instructionIdentifier = instructionIdentifier;
+                _instructionIdentifier = value;
                 RaisePropertyChanged(() => InstructionIdentifier);
                 InvokeInstructionIdentifierChanged();
             }
@@ -86,8 +85,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _quantity) return;
 
-                decimal quantity = value;
-                _quantity = quantity;
+                _quantity = value;
                 RaisePropertyChanged(() => Quantity);
                 InvokeQuantityChanged();
             }
@@ -110,8 +108,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _newOpenQuantity) return;
 
-                decimal newOpenQuantity = value;
-                _newOpenQuantity = newOpenQuantity;
+                _newOpenQuantity = value;
                 RaisePropertyChanged(() => NewOpenQuantity);
                 InvokeNewOpenQuantityChanged();
             }
@@ -134,8 +131,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _currencyId) return;
 
-                int currencyId = value;
-                _currencyId = currencyId;
+                _currencyId = value;
                 RaisePropertyChanged(() => CurrencyId);
                 InvokeCurrencyIdChanged();
             }
@@ -158,8 +154,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _tradePrice) return;
 
-                decimal tradePrice = value;
-                _tradePrice = tradePrice;
+                _tradePrice = value;
                 RaisePropertyChanged(() => TradePrice);
                 InvokeTradePriceChanged();
             }
@@ -182,8 +177,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _requestedPrice) return;
 
-                decimal requestedPrice = value;
-                _requestedPrice = requestedPrice;
+                _requestedPrice = value;
                 RaisePropertyChanged(() => RequestedPrice);
                 InvokeRequestedPriceChanged();
             }
@@ -208,8 +202,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // raises nothing.
                 if (value == _reference) return;
 
-                string reference = value;
-                _reference = reference;
+                _reference = value;
                 RaisePropertyChanged(() => Reference);
                 InvokeReferenceChanged();
             }
@@ -234,8 +227,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // ticks, so a change in DateTimeKind alone is not treated as a change.
                 if (value == _marketExpiry) return;
 
-                DateTime? marketExpiry = value;
-                _marketExpiry = marketExpiry;
+                _marketExpiry = value;
                 // LocalMarketExpiry depends on MarketExpiry but gets no notification of its own;
                 // bindings to it refresh only if something else triggers them.
                 RaisePropertyChanged(() => MarketExpiry);

@@ -289,8 +289,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _currencyId) return;
 
-                var newValue = value;
-                _currencyId = newValue;
+                _currencyId = value;
 
                 RaisePropertyChanged(() => CurrencyId);
                 InvokeCurrencyIdChanged();
@@ -321,8 +320,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 			{
                 if (value == _quantity) return;
 
-                var newValue = value;
-				_quantity = newValue;
+				_quantity = value;
 
 				RaisePropertyChanged(() => Quantity);
 				InvokeQuantityChanged();
@@ -351,8 +349,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _level) return;
 
-                var newValue = value;
-                _level = newValue;
+                _level = value;
 
                 RaisePropertyChanged(() => Level);
                 InvokeLevelChanged();
@@ -383,8 +380,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // reference identity.
                 if (Equals(value, _linkedTradeInstructionIdentifier)) return;
 
-                var newValue = value;
-                _linkedTradeInstructionIdentifier = newValue;
+                _linkedTradeInstructionIdentifier = value;
 
                 RaisePropertyChanged(() => LinkedTradeInstructionIdentifier);
                 InvokeLinkedTradeInstructionIdentifierChanged();
@@ -413,8 +409,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _contingentStopDistance) return;
 
-                var newValue = value;
-                _contingentStopDistance = newValue;
+                _contingentStopDistance = value;
 
                 RaisePropertyChanged(() => ContingentStopDistance);
                 InvokeContingentStopDistanceChanged();
@@ -443,8 +438,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _contingentLimitDistance) return;
 
-                var newValue = value;
-                _contingentLimitDistance = newValue;
+                _contingentLimitDistance = value;
 
                 RaisePropertyChanged(() => ContingentLimitDistance);
                 InvokeContingentLimitDistanceChanged();
@@ -473,8 +467,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _trailingStep) return;
 
-                var newValue = value;
-                _trailingStep = newValue;
+                _trailingStep = value;
 
                 RaisePropertyChanged(() => TrailingStep);
                 InvokeTrailingStepChanged();
@@ -503,8 +496,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _forceOpen) return;
 
-                var newValue = value;
-                _forceOpen = newValue;
+                _forceOpen = value;
 
                 RaisePropertyChanged(() => ForceOpen);
                 InvokeForceOpenChanged();
@@ -533,8 +525,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _isGuaranteedStop) return;
 
-                var newValue = value;
-                _isGuaranteedStop = newValue;
+                _isGuaranteedStop = value;
 
                 RaisePropertyChanged(() => IsGuaranteedStop);
                 InvokeIsGuaranteedStopChanged();
@@ -563,8 +554,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _contingentIsGuaranteedStop) return;
 
-                var newValue = value;
-                _contingentIsGuaranteedStop = newValue;
+                _contingentIsGuaranteedStop = value;
 
                 RaisePropertyChanged(() => ContingentIsGuaranteedStop);
                 InvokeContingentIsGuaranteedStopChanged();
@@ -593,8 +583,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _priceId) return;
 
-                var newValue = value;
-                _priceId = newValue;
+                _priceId = value;
 
                 RaisePropertyChanged(() => PriceId);
                 InvokePriceIdChanged();
@@ -623,8 +612,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _bookingBid) return;
 
-                var newValue = value;
-                _bookingBid = newValue;
+                _bookingBid = value;
 
                 RaisePropertyChanged(() => BookingBid);
                 InvokeBookingBidChanged();
@@ -653,8 +641,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _bookingOffer) return;
 
-                var newValue = value;
-                _bookingOffer = newValue;
+                _bookingOffer = value;
 
                 RaisePropertyChanged(() => BookingOffer);
                 InvokeBookingOfferChanged();
@@ -683,8 +670,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _expiryDateTime) return;
 
-                var newValue = value;
-                _expiryDateTime = newValue;
+                _expiryDateTime = value;
 
                 RaisePropertyChanged(() => ExpiryDateTime);
                 InvokeExpiryDateTimeChanged();

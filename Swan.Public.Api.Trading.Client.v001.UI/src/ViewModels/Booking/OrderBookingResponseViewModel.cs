@@ -120,8 +120,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _requestId) return;
 
-                Guid requestId = value;
-                _requestId = requestId;
+                _requestId = value;
                 RaisePropertyChanged(() => RequestId);
                 InvokeRequestIdChanged();
             }
@@ -144,8 +143,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _marketId) return;
 
-                int marketId = value;
-                _marketId = marketId;
+                _marketId = value;
                 RaisePropertyChanged(() => MarketId);
                 InvokeMarketIdChanged();
             }
@@ -168,8 +166,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _marketName) return;
 
-                string marketName = value;
-                _marketName = marketName;
+                _marketName = value;
                 RaisePropertyChanged(() => MarketName);
                 InvokeMarketNameChanged();
             }
@@ -192,8 +189,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value == _rejectionReason) return;
 
-                OrderRejectionReason rejectionReason = value;
-                _rejectionReason = rejectionReason;
+                _rejectionReason = value;
                 RaisePropertyChanged(() => RejectionReason);
                 InvokeRejectionReasonChanged();
             }
@@ -218,8 +214,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // nothing and keeps the existing instance and its subscribers.
                 if (Equals(value, _openedOrder)) return;
 
-                OpenedOrderViewModel openedOrder = value;
-                _openedOrder = openedOrder;
+                _openedOrder = value;
                 RaisePropertyChanged(() => OpenedOrder);
                 InvokeOpenedOrderChanged();
             }

@@ -84,8 +84,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // repeating an identical Update notifies nobody.
                 if (value != _requestId)
                 {
-                    var raise = value;
-                    _requestId = raise;
+                    _requestId = value;
                     RaisePropertyChanged(() => RequestId);
                     InvokeRequestIdChanged();
                 }
@@ -116,8 +115,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketId)
                 {
-                    var raise = value;
-                    _marketId = raise;
+                    _marketId = value;
                     RaisePropertyChanged(() => MarketId);
                     InvokeMarketIdChanged();
                 }
@@ -146,8 +144,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketName)
                 {
-                    var raise = value;
-                    _marketName = raise;
+                    _marketName = value;
                     RaisePropertyChanged(() => MarketName);
                     InvokeMarketNameChanged();
                 }
@@ -176,8 +173,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _rejectionReason)
                 {
-                    var raise = value;
-                    _rejectionReason = raise;
+                    _rejectionReason = value;
                     RaisePropertyChanged(() => RejectionReason);
                     InvokeRejectionReasonChanged();
                 }
@@ -209,8 +205,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 Boolean equal = Object.Equals(value, _cancelledOrder);
                 if (equal != true)
                 {
-                    var raise = value;
-                    _cancelledOrder = raise;
+                    _cancelledOrder = value;
                     RaisePropertyChanged(() => CancelledOrder);
                     InvokeCancelledOrderChanged();
                 }

@@ -135,8 +135,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _requestId)
                 {
-                    var raise = value;
-                    _requestId = raise;
+                    _requestId = value;
                     RaisePropertyChanged(() => RequestId);
                     InvokeRequestIdChanged();
                 }
@@ -165,8 +164,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketId)
                 {
-                    var raise = value;
-                    _marketId = raise;
+                    _marketId = value;
                     RaisePropertyChanged(() => MarketId);
                     InvokeMarketIdChanged();
                 }
@@ -195,8 +193,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketName)
                 {
-                    var raise = value;
-                    _marketName = raise;
+                    _marketName = value;
                     RaisePropertyChanged(() => MarketName);
                     InvokeMarketNameChanged();
                 }
@@ -225,8 +222,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _rejectionReason)
                 {
-                    var raise = value;
-                    _rejectionReason = raise;
+                    _rejectionReason = value;
                     RaisePropertyChanged(() => RejectionReason);
                     InvokeRejectionReasonChanged();
                 }
@@ -258,8 +254,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 Boolean equal = Object.Equals(value, _editedOrder);
                 if (equal != true)
                 {
-                    var raise = value;
-                    _editedOrder = raise;
+                    _editedOrder = value;
                     RaisePropertyChanged(() => EditedOrder);
                     InvokeEditedOrderChanged();
                 }

@@ -101,8 +101,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // works the same way.
                 if (!Equals(value, _instructionIdentifier))
                 {
-                    var newValue = value;
-                    _instructionIdentifier = newValue;
+                    _instructionIdentifier = value;
                     // The field is stored first, then PropertyChanged is raised, then the
                     // dedicated event. Handlers reading the property therefore see the new value.
                     RaisePropertyChanged(() => InstructionIdentifier);
@@ -131,8 +130,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _accountId)
                 {
-                    var newValue = value;
-                    _accountId = newValue;
+                    _accountId = value;
                     RaisePropertyChanged(() => AccountId);
                     InvokeAccountIdChanged();
                 }
@@ -154,8 +152,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _tradingAccountId)
                 {
-                    var newValue = value;
-                    _tradingAccountId = newValue;
+                    _tradingAccountId = value;
                     RaisePropertyChanged(() => TradingAccountId);
                     InvokeTradingAccountIdChanged();
                 }
@@ -177,8 +174,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketId)
                 {
-                    var newValue = value;
-                    _marketId = newValue;
+                    _marketId = value;
                     RaisePropertyChanged(() => MarketId);
                     InvokeMarketIdChanged();
                 }
@@ -202,8 +198,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // characters is not a change. null and an empty string count as different.
                 if (value != _marketName)
                 {
-                    var newValue = value;
-                    _marketName = newValue;
+                    _marketName = value;
                     RaisePropertyChanged(() => MarketName);
                     InvokeMarketNameChanged();
                 }
@@ -225,8 +220,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _orderType)
                 {
-                    var newValue = value;
-                    _orderType = newValue;
+                    _orderType = value;
                     RaisePropertyChanged(() => OrderType);
                     InvokeOrderTypeChanged();
                 }
@@ -250,8 +244,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // raises both notifications.
                 if (value != _quantity)
                 {
-                    var newValue = value;
-                    _quantity = newValue;
+                    _quantity = value;
                     RaisePropertyChanged(() => Quantity);
                     InvokeQuantityChanged();
                 }
@@ -273,8 +266,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _triggerPrice)
                 {
-                    var newValue = value;
-                    _triggerPrice = newValue;
+                    _triggerPrice = value;
                     RaisePropertyChanged(() => TriggerPrice);
                     InvokeTriggerPriceChanged();
                 }
@@ -296,8 +288,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _status)
                 {
-                    var newValue = value;
-                    _status = newValue;
+                    _status = value;
                     RaisePropertyChanged(() => Status);
                     InvokeStatusChanged();
                 }
@@ -319,8 +310,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (!Equals(value, _linkedTradeInstructionIdentifier))
                 {
-                    var newValue = value;
-                    _linkedTradeInstructionIdentifier = newValue;
+                    _linkedTradeInstructionIdentifier = value;
                     RaisePropertyChanged(() => LinkedTradeInstructionIdentifier);
                     InvokeLinkedTradeInstructionIdentifierChanged();
                 }
@@ -342,8 +332,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _currencyId)
                 {
-                    var newValue = value;
-                    _currencyId = newValue;
+                    _currencyId = value;
                     RaisePropertyChanged(() => CurrencyId);
                     InvokeCurrencyIdChanged();
                 }
@@ -368,8 +357,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // same way.
                 if (value != _level)
                 {
-                    var newValue = value;
-                    _level = newValue;
+                    _level = value;
                     RaisePropertyChanged(() => Level);
                     InvokeLevelChanged();
                 }
@@ -391,8 +379,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _contingentStopDistance)
                 {
-                    var newValue = value;
-                    _contingentStopDistance = newValue;
+                    _contingentStopDistance = value;
                     RaisePropertyChanged(() => ContingentStopDistance);
                     InvokeContingentStopDistanceChanged();
                 }
@@ -414,8 +401,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _contingentLimitDistance)
                 {
-                    var newValue = value;
-                    _contingentLimitDistance = newValue;
+                    _contingentLimitDistance = value;
                     RaisePropertyChanged(() => ContingentLimitDistance);
                     InvokeContingentLimitDistanceChanged();
                 }
@@ -437,8 +423,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _trailingStep)
                 {
-                    var newValue = value;
-                    _trailingStep = newValue;
+                    _trailingStep = value;
                     RaisePropertyChanged(() => TrailingStep);
                     InvokeTrailingStepChanged();
                 }
@@ -463,8 +448,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // Two nulls compare equal, and null against any value differs.
                 if (value != _triggeringTime)
                 {
-                    var newValue = value;
-                    _triggeringTime = newValue;
+                    _triggeringTime = value;
                     RaisePropertyChanged(() => TriggeringTime);
                     InvokeTriggeringTimeChanged();
                 }
@@ -486,8 +470,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _isGuaranteed)
                 {
-                    var newValue = value;
-                    _isGuaranteed = newValue;
+                    _isGuaranteed = value;
                     RaisePropertyChanged(() => IsGuaranteed);
                     InvokeIsGuaranteedChanged();
                 }
@@ -509,8 +492,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _contingentIsGuaranteedStop)
                 {
-                    var newValue = value;
-                    _contingentIsGuaranteedStop = newValue;
+                    _contingentIsGuaranteedStop = value;
                     RaisePropertyChanged(() => ContingentIsGuaranteedStop);
                     InvokeContingentIsGuaranteedStopChanged();
                 }
@@ -532,8 +514,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _reference)
                 {
-                    var newValue = value;
-                    _reference = newValue;
+                    _reference = value;
                     RaisePropertyChanged(() => Reference);
                     InvokeReferenceChanged();
                 }
@@ -555,8 +536,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _expiryDateTime)
                 {
-                    var newValue = value;
-                    _expiryDateTime = newValue;
+                    _expiryDateTime = value;
                     RaisePropertyChanged(() => ExpiryDateTime);
                     InvokeExpiryDateTimeChanged();
                 }

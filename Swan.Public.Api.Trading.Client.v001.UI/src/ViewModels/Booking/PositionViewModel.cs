@@ -45,8 +45,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // raises no events.
                 if (!Equals(value, _identifier))
                 {
-                    var newValue = value;
-                    _identifier = newValue;
+                    _identifier = value;
                     RaisePropertyChanged(() => Identifier);
                     InvokeIdentifierChanged();
                 }
@@ -72,8 +71,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _clientAccountId)
                 {
-                    var newValue = value;
-                    _clientAccountId = newValue;
+                    _clientAccountId = value;
                     RaisePropertyChanged(() => ClientAccountId);
                     InvokeClientAccountIdChanged();
                 }
@@ -97,8 +95,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _tradingAccountId)
                 {
-                    var newValue = value;
-                    _tradingAccountId = newValue;
+                    _tradingAccountId = value;
                     RaisePropertyChanged(() => TradingAccountId);
                     InvokeTradingAccountIdChanged();
                 }
@@ -122,8 +119,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketId)
                 {
-                    var newValue = value;
-                    _marketId = newValue;
+                    _marketId = value;
                     RaisePropertyChanged(() => MarketId);
                     InvokeMarketIdChanged();
                 }
@@ -149,8 +145,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 // raises nothing.
                 if (value != _marketName)
                 {
-                    var newValue = value;
-                    _marketName = newValue;
+                    _marketName = value;
                     RaisePropertyChanged(() => MarketName);
                     InvokeMarketNameChanged();
                 }
@@ -174,8 +169,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _quantity)
                 {
-                    var newValue = value;
-                    _quantity = newValue;
+                    _quantity = value;
                     RaisePropertyChanged(() => Quantity);
                     InvokeQuantityChanged();
                 }
@@ -199,8 +193,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (!Equals(value, _currentPrice))
                 {
-                    var newValue = value;
-                    _currentPrice = newValue;
+                    _currentPrice = value;
                     RaisePropertyChanged(() => CurrentPrice);
                     InvokeCurrentPriceChanged();
                 }
@@ -224,8 +217,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _openPnL)
                 {
-                    var newValue = value;
-                    _openPnL = newValue;
+                    _openPnL = value;
                     RaisePropertyChanged(() => OpenPnL);
                     InvokeOpenPnLChanged();
                 }
@@ -249,8 +241,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _currencyId)
                 {
-                    var newValue = value;
-                    _currencyId = newValue;
+                    _currencyId = value;
                     RaisePropertyChanged(() => CurrencyId);
                     InvokeCurrencyIdChanged();
                 }
@@ -274,8 +265,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marginRequirement)
                 {
-                    var newValue = value;
-                    _marginRequirement = newValue;
+                    _marginRequirement = value;
                     RaisePropertyChanged(() => MarginRequirement);
                     InvokeMarginRequirementChanged();
                 }
@@ -299,8 +289,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _status)
                 {
-                    var newValue = value;
-                    _status = newValue;
+                    _status = value;
                     RaisePropertyChanged(() => Status);
                     InvokeStatusChanged();
                 }

@@ -168,8 +168,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _requestId)
                 {
-                    var newValue = value;
-                    _requestId = newValue;
+                    _requestId = value;
                     RaisePropertyChanged(() => RequestId);
                     InvokeRequestIdChanged();
                 }
@@ -196,8 +195,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketId)
                 {
-                    var newValue = value;
-                    _marketId = newValue;
+                    _marketId = value;
                     RaisePropertyChanged(() => MarketId);
                     InvokeMarketIdChanged();
                 }
@@ -224,8 +222,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _marketName)
                 {
-                    var newValue = value;
-                    _marketName = newValue;
+                    _marketName = value;
                     RaisePropertyChanged(() => MarketName);
                     InvokeMarketNameChanged();
                 }
@@ -252,8 +249,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _rejectionReason)
                 {
-                    var newValue = value;
-                    _rejectionReason = newValue;
+                    _rejectionReason = value;
                     RaisePropertyChanged(() => RejectionReason);
                     InvokeRejectionReasonChanged();
                 }
@@ -280,8 +276,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (!Equals(value, _openedTrade))
                 {
-                    var newValue = value;
-                    _openedTrade = newValue;
+                    _openedTrade = value;
                     RaisePropertyChanged(() => OpenedTrade);
                     InvokeOpenedTradeChanged();
                 }
@@ -308,8 +303,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _openedOrders)
                 {
-                    var newValue = value;
-                    _openedOrders = newValue;
+                    _openedOrders = value;
                     RaisePropertyChanged(() => OpenedOrders);
                     InvokeOpenedOrdersChanged();
                 }
@@ -336,8 +330,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 if (value != _closedTrades)
                 {
-                    var newValue = value;
-                    _closedTrades = newValue;
+                    _closedTrades = value;
                     RaisePropertyChanged(() => ClosedTrades);
                     InvokeClosedTradesChanged();
                 }
