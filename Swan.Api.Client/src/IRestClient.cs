@@ -17,7 +17,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Get<T>(Uri uri, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Get<T>(Uri uri, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP POST request for the given given T and serializes data
@@ -29,7 +29,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Post<T>(Uri uri, object data, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Post<T>(Uri uri, object data, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP POST request for the given given T
@@ -41,7 +41,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Post<T>(Uri uri, string dataJson, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Post<T>(Uri uri, string dataJson, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP PUT request for the given given T serializes the given data
@@ -53,7 +53,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Put<T>(Uri uri, object data, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Put<T>(Uri uri, object data, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP PUT request for the given given T
@@ -65,7 +65,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Put<T>(Uri uri, string dataJson, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Put<T>(Uri uri, string dataJson, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP DELETE request for the given given T
@@ -76,7 +76,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Delete<T>(Uri uri, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Delete<T>(Uri uri, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
         
         /// <summary>
         /// Performs a HTTP DELETE request for the given given T, sends metadata in the body of the message (typically for searches)
@@ -88,7 +88,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Delete<T>(Uri uri, object metadata, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Delete<T>(Uri uri, object metadata, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP DELETE request for the given given T, sends metadata in the body of the message (typically for searches)
@@ -100,7 +100,7 @@ namespace Swan.Api.Client
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
         /// <returns></returns>
-        T Delete<T>(Uri uri, string metadataJson, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        T Delete<T>(Uri uri, string metadataJson, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP DELETE request, ignoring any response
@@ -109,7 +109,7 @@ namespace Swan.Api.Client
         /// <param name="headers"></param>
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
-        void Delete(Uri uri, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        void Delete(Uri uri, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP DELETE request, sends metadata in the body of the message and ignores any response
@@ -119,7 +119,7 @@ namespace Swan.Api.Client
         /// <param name="headers"></param>
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
-        void Delete(Uri uri, object metadata, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        void Delete(Uri uri, object metadata, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
 
         /// <summary>
         /// Performs a HTTP DELETE request, sends json metadata in the body of the message and ignores any response
@@ -129,6 +129,6 @@ namespace Swan.Api.Client
         /// <param name="headers"></param>
         /// <param name="timeout"></param>
         /// <param name="gzip"></param>
-        void Delete(Uri uri, string metadataJson, Dictionary<string, string> headers, int timeout = 60000, bool gzip = false);
+        void Delete(Uri uri, string metadataJson, Dictionary<string, string> headers, int timeout = RestHelper.DefaultTimeout, bool gzip = false);
     }
 }

@@ -22,18 +22,18 @@ namespace Swan.Api.Model
         /// </summary>
         public int CompareTo(ApiSequenceNumberDto other)
         {
-            var step1 = Era - other.Era;
-            if (step1 == 0)
+            var eraDifference = Era - other.Era;
+            if (eraDifference == 0)
             {
-                var step2 = Number - other.Number;
-                if (step2 == 0)
+                var numberDifference = Number - other.Number;
+                if (numberDifference == 0)
                     return 0;
-                return step2 < 0
+                return numberDifference < 0
                            ? -1
                            : 1;
             }
 
-            return step1 < 0
+            return eraDifference < 0
                        ? -1
                        : 1;
         }

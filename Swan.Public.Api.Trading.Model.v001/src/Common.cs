@@ -630,7 +630,7 @@ namespace Swan.Public.Api.Trading.Model.v001
     public class LimitedRiskSettingsDto : Swan.Public.Api.Trading.Model.v001.Interfaces.ILimitedRiskSettingsDto, IEquatable<LimitedRiskSettingsDto>
     {
         #region Properties
-        /// <summary>The StopType LimitedRiskTypeEnum determines the options the client has for opening Stops on those markets</summary>
+        /// <summary>The StopType LimitedRiskType determines the options the client has for opening Stops on those markets</summary>
         public Swan.Public.Api.Trading.Model.v001.LimitedRiskType LimitedRiskType { get; private set; }
         /// <summary>The chosen method by which the client is charged for guaranteed orders</summary>
         public Swan.Public.Api.Trading.Model.v001.GuaranteedOrderChargeMethod GuaranteedOrderChargeMethod { get; private set; }
@@ -659,7 +659,7 @@ namespace Swan.Public.Api.Trading.Model.v001
         #endregion
 
         /// <summary>Initialises a new instance of the <see cref="LimitedRiskSettingsDto" /> class.</summary>
-        /// <param name="limitedRiskType">The StopType LimitedRiskTypeEnum determines the options the client has for opening Stops on those markets</param>
+        /// <param name="limitedRiskType">The StopType LimitedRiskType determines the options the client has for opening Stops on those markets</param>
         /// <param name="guaranteedOrderChargeMethod">The chosen method by which the client is charged for guaranteed orders</param>
         /// <param name="autoOrdersEnabled">The setting for whether a client can have automatic stop loss orders applied to open Trades</param>
         /// <param name="fullOrderMargining">Whether guaranteed OCO stop loss orders should be margined as one guaranteed stop for the higher guaranteed order charge</param>

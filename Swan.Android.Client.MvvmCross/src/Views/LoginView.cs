@@ -46,7 +46,7 @@ namespace Swan.Android.Client.MvvmCross.Views
             var imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
             // Hides the keyboard using the username field's window token, so the layout must
             // contain that id.
-            imm.HideSoftInputFromWindow(Window.FindViewById<TextView>(Resource.Id.loginUsername).WindowToken, 0);
+            imm.HideSoftInputFromWindow(Window.FindViewById<TextView>(Resource.Id.loginUsername).WindowToken, HideSoftInputFlags.None);
         }
 
         private void OnLoginError(LoginErrorMessage loginErrorMessage)

@@ -160,10 +160,10 @@ namespace Swan.Android.Client.MvvmCross.Views
             Finish();
         }
 
-        protected virtual void RemoveFromHistoryMessageRecieved(RemoveFromHistoryMessage clearAllHistoryMessage)
+        protected virtual void RemoveFromHistoryMessageRecieved(RemoveFromHistoryMessage removeFromHistoryMessage)
         {
             // Only the screen whose own view model sent the message closes.
-            if (ReferenceEquals(clearAllHistoryMessage.Sender, ViewModel))
+            if (ReferenceEquals(removeFromHistoryMessage.Sender, ViewModel))
             {
                 Finish();
             }
@@ -388,15 +388,15 @@ namespace Swan.Android.Client.MvvmCross.Views
 
         protected void OverrideMenuText(IMenu menu)
         {
-            var highlightable = ViewModel as ITextServiceViewModel;
-            if (highlightable != null)
+            var textServiceViewModel = ViewModel as ITextServiceViewModel;
+            if (textServiceViewModel != null)
             {
                 // Replaces each item's title with localised text looked up by "OptionsMenu" plus
                 // the condensed title.
                 for (int i = 0; i < menu.Size(); i++)
                 {
                     var menuItem = menu.GetItem(i);
-                    var itemText = highlightable.SharedTextSource.GetText("OptionsMenu" + menuItem.TitleCondensedFormatted);
+                    var itemText = textServiceViewModel.SharedTextSource.GetText("OptionsMenu" + menuItem.TitleCondensedFormatted);
                     // Empty results, and results beginning with "Swan.Public.Api", are skipped so
                     // the title from the layout stays.
                     if (!String.IsNullOrEmpty(itemText) && !itemText.StartsWith("Swan.Public.Api"))

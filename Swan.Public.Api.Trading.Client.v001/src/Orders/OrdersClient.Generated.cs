@@ -189,12 +189,12 @@ namespace Swan.Public.Api.Trading.Client.v001.Orders
 
         private void OnOrdersCollectionCacheChanged(object sender, ItemCollectionChangedEventArgs<OrderDto> itemCollectionChangedEventArgs)
         {
-            var value = itemCollectionChangedEventArgs.Item;
+            var order = itemCollectionChangedEventArgs.Item;
             // Update actions go only to OrderChanged. Every other action goes only to
             // OrdersCollectionChanged, mapped through ToCollectionAction.
             if (itemCollectionChangedEventArgs.Action == ItemCollectionAction.Update)
             {
-                var orderChangedEventArgs = new OrderChangedEventArgs(value);
+                var orderChangedEventArgs = new OrderChangedEventArgs(order);
                 OnOrderChanged(orderChangedEventArgs);
             }
             else

@@ -75,8 +75,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var marketId = serializedData.GetInt(MarketIdIndex);
             var marketName = serializedData.GetNewValue(MarketNameIndex);
             var rejectionReason = serializedData.GetEnum<MarketOrderRejectionReason>(RejectionReasonIndex);
-            var openedTradeInstructionIdentifierSurrogateIdDto = serializedData.GetLongNullable(OpenedTradeInstructionIdentifierSurrogateIdIndex);
-            var openedTradeInstructionIdentifierSurrogateId = openedTradeInstructionIdentifierSurrogateIdDto == null ? null : new InstructionIdentifierDto(openedTradeInstructionIdentifierSurrogateIdDto.Value);
+            var openedTradeInstructionIdentifierSurrogateId = serializedData.GetLongNullable(OpenedTradeInstructionIdentifierSurrogateIdIndex);
+            var openedTradeInstructionIdentifier = openedTradeInstructionIdentifierSurrogateId == null ? null : new InstructionIdentifierDto(openedTradeInstructionIdentifierSurrogateId.Value);
             var openedTradeQuantity = serializedData.GetDecimalNullable(OpenedTradeQuantityIndex);
             var openedTradeNewOpenQuantity = serializedData.GetDecimalNullable(OpenedTradeNewOpenQuantityIndex);
             var openedTradeCurrencyId = serializedData.GetIntNullable(OpenedTradeCurrencyIdIndex);
@@ -84,7 +84,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var openedTradeRequestedPrice = serializedData.GetDecimalNullable(OpenedTradeRequestedPriceIndex);
             var openedTradeReference = serializedData.GetNewValue(OpenedTradeReferenceIndex);
             var openedTradeMarketExpiry = serializedData.GetDateTimeNullable(OpenedTradeMarketExpiryIndex, DateTimeFormatInfo);
-            var openedTrade = openedTradeInstructionIdentifierSurrogateId != null && openedTradeQuantity != null && openedTradeNewOpenQuantity != null && openedTradeCurrencyId != null && openedTradeTradePrice != null && openedTradeRequestedPrice != null && openedTradeReference != null ? new OpenedTradeDto(openedTradeInstructionIdentifierSurrogateId, openedTradeQuantity.Value, openedTradeNewOpenQuantity.Value, openedTradeCurrencyId.Value, openedTradeTradePrice.Value, openedTradeRequestedPrice.Value, openedTradeReference, openedTradeMarketExpiry) : null;
+            var openedTrade = openedTradeInstructionIdentifier != null && openedTradeQuantity != null && openedTradeNewOpenQuantity != null && openedTradeCurrencyId != null && openedTradeTradePrice != null && openedTradeRequestedPrice != null && openedTradeReference != null ? new OpenedTradeDto(openedTradeInstructionIdentifier, openedTradeQuantity.Value, openedTradeNewOpenQuantity.Value, openedTradeCurrencyId.Value, openedTradeTradePrice.Value, openedTradeRequestedPrice.Value, openedTradeReference, openedTradeMarketExpiry) : null;
             var openedOrders = serializedData.GetNewValue(OpenedOrdersIndex).FromJson<List<OpenedOrderDto>>();
             var closedTrades = serializedData.GetNewValue(ClosedTradesIndex).FromJson<List<ClosedTradeDto>>();
             var data = new MarketOrderBookingResponseDto(requestId, marketId, marketName, rejectionReason, openedTrade, openedOrders, closedTrades);

@@ -101,14 +101,14 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var marketId = serializedData.GetInt(MarketIdIndex);
             var marketName = serializedData.GetNewValue(MarketNameIndex);
             var rejectionReason = serializedData.GetEnum<OrderRejectionReason>(RejectionReasonIndex);
-            var openedOrderInstructionIdentifierSurrogateIdDto = serializedData.GetLongNullable(OpenedOrderInstructionIdentifierSurrogateIdIndex);
-            var openedOrderInstructionIdentifierSurrogateId = openedOrderInstructionIdentifierSurrogateIdDto == null ? null : new InstructionIdentifierDto(openedOrderInstructionIdentifierSurrogateIdDto.Value);
+            var openedOrderInstructionIdentifierSurrogateId = serializedData.GetLongNullable(OpenedOrderInstructionIdentifierSurrogateIdIndex);
+            var openedOrderInstructionIdentifier = openedOrderInstructionIdentifierSurrogateId == null ? null : new InstructionIdentifierDto(openedOrderInstructionIdentifierSurrogateId.Value);
             var openedOrderOrderType = serializedData.GetEnumNullable<OrderType>(OpenedOrderOrderTypeIndex);
             var openedOrderQuantity = serializedData.GetDecimalNullable(OpenedOrderQuantityIndex);
             var openedOrderTriggerPrice = serializedData.GetDecimalNullable(OpenedOrderTriggerPriceIndex);
             var openedOrderStatus = serializedData.GetEnumNullable<OrderStatus>(OpenedOrderStatusIndex);
-            var openedOrderLinkedTradeInstructionIdentifierSurrogateIdDto = serializedData.GetLongNullable(OpenedOrderLinkedTradeInstructionIdentifierSurrogateIdIndex);
-            var openedOrderLinkedTradeInstructionIdentifierSurrogateId = openedOrderLinkedTradeInstructionIdentifierSurrogateIdDto == null ? null : new InstructionIdentifierDto(openedOrderLinkedTradeInstructionIdentifierSurrogateIdDto.Value);
+            var openedOrderLinkedTradeInstructionIdentifierSurrogateId = serializedData.GetLongNullable(OpenedOrderLinkedTradeInstructionIdentifierSurrogateIdIndex);
+            var openedOrderLinkedTradeInstructionIdentifier = openedOrderLinkedTradeInstructionIdentifierSurrogateId == null ? null : new InstructionIdentifierDto(openedOrderLinkedTradeInstructionIdentifierSurrogateId.Value);
             var openedOrderCurrencyId = serializedData.GetIntNullable(OpenedOrderCurrencyIdIndex);
             var openedOrderLevel = serializedData.GetDecimalNullable(OpenedOrderLevelIndex);
             var openedOrderContingentStopDistance = serializedData.GetDecimalNullable(OpenedOrderContingentStopDistanceIndex);
@@ -120,7 +120,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var openedOrderReference = serializedData.GetNewValue(OpenedOrderReferenceIndex);
             var openedOrderExpiryDateTime = serializedData.GetDateTimeNullable(OpenedOrderExpiryDateTimeIndex, DateTimeFormatInfo);
             var openedOrderDistance = serializedData.GetDecimalNullable(OpenedOrderDistanceIndex);
-            var openedOrder = openedOrderInstructionIdentifierSurrogateId != null && openedOrderOrderType != null && openedOrderQuantity != null && openedOrderTriggerPrice != null && openedOrderStatus != null && openedOrderCurrencyId != null && openedOrderLevel != null && openedOrderIsGuaranteed != null && openedOrderContingentIsGuaranteedStop != null && openedOrderReference != null && openedOrderDistance != null ? new OpenedOrderDto(openedOrderInstructionIdentifierSurrogateId, openedOrderOrderType.Value, openedOrderQuantity.Value, openedOrderTriggerPrice.Value, openedOrderStatus.Value, openedOrderLinkedTradeInstructionIdentifierSurrogateId, openedOrderCurrencyId.Value, openedOrderLevel.Value, openedOrderContingentStopDistance, openedOrderContingentLimitDistance, openedOrderTrailingStep, openedOrderTriggeringTime, openedOrderIsGuaranteed.Value, openedOrderContingentIsGuaranteedStop.Value, openedOrderReference, openedOrderExpiryDateTime, openedOrderDistance.Value) : null;
+            var openedOrder = openedOrderInstructionIdentifier != null && openedOrderOrderType != null && openedOrderQuantity != null && openedOrderTriggerPrice != null && openedOrderStatus != null && openedOrderCurrencyId != null && openedOrderLevel != null && openedOrderIsGuaranteed != null && openedOrderContingentIsGuaranteedStop != null && openedOrderReference != null && openedOrderDistance != null ? new OpenedOrderDto(openedOrderInstructionIdentifier, openedOrderOrderType.Value, openedOrderQuantity.Value, openedOrderTriggerPrice.Value, openedOrderStatus.Value, openedOrderLinkedTradeInstructionIdentifier, openedOrderCurrencyId.Value, openedOrderLevel.Value, openedOrderContingentStopDistance, openedOrderContingentLimitDistance, openedOrderTrailingStep, openedOrderTriggeringTime, openedOrderIsGuaranteed.Value, openedOrderContingentIsGuaranteedStop.Value, openedOrderReference, openedOrderExpiryDateTime, openedOrderDistance.Value) : null;
             var data = new OrderBookingResponseDto(requestId, marketId, marketName, rejectionReason, openedOrder);
             return base.GetMessage(data, serializedData);
         }

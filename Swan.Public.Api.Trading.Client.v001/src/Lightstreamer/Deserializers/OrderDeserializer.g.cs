@@ -93,8 +93,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
 
         public override LightstreamerMessage<OrderDto> GetData(IUpdateInfo serializedData)
         {
-            var instructionIdentifierSurrogateIdDto = serializedData.GetLong(InstructionIdentifierSurrogateIdIndex);
-            var instructionIdentifierSurrogateId = new InstructionIdentifierDto(instructionIdentifierSurrogateIdDto);
+            var instructionIdentifierSurrogateId = serializedData.GetLong(InstructionIdentifierSurrogateIdIndex);
+            var instructionIdentifier = new InstructionIdentifierDto(instructionIdentifierSurrogateId);
             var accountId = serializedData.GetInt(AccountIdIndex);
             var tradingAccountId = serializedData.GetInt(TradingAccountIdIndex);
             var marketId = serializedData.GetInt(MarketIdIndex);
@@ -103,8 +103,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var quantity = serializedData.GetDecimal(QuantityIndex);
             var triggerPrice = serializedData.GetDecimal(TriggerPriceIndex);
             var status = serializedData.GetEnum<OrderStatus>(StatusIndex);
-            var linkedTradeInstructionIdentifierSurrogateIdDto = serializedData.GetLongNullable(LinkedTradeInstructionIdentifierSurrogateIdIndex);
-            var linkedTradeInstructionIdentifierSurrogateId = linkedTradeInstructionIdentifierSurrogateIdDto == null ? null : new InstructionIdentifierDto(linkedTradeInstructionIdentifierSurrogateIdDto.Value);
+            var linkedTradeInstructionIdentifierSurrogateId = serializedData.GetLongNullable(LinkedTradeInstructionIdentifierSurrogateIdIndex);
+            var linkedTradeInstructionIdentifier = linkedTradeInstructionIdentifierSurrogateId == null ? null : new InstructionIdentifierDto(linkedTradeInstructionIdentifierSurrogateId.Value);
             var currencyId = serializedData.GetInt(CurrencyIdIndex);
             var level = serializedData.GetDecimal(LevelIndex);
             var contingentStopDistance = serializedData.GetDecimalNullable(ContingentStopDistanceIndex);
@@ -115,7 +115,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var contingentIsGuaranteedStop = serializedData.GetBool(ContingentIsGuaranteedStopIndex);
             var reference = serializedData.GetNewValue(ReferenceIndex);
             var expiryDateTime = serializedData.GetDateTimeNullable(ExpiryDateTimeIndex, DateTimeFormatInfo);
-            var data = new OrderDto(instructionIdentifierSurrogateId, accountId, tradingAccountId, marketId, marketName, orderType, quantity, triggerPrice, status, linkedTradeInstructionIdentifierSurrogateId, currencyId, level, contingentStopDistance, contingentLimitDistance, trailingStep, triggeringTime, isGuaranteed, contingentIsGuaranteedStop, reference, expiryDateTime);
+            var data = new OrderDto(instructionIdentifier, accountId, tradingAccountId, marketId, marketName, orderType, quantity, triggerPrice, status, linkedTradeInstructionIdentifier, currencyId, level, contingentStopDistance, contingentLimitDistance, trailingStep, triggeringTime, isGuaranteed, contingentIsGuaranteedStop, reference, expiryDateTime);
             return base.GetMessage(data, serializedData);
         }
 

@@ -61,7 +61,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Deserializers
             var currencies = serializedData.GetNewValue(CurrenciesIndex).FromJson<List<CurrencyDto>>();
             var orderSettingsAllowMultipleClosingOrders = serializedData.GetBool(OrderSettingsAllowMultipleClosingOrdersIndex);
             // Keys prefixed "os." make up the order settings; "lrs." keys make up the limited-risk
-            // settings at 278.
+            // settings.
             var orderSettings = new OrderSettingsDto(orderSettingsAllowMultipleClosingOrders);
             var limitedRiskSettingsLimitedRiskType = serializedData.GetEnum<LimitedRiskType>(LimitedRiskSettingsLimitedRiskTypeIndex);
             var limitedRiskSettingsGuaranteedOrderChargeMethod = serializedData.GetEnum<GuaranteedOrderChargeMethod>(LimitedRiskSettingsGuaranteedOrderChargeMethodIndex);

@@ -14,12 +14,12 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
     {
         // The constants are taken from the .json file.
         // Should be taken directly from SLID, but SLID has erroneous group name prefixes and regex patterns.
-        #region 4. Specific
+        #region Name prefixes
 
-        // 4.1:
+        // Name stub
         private const string PublicApiV1NameStub = "PAPI.V1";
 
-        // 4.2:
+        // Group name prefixes
         private const string PublicApiV1PositionGroupNamePrefix = "PAPI.V1.P";
         /// <summary>
         /// Group name prefixes must be unique across this block, because they are reversed into a
@@ -48,7 +48,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
         private const string PublicApiV1TradingAccountGroupNamePrefix = "PAPI.V1.TA";
         private const string PublicApiV1TradingAccountsGroupNamePrefix = "PAPI.V1.TAs";
 
-        // 4.3:
+        // Item name prefixes
         private const string PublicApiV1PositionItemNamePrefix = "PAPI.V1.P";
         /// <summary>
         /// Item name prefixes can repeat across group types, because they are only used to build
@@ -68,9 +68,9 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
         private const string PublicApiV1MarketListItemNamePrefix = "PAPI.V1.ML";
         private const string PublicApiV1MarketSummaryItemNamePrefix = "PAPI.V1.MS";
         private const string PublicApiV1TradingAccountItemNamePrefix = "PAPI.V1.TA";
-        #endregion 4. Specific
+        #endregion Name prefixes
 
-        #region 6. Lightstreamer Subscriptions
+        #region Lightstreamer Subscriptions
         /// <summary>
         /// Holds the prefix for each group type.
         /// </summary>
@@ -85,7 +85,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
         /// Holds the prefix for each group type.
         /// </summary>
         private readonly Dictionary<GroupType, string> _groupTypeItemNamePrefix;
-        #endregion 6. Lightstreamer Subscriptions
+        #endregion Lightstreamer Subscriptions
 
         // The name stub, that is part of all
         internal const string PublicApiNameStub = "PAPI";
@@ -101,7 +101,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
         // General group and item names that depend on the structure
         private static readonly Regex PublicApiNameRegex = new Regex(@"^(PAPI\..+)\#(\d+)$");
 
-        #region 6. Lightstreamer Subscriptions
+        #region Lightstreamer Subscriptions
         /// <summary>
         /// Fills both tables, one prefix per GroupType. Every type added to the group table also
         /// needs an item entry, or GenerateItemName throws for it.
@@ -113,9 +113,8 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
             // Each of them has to appear in the ItemGrouping.model.json
             // All are public, none are structures
 
-            // 4.2 Group Names, the name must exactly match those listed there
+            // Group names: the name must exactly match those listed there
 
-            // 4.2
             groupTypeGroupNamePrefix.Add(GroupType.PublicApiV1Position, PublicApiV1PositionGroupNamePrefix);
             // The plural prefix differs from the singular one only by its trailing "s". Reverse
             // lookup matches the whole captured prefix, not its start, so the two never collide.
@@ -150,7 +149,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
             groupTypeGroupNamePrefix.Add(
                 GroupType.PublicApiV1TradingAccounts, PublicApiV1TradingAccountsGroupNamePrefix);
 
-            // 4.3 Item Names
+            // Item names
             groupTypeItemNamePrefix.Add(GroupType.PublicApiV1Position, PublicApiV1PositionItemNamePrefix);
             // The plural group types reuse the singular item prefix. Items of a Positions group
             // are named like Position items.
@@ -186,7 +185,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.KeyParsing
             groupTypeItemNamePrefix.Add(GroupType.PublicApiV1TradingAccount, PublicApiV1TradingAccountItemNamePrefix);
             groupTypeItemNamePrefix.Add(GroupType.PublicApiV1TradingAccounts, PublicApiV1TradingAccountItemNamePrefix);
         }
-        #endregion 6. Lightstreamer Subscriptions
+        #endregion Lightstreamer Subscriptions
 
         /// <summary>
         /// Initializes a new instance of the <see cref="LightstreamerKeyParser"/> class.

@@ -39,7 +39,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Subscriptions.MarketList
             }
 
             var marketListSubscription = new MarketListItemsSubscription(_swanClientContext, _configuration, _restAuthenticationClient,
-                _lightstreamerManager, (long[])key);
+                _lightstreamerManager, marketIds);
 
             return marketListSubscription;
         }

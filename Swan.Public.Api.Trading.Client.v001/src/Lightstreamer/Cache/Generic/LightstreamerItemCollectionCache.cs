@@ -65,7 +65,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic
                 {
                     EnsureInitialized();
                     // Returns a copied list, so callers can enumerate it while the cache changes.
-                    return _itemsCache.Values.Select(i => (TItem) i.Content).ToList();
+                    return _itemsCache.Values.Select(i => i.Content).ToList();
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Lightstreamer.Cache.Generic
 
                     //will throw if the key doesnt exist
                     var itemDto = _itemsCache[key];
-                    return (TItem) itemDto.Content;
+                    return itemDto.Content;
                 }
             }
         }
