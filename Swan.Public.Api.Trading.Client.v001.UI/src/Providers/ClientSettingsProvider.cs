@@ -106,16 +106,15 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Providers
                 output.RequestContentCompression = boolValue;
             }
 
-            // Named decimalValue but holds double settings.
-            double decimalValue;
-            if (TryGetClientSetting("CollectionMaxItemUpdatesPerSecond", output.CollectionMaxItemUpdatesPerSecond, out decimalValue))
+            double doubleValue;
+            if (TryGetClientSetting("CollectionMaxItemUpdatesPerSecond", output.CollectionMaxItemUpdatesPerSecond, out doubleValue))
             {
-                output.CollectionMaxItemUpdatesPerSecond = decimalValue;
+                output.CollectionMaxItemUpdatesPerSecond = doubleValue;
             }
 
-            if (TryGetClientSetting("IndividualMaxItemUpdatesPerSecond", output.IndividualMaxItemUpdatesPerSecond, out decimalValue))
+            if (TryGetClientSetting("IndividualMaxItemUpdatesPerSecond", output.IndividualMaxItemUpdatesPerSecond, out doubleValue))
             {
-                output.IndividualMaxItemUpdatesPerSecond = decimalValue;
+                output.IndividualMaxItemUpdatesPerSecond = doubleValue;
             }
 
             // non-defaults

@@ -167,7 +167,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
 
         public bool HandleCommonExceptions(Exception ex)
         { 
-            Log("HandleCommonAuthExceptions", ex);
+            Log("HandleCommonExceptions", ex);
 
             if (ex is ServiceUnavailableException)
             {

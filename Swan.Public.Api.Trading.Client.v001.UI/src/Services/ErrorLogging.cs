@@ -27,15 +27,15 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
 
         public virtual void Log(string message, LoggingLevel loggingLevel)
         {
-            // Depends on the enum order: only Critical and any level defined above it are
+            // Depends on the enum order: only Fatal and any level defined above it are
             // published; lower levels are dropped here.
             if (loggingLevel >= LoggingLevel.Fatal)
             {
-                var accountId = ClientInformationProvider.ClientIdentifier;
+                var clientIdentifier = ClientInformationProvider.ClientIdentifier;
 
                 // The message starts with the client identifier and a space, then the log text on
                 // its own line, then the current stack trace.
-                var sb = new StringBuilder(accountId);
+                var sb = new StringBuilder(clientIdentifier);
                 sb.Append(' ').AppendLine(message);
                 var stackTrace = Environment.StackTrace;
                 sb.Append(stackTrace);

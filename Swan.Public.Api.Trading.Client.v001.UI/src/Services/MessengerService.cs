@@ -73,8 +73,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         public void RequestShowProgressDialogue(object sender, string message)
         {
             // The sender is passed along so views can tell which view model owns the dialogue.
-            var logEvent = new ProgressIndicatorShowMessage(sender, message);
-            Messenger.Publish(logEvent);
+            var showMessage = new ProgressIndicatorShowMessage(sender, message);
+            Messenger.Publish(showMessage);
         }
 
         /// <summary>
@@ -83,8 +83,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// <param name="sender">The viewmodel request the call. Used to identify the owner.</param>
         public void RequestHideProgressDialogue(object sender)
         {
-            var logEvent = new ProgressIndicatorHideMessage(sender);
-            Messenger.Publish(logEvent);
+            var hideMessage = new ProgressIndicatorHideMessage(sender);
+            Messenger.Publish(hideMessage);
         }
 
         /// <summary>
@@ -94,8 +94,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Services
         /// <param name="message">The message being broadcast.</param>
         public void PublishMessage(object sender, string message)
         {
-            var scanMessage = new ViewModelMessage(sender, message);
-            Messenger.Publish(scanMessage);
+            var viewModelMessage = new ViewModelMessage(sender, message);
+            Messenger.Publish(viewModelMessage);
         }
     }
 }

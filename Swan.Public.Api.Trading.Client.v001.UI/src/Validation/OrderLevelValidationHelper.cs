@@ -126,12 +126,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
                 orderType = orderType ?? (level >= referencePrice ? OrderType.Limit : OrderType.Stop);
             }
 
-            var bvsOperator = GetOrderDirectionOperator(orderType.Value, direction);
-            var activeBoundary = bvsOperator == OrderDirectionOperator.GreaterThan ? topBoundary : bottomBoundary;
-            var highOrLowOk = bvsOperator == OrderDirectionOperator.GreaterThan ? level >= activeBoundary : level <= activeBoundary;
+            var buyVsSellOperator = GetOrderDirectionOperator(orderType.Value, direction);
+            var activeBoundary = buyVsSellOperator == OrderDirectionOperator.GreaterThan ? topBoundary : bottomBoundary;
+            var highOrLowOk = buyVsSellOperator == OrderDirectionOperator.GreaterThan ? level >= activeBoundary : level <= activeBoundary;
             var notNegative = level > 0;
 
-            return new OrderValidationResult(highOrLowOk && notNegative, bvsOperator, topBoundary, bottomBoundary, activeBoundary);
+            return new OrderValidationResult(highOrLowOk && notNegative, buyVsSellOperator, topBoundary, bottomBoundary, activeBoundary);
         }
 
         public decimal GetBottomBoundary(bool isGuaranteedStop, decimal minNonGtdOrderDistanceSpreadFactor,

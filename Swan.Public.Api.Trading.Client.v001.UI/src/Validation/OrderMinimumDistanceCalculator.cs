@@ -74,12 +74,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.Validation
         {
             // Goes through double for Math.Pow and Math.Ceiling, so the result can carry double
             // precision error; a zero betPer gives no exception here.
-            double num = (double) (percentage/100M*price/betPer);
-            double num2 = Math.Pow(10, decimalPlaces);
+            double points = (double) (percentage/100M*price/betPer);
+            double scale = Math.Pow(10, decimalPlaces);
             // Rounds up, never to nearest, so the converted minimum is never below the true
             // percentage. Example: 0.5% of 1234.5 with betPer 1 is 6.1725, and at 2 decimal places
             // it becomes 6.18.
-            return (decimal) (Math.Ceiling(num*num2)/num2);
+            return (decimal) (Math.Ceiling(points*scale)/scale);
         }
 
         private static decimal GetRoundedSpreadInPoints(MarketViewModel marketViewModel)

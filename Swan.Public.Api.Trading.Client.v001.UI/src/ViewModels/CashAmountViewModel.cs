@@ -97,20 +97,20 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             Amount = amount;
         }
 
-        private string GetCashAmountFormat(CurrencyDto CurrencyDto)
+        private string GetCashAmountFormat(CurrencyDto currency)
         {
             // Currency id 6 shows whole units and every other currency shows two decimals. With
             // symbol "£" and 12.5 the result is "£12.50".
-            var dps = CurrencyDto.Id == 6 ? "0" : "0.00";
+            var dps = currency.Id == 6 ? "0" : "0.00";
             // The symbol becomes part of the format string, so a symbol holding braces would break
             // string.Format.
-            var format = CurrencyDto.Symbol + "{0:"+dps+"}";
+            var format = currency.Symbol + "{0:"+dps+"}";
             return format;
         }
 
-        private string GetCashAmount(CurrencyDto CurrencyDto, decimal amount)
+        private string GetCashAmount(CurrencyDto currency, decimal amount)
         {
-            var format = GetCashAmountFormat(CurrencyDto);
+            var format = GetCashAmountFormat(currency);
             var cashAmount = string.Format(format, amount);
             return cashAmount;
         }

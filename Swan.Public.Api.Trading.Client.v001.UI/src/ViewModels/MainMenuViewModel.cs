@@ -82,8 +82,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
             // First() relies on the entry being in the list above.
             if (ViewModelService.ClientService.ProductTypes.Count == 1)
             {
-                var pti = Options.First(mi => mi.Option == MenuItemOption.ProductTypeSelection);
-                Options.Remove(pti);
+                var productTypeSelectionItem = Options.First(mi => mi.Option == MenuItemOption.ProductTypeSelection);
+                Options.Remove(productTypeSelectionItem);
             }
         }
 

@@ -26,7 +26,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         /// <summary>
         ///     Called when the market is updated.
         /// </summary>
-        public event MarketSetEventHandler MarketSet = (param0, param1) => { };
+        public event MarketSetEventHandler MarketSet = (sender, e) => { };
         /// <summary>
         /// Initializes a new instance of the view model.
         /// </summary>

@@ -35,7 +35,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels
         public MarketListMarketAdditionRequestDto ToDto()
         {
             // Copies the ids into a new list; throws if MarketIds is null.
-            var result = new MarketListMarketAdditionRequestDto((IList<int>) MarketIds.ToList());
+            var result = new MarketListMarketAdditionRequestDto(MarketIds.ToList());
             return result;
         }
 

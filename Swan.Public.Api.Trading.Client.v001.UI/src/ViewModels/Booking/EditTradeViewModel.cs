@@ -220,7 +220,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             if (TradeModel != null)
             {
-                TradeModel.TradeClosed += TradeViewModelOnTradeClosed;
+                TradeModel.TradeClosed += TradeModelOnTradeClosed;
             }
         }
         
@@ -250,7 +250,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         {
             if (TradeModel != null)
             {
-                TradeModel.TradeClosed -= TradeViewModelOnTradeClosed;
+                TradeModel.TradeClosed -= TradeModelOnTradeClosed;
             }
         }
 
@@ -304,7 +304,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             RaisePropertyChanged(() => TradeEditable);
         }
         
-        private void TradeViewModelOnTradeClosed(object sender, TradeClosedEventArgs tradeClosedEventArgs)
+        private void TradeModelOnTradeClosed(object sender, TradeClosedEventArgs tradeClosedEventArgs)
         {
             TradeClosed();
         }

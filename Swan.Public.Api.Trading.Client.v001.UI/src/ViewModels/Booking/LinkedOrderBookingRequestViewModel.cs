@@ -202,13 +202,13 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
         private void SubscribeTradeClosed()
         {
             if (_tradeModel != null)
-                _tradeModel.TradeClosed += TradeViewModelOnTradeClosed;
+                _tradeModel.TradeClosed += TradeModelOnTradeClosed;
         }
 
         private void UnsubscribeTradeClosed()
         {
             if (_tradeModel != null)
-                _tradeModel.TradeClosed -= TradeViewModelOnTradeClosed;
+                _tradeModel.TradeClosed -= TradeModelOnTradeClosed;
         }
 
         public override void DoStop()
@@ -241,7 +241,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             base.DoDispose();
         }
 
-        private void TradeViewModelOnTradeClosed(object sender, TradeClosedEventArgs tradeClosedEventArgs)
+        private void TradeModelOnTradeClosed(object sender, TradeClosedEventArgs tradeClosedEventArgs)
         {
             TradeClosed();
         }

@@ -63,14 +63,14 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 var expiryDateTime = ExpiryDateTime;
                 return expiryDateTime == null
-                    ? (DateTime?) null
+                    ? null
                     : TimeZoneConverter.ApplyOffset(ExpiryDateTime.Value,
                         -ViewModelService.ClientService.AccountModel.Account.UtcOffsetMinutes);
             }
             set
             {
                 var newExpiryDateTime = value == null
-                    ? (DateTime?) null
+                    ? null
                     : TimeZoneConverter.ApplyOffset(value, ViewModelService.ClientService.AccountModel.Account.UtcOffsetMinutes);
                 var oldExpiryDateTime = ExpiryDateTime;
 

@@ -54,7 +54,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 if (OpenedOrder == null) return null;
                 if (!OpenedOrder.ExpiryDateTime.HasValue) return null;
                 // Get UTC from server time.
-                return TimeZoneConverter.ApplyOffset(OpenedOrder.ExpiryDateTime.Value, -((IAccountDto)ViewModelService.ClientService.AccountModel.Account).UtcOffsetMinutes);
+                return TimeZoneConverter.ApplyOffset(OpenedOrder.ExpiryDateTime.Value, -ViewModelService.ClientService.AccountModel.Account.UtcOffsetMinutes);
             }
         }
 
@@ -80,20 +80,20 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             if (string.IsNullOrEmpty(orderBookingResponse))
                 throw new ArgumentNullException("orderBookingResponse", "No response to display");
 
-            var openedOrderDto = orderBookingResponse.FromJson<OrderBookingResponseDto>();
+            var orderBookingResponseDto = orderBookingResponse.FromJson<OrderBookingResponseDto>();
             // OpenedOrder is built only when the response contains one, so a rejected booking with
             // no order leaves it null and Update skips it.
-            if (openedOrderDto.OpenedOrder != null)
+            if (orderBookingResponseDto.OpenedOrder != null)
             {
                 // The dictionary indexer throws if the order's currency id is not in the
                 // configuration.
-                var currency = ViewModelService.ClientService.Configuration.Currencies[openedOrderDto.OpenedOrder.CurrencyId];
-                OpenedOrder = new OpenedOrderViewModel(TextService, openedOrderDto.OpenedOrder, currency);
+                var currency = ViewModelService.ClientService.Configuration.Currencies[orderBookingResponseDto.OpenedOrder.CurrencyId];
+                OpenedOrder = new OpenedOrderViewModel(TextService, orderBookingResponseDto.OpenedOrder, currency);
             }
 
             // Runs after OpenedOrder is assigned so that Update can also refresh it from the same
             // dto.
-            Update(openedOrderDto);
+            Update(orderBookingResponseDto);
         }
 
         public virtual void Update(OrderBookingResponseDto update)

@@ -202,8 +202,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {                
                 // Uses Object.Equals rather than reference comparison, so a new order model equal
                 // by value to the current one is not stored and raises nothing.
-                Boolean equal = Object.Equals(value, _cancelledOrder);
-                if (equal != true)
+                if (!Equals(value, _cancelledOrder))
                 {
                     _cancelledOrder = value;
                     RaisePropertyChanged(() => CancelledOrder);

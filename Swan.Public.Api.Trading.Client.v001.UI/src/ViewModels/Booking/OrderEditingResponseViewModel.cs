@@ -251,8 +251,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {                
                 // Value equality via Object.Equals: an equal replacement is dropped and raises no
                 // change.
-                Boolean equal = Object.Equals(value, _editedOrder);
-                if (equal != true)
+                if (!Equals(value, _editedOrder))
                 {
                     _editedOrder = value;
                     RaisePropertyChanged(() => EditedOrder);

@@ -94,12 +94,12 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             if (orderModel == null) return;
             // Orders that have a linked trade are checked and edited as linked orders; the rest
             // are checked as standalone orders.
-            var tradingEntityType = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier == null ? TradingEntityType.Order : TradingEntityType.LinkedOrder;
+            var tradingEntityType = orderModel.Order.LinkedTradeInstructionIdentifier == null ? TradingEntityType.Order : TradingEntityType.LinkedOrder;
             if (!IsMarketModelValid(orderModel.MarketModel, tradingEntityType)) return;
 
             var marketId = orderModel.MarketModel.Market.Id;
-            var surrogateId = ((IEditableOrder) orderModel.Order).InstructionIdentifier.SurrogateId;
-            if (((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier == null)
+            var surrogateId = orderModel.Order.InstructionIdentifier.SurrogateId;
+            if (orderModel.Order.LinkedTradeInstructionIdentifier == null)
             {
                 // Direction None is passed because the edit screen takes the direction from the
                 // existing order.
@@ -111,7 +111,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 marketId,
                 direction = TradeDirection.None,
-                tradeSurrogateId = ((IEditableOrder)orderModel.Order).LinkedTradeInstructionIdentifier.SurrogateId,
+                tradeSurrogateId = orderModel.Order.LinkedTradeInstructionIdentifier.SurrogateId,
                 orderSurrogateId = surrogateId
             });
         }

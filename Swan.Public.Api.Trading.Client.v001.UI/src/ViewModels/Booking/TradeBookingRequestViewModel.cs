@@ -232,7 +232,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             quantity = MarketBuySellViewModel.Direction == TradeDirection.Buy ? quantity : -quantity;
             // The price sent is the market's current price read through IMarketDto, not PriceId,
             // BookingBid or BookingOffer held on this object.
-            return MarketViewModel.Market.SubmitTrade(quantity, CurrencyId, ((IMarketDto)MarketViewModel.Market).Price, StopDistance, LimitDistance, TrailingStep, ForceOpen, IsGuaranteedStop);
+            return MarketViewModel.Market.SubmitTrade(quantity, CurrencyId, MarketViewModel.Market.Price, StopDistance, LimitDistance, TrailingStep, ForceOpen, IsGuaranteedStop);
         }
 
         public System.Windows.Input.ICommand SubmitCommand
@@ -241,7 +241,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
             {
                 // CanSubmitBooking acts as the command's can-execute check. A new command is
                 // created on every read.
-                return ViewModelService.CreateSessionCommand(new Action(Submit), () => CanSubmitBooking);
+                return ViewModelService.CreateSessionCommand(Submit, () => CanSubmitBooking);
             }
         }
 
