@@ -23,7 +23,7 @@ namespace Swan.Api.Client
         {
             // ex is dereferenced, so a null exception throws here.
             var logMessage = string.Format("{0}\r\n{1}\r\n{2}", message, ex, ex.StackTrace);
-            swanClientContext.Log(loggingLevel, "{0}", logMessage);
+            swanClientContext.Log(loggingLevel, logMessage);
         }
         
         /// <summary>
@@ -62,14 +62,14 @@ namespace Swan.Api.Client
             // don't do pointless string formatting
             if (LoggingUtils.IsLoggingValid(loggingLevel))
             {
+                // The message is used as a format string only when arguments are supplied, and
+                // before the prefix is added, so a message without arguments may hold braces.
+                if (args != null && args.Length > 0)
+                    message = string.Format(message, args);
                 // Round-trip "o" format in UTC gives sortable, zone-free timestamps; the thread id
                 // follows the level.
                 message = string.Format("{0} {1} {2}: {3}", DateTime.UtcNow.ToString("o"), loggingLevel.ToString().ToUpper(),
                     GetIdentifier(), message);
-                // The already-prefixed message is used as the format string, so braces in the
-                // timestamp prefix or an unformatted message would be parsed too; any literal '{'
-                // or '}' in message must be doubled or string.Format throws FormatException.
-                message = string.Format(message, args);
 
                 // A null context or null Logging falls back to the console, so logging never
                 // throws for lack of a sink.
