@@ -51,10 +51,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                     oldMarketViewModel.MarketRemoved -= MarketViewModelOnMarketRemoved;
                     oldMarketViewModel.PropertyChanged -= MarketViewModelOnPropertyChanged;
 
-                    if (value != null)
-                    {
-                        oldMarketViewModel.Dispose();
-                    }
+                    oldMarketViewModel.Dispose();
                 }
 
                 marketViewModel = value;
@@ -62,8 +59,8 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
                 if (MarketViewModel != null)
                 {
 
-                    // These handlers are detached when the market view model is replaced or in
-                    // DoDispose.
+                    // These handlers are detached, and the market view model disposed, when it is
+                    // replaced, which DoDispose does with null.
                     marketViewModel.MarketRemoved += MarketViewModelOnMarketRemoved;
                     marketViewModel.TradingStateChanged += CheckIsMarketViewModelValid;
                     marketViewModel.MarketStatusChanged += CheckIsMarketViewModelValid;
@@ -408,18 +405,9 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         protected override void DoDispose()
         {
-            if (MarketViewModel != null)
-            {
-                // Detached before disposing so no status, trading-state or removal event can reach
-                // this view model afterwards.
-                MarketViewModel.AllowGuaranteedOrdersChanged -= CheckAreLimitedRiskSettingsValid;
-                MarketViewModel.MarketStatusChanged -= CheckIsMarketViewModelValid;
-                MarketViewModel.TradingStateChanged -= CheckIsMarketViewModelValid;
-                MarketViewModel.MarketRemoved -= MarketViewModelOnMarketRemoved;
-
-                MarketViewModel.Dispose();
-                MarketViewModel = null;
-            }
+            // The setter detaches the old market view model's handlers before disposing it, so no
+            // status, trading-state or removal event can reach this view model afterwards.
+            MarketViewModel = null;
 
             base.DoDispose();
         }
