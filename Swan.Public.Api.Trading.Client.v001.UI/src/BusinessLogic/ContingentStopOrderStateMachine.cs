@@ -65,6 +65,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
             {
                 ContingentIsGuaranteed = false;
             }
+            _data.RaisePropertyChanged(() => _data.ContingentGuaranteedEnabled);
         }
 
         private void DataOnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)

@@ -81,6 +81,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
             {
                 IsGuaranteed = false;
             }
+            _data.RaisePropertyChanged(() => _data.GuaranteedEnabled);
         }
 
         private void CheckTrailingOrders()

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
@@ -27,6 +28,11 @@ namespace Swan.Tests.App
             OpenMarket(101);
             Do("set MarketBuySellViewModel.Direction Buy", "tap BuySellClickedCommand");
             WaitFor("TradeBookingRequestView");
+            // 101 stops offering guaranteed orders while the screen is open, and the guaranteed toggle follows.
+            var booking = (TradeBookingRequestViewModel)Device.ViewModel;
+            Assert.True(booking.GuaranteedEnabled);
+            Assert.True(FollowsGuaranteedOrders(booking, "GuaranteedEnabled", 101, false) && !booking.GuaranteedEnabled, "The guaranteed toggle stayed enabled");
+            FollowsGuaranteedOrders(booking, "GuaranteedEnabled", 101, true);
             Assert.Contains("Enter a quantity.", Do("tap SubmitCommand"));
             Assert.Null(((TradeBookingRequestViewModel)Device.ViewModel).BookingRequestAcknowledgement);
 
@@ -101,6 +107,11 @@ namespace Swan.Tests.App
             OpenMarket(107);
             Do("tap SelectTradingMenuItemCommand TradingMenuItems 2");
             WaitFor("OrderBookingRequestView");
+            // 107 starts to offer guaranteed orders while the screen is open, and the guaranteed toggle follows.
+            var booking = (OrderBookingRequestViewModel)Device.ViewModel;
+            Assert.False(booking.ContingentGuaranteedEnabled);
+            Assert.True(FollowsGuaranteedOrders(booking, "ContingentGuaranteedEnabled", 107, true) && booking.ContingentGuaranteedEnabled, "The guaranteed toggle stayed disabled");
+            FollowsGuaranteedOrders(booking, "ContingentGuaranteedEnabled", 107, false);
             Do("set MarketBuySellViewModel.Direction Buy", "set Quantity -3", "set Level 60", "set ContingentStopDistance 5");
             // The sign comes from the direction, so a negative quantity would book a sell.
             Assert.Contains("The quantity is below the minimum.", Do("tap SubmitCommand"));
@@ -159,6 +170,22 @@ namespace Swan.Tests.App
             long id = 0;
             Wait.Until(() => (id = OnServer(s => s.Trades.Keys.FirstOrDefault(k => !known.Contains(k)))) != 0, "the trade on the server");
             return id;
+        }
+
+        /// <summary>Sets whether the market offers guaranteed orders and streams it; true once the screen tells of a change to the flag.</summary>
+        private bool FollowsGuaranteedOrders(INotifyPropertyChanged screen, string flag, int marketId, bool allow)
+        {
+            var raised = false;
+            screen.PropertyChanged += (s, e) => raised |= e.PropertyName == flag;
+            OnServer(s =>
+            {
+                var market = s.Markets[marketId];
+                market.AllowGuaranteedOrders = allow;
+                market.Seq = s.NextSeq();
+                s.Streams.PublishMarket(market);
+                return market;
+            });
+            return Device.WaitUntil(() => raised, 5000);
         }
 
         private T OnServer<T>(Func<State, T> read)
