@@ -29,6 +29,10 @@ namespace Swan.Api.Client.Lightstreamer
         /// </summary>
         private readonly IDictionary<Enum, IDictionary<long, ILsSubscription>> _groupSubscriptions;
         /// <summary>
+        /// How many callers hold each cached group subscription; the last one to return it ends it.
+        /// </summary>
+        private readonly IDictionary<ILsSubscription, int> _groupSubscriptionHolders = new Dictionary<ILsSubscription, int>();
+        /// <summary>
         /// A list rather than a map, because each request for merged items creates a new
         /// subscription even when the item set repeats.
         /// </summary>
@@ -157,6 +161,8 @@ namespace Swan.Api.Client.Lightstreamer
                     AddGroupSubscription(sub, groupType, groupId);
                     sub.Subscribe();
                 }
+                int holders;
+                _groupSubscriptionHolders[sub] = _groupSubscriptionHolders.TryGetValue(sub, out holders) ? holders + 1 : 1;
                 return sub;
             }
         }
@@ -175,6 +181,8 @@ namespace Swan.Api.Client.Lightstreamer
                     AddGroupSubscription(sub, groupType, groupId);
                     sub.Subscribe();
                 }
+                int holders;
+                _groupSubscriptionHolders[sub] = _groupSubscriptionHolders.TryGetValue(sub, out holders) ? holders + 1 : 1;
                 return sub;
             }
         }
@@ -199,13 +207,13 @@ namespace Swan.Api.Client.Lightstreamer
             lock (_instanceLocker)
             {
                 var subscription = (MergedGroupLsSubscription<T>)lsSubscription;
-                // Only the key is checked, not which instance is stored, so returning any handle
-                // removes and unsubscribes the cached one for this group. One caller returning a
-                // shared group subscription ends it for every other caller holding it.
-                if (_groupSubscriptions.ContainsKey(groupType) && _groupSubscriptions[groupType].ContainsKey(groupId))
+                // A shared group subscription is unsubscribed and removed only when the last
+                // caller holding the cached instance returns it.
+                if (_groupSubscriptionHolders.ContainsKey(subscription) && --_groupSubscriptionHolders[subscription] == 0)
                 {
                     subscription.Unsubscribe();
                     _groupSubscriptions[groupType].Remove(groupId);
+                    _groupSubscriptionHolders.Remove(subscription);
                 }       
             }
         }
@@ -215,10 +223,11 @@ namespace Swan.Api.Client.Lightstreamer
             lock (_instanceLocker)
             {
                 var subscription = (CommandLsSubscription<T>)lsSubscription;
-                if (_groupSubscriptions.ContainsKey(groupType) && _groupSubscriptions[groupType].ContainsKey(groupId))
+                if (_groupSubscriptionHolders.ContainsKey(subscription) && --_groupSubscriptionHolders[subscription] == 0)
                 {
                     subscription.Unsubscribe();
                     _groupSubscriptions[groupType].Remove(groupId);
+                    _groupSubscriptionHolders.Remove(subscription);
                 }  
             }
         }
@@ -319,6 +328,7 @@ namespace Swan.Api.Client.Lightstreamer
                     subGroup.Clear();
                 }
                 _groupSubscriptions.Clear();
+                _groupSubscriptionHolders.Clear();
 
                 foreach (var subList in _itemSubscriptions.Values)
                 {

@@ -59,6 +59,11 @@ namespace Swan.Tests.Client
                 var trade = client.OpenTrades.GetTrade(tradeAnswers[booked.RequestId].OpenedTrade.InstructionIdentifier);
                 var linked = trade.LinkedOrders;
                 Assert.Empty(linked);
+                // A second handle on the trade shares its orders stream; disposing it leaves the first one live.
+                using (var again = client.OpenTrades.GetTrade(trade.InstructionIdentifier))
+                {
+                    Assert.Empty(again.LinkedOrders);
+                }
 
                 // A linked order carries the trade's sign; a stop below the price on a long trade comes out as type Limit.
                 Answered(tradeMarket.SubmitLinkedOrder(trade, 1, tradeMarket.Price.Bid - 200), "the linked order booking response");
