@@ -198,7 +198,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.ViewModels.Booking
 
         public override void DoStop()
         {
-            if (MarketViewModel != null)
+            if (MarketViewModel?.Market != null)
             {
                 MarketViewModel.Market.TradeBookingResponseReceived -= MarketOnTradeBookingResponseReceived;
             }
