@@ -16,7 +16,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Orders
         /// Gets an Order.
         /// </summary>
         /// <param name="id">The Order Id.</param>
-        /// <returns>The Order or null if not found.</returns>
+        /// <returns>The Order; an Order that is not found throws OrderNotFoundException.</returns>
         IOrder GetOrder(InstructionIdentifierDto id);
 
         #endregion Methods

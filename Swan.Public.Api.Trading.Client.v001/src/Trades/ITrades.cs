@@ -16,7 +16,7 @@ namespace Swan.Public.Api.Trading.Client.v001.Trades
         /// Gets a Trade.
         /// </summary>
         /// <param name="id">The Trade Id.</param>
-        /// <returns>The Trade or null if not found.</returns>
+        /// <returns>The Trade; a Trade that is not found throws TradeNotFoundException.</returns>
         ITrade GetTrade(InstructionIdentifierDto id);
 
         #endregion Methods
