@@ -100,7 +100,7 @@ namespace Swan.Api.Client.Lightstreamer
         void ReturnMergedGroupSubscription<T>(ILsSubscription<T> lsSubscription, Enum groupType, long groupId);
 
         /// <summary>
-        /// Return a command subscription; once the last caller holding it returns it, this destroys all underlying subscriptions and cleaning up all resources
+        /// Return a command subscription; once the last caller holding it returns it, this destroys all underlying subscriptions and cleans up all resources
         ///  subscription is no longer usable once returned - its main purpose is to allow command subscriptions
         /// to be efficiently cleaned up when no longer required
         /// </summary>

@@ -65,7 +65,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
             {
                 ContingentIsGuaranteed = false;
             }
-            _data.RaisePropertyChanged(() => _data.ContingentGuaranteedEnabled);
         }
 
         private void DataOnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
@@ -85,6 +84,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
         private void MarketViewModelOnAllowGuaranteedOrdersChanged(object sender, EventArgs eventArgs)
         {
             CheckGuaranteedOrders();
+            _data.RaisePropertyChanged(() => _data.ContingentGuaranteedEnabled);
         }
 
         public bool ContingentGuaranteedEnabled

@@ -81,7 +81,6 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
             {
                 IsGuaranteed = false;
             }
-            _data.RaisePropertyChanged(() => _data.GuaranteedEnabled);
         }
 
         private void CheckTrailingOrders()
@@ -118,6 +117,7 @@ namespace Swan.Public.Api.Trading.Client.v001.UI.BusinessLogic
         private void MarketViewModelOnAllowGuaranteedOrdersChanged(object sender, EventArgs eventArgs)
         {
             CheckGuaranteedOrders();
+            _data.RaisePropertyChanged(() => _data.GuaranteedEnabled);
         }
 
         public OrderType? OrderType
